@@ -1,0 +1,552 @@
+namespace MeltaNor.POSForms {
+    using MeltaNor.Common;
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Drawing;
+    using System.Net;
+    using System.Windows.Forms;
+
+    public partial class Restaurant : Form {
+
+        public void GetDeliveryList(string Filter) {
+            this.SelectedFilter = Filter;
+            string str = "SELECT \r\n                            TT.tid,\r\n                            TT.Uid,\r\n                            TT.HoldStatus,\r\n                            TT.HoldValue,\r\n                            TT.Code,\r\n                            TT.TType,\r\n                            TT.Comments,\r\n                            TT.Comments2,\r\n                            TT.Discount,\r\n                            TT.Tax,\r\n                            TT.Total,\r\n                            TT.AccountID,\r\n                            TT.ModeID,\r\n                            TT.CDate,\r\n                            TT.Location,\r\n                            TT.ShiftID, \r\n                            TA.NAME AS ACCOUNTNAME,\r\n                            TF.name AS MODE, \r\n                            TA.Trn, \r\n                            TA.Address, \r\n                            TA.Contact,\r\n                            TB.Name as TableName,\r\n\t\t\t\t\t\t\tTB.Floor as FloorName,\r\n                            TT.DeliveryAccountID, \r\n                            DV.Name as DriverName\r\n                            " +
+                    "FROM TblTransactions TT \r\n                            LEFT OUTER JOIN TblAccounts TA ON TT.AccountID = TA.ID\r\n                            LEFT OUTER JOIN TblTables TB ON TT.HoldValue = TB.ID\r\n                            LEFT OUTER JOIN TblAccounts DV ON TT.DeliveryAccountID = DV.ID                          \r\n                            INNER JOIN TblFlatFile TF ON TF.name2 = TT.ModeID and TF.entityname='class' and TF.type='MODE'\r\n                            WHERE  (TT.ModeID = '50' AND TT.HoldStatus = 'DELIVERY') " +
+                    Filter + " ORDER BY TT.tid desc";
+            this.dtDelivery.Rows.Clear();
+            using (DataTable dataTable = DBSetup.GetData(str)) {
+                foreach (DataRow row in (InternalDataCollectionBase)dataTable.Rows) {
+                    this.dtDelivery.Rows.Add(Common.ConvertToInteger(row["tid"]), (object)"", (object)"", (object)"", (object)"", Common.ConvertToString(row["Code"]), Common.ConvertToString(row["ACCOUNTNAME"]), Common.ConvertToString(row["DriverName"]), Common.ConvertToCurrencyFormat(row["Total"]), Common.ConvertToString(row["CDate"]));
+                }
+            }
+            this.CalculateDelivery();
+        }
+
+        public void CalculateDelivery() {
+            decimal num1 = 0M;
+            decimal num2 = 0M;
+            int num3 = 0;
+            this.btnSelectedCash.Visible = false;
+            this.btnSelectedBank.Visible = false;
+            this.btnSelectedCancel.Visible = false;
+            for (int index = 0; index < this.dtDelivery.Rows.Count; ++index) {
+                if (this.dtDelivery.Rows[index].DefaultCellStyle.BackColor == Color.LightBlue) {
+                    ++num3;
+                    num1 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
+                }
+                num2 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
+            }
+            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat((object)num2);
+            this.lblDeliveryInfo.Text = "Invoices: " + (object)this.dtDelivery.Rows.Count;
+            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat((object)num1) + ")";
+            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat((object)num1) + ")";
+            this.btnSelectedCancel.Text = "Cancel All (" + (object)num3 + ")";
+            if (!(num1 > 0M))
+                return;
+            this.btnSelectedCash.Visible = true;
+            this.btnSelectedBank.Visible = true;
+            this.btnSelectedCancel.Visible = true;
+        }
+
+        private void Retail_Load(object sender, EventArgs e) {
+            this.ResetControls();
+            this.AddCategories(0);
+            this.AddCheckoutOptions(1);
+            this.lblUserName.Text = "Logged IN: " + Common.LoggedInUser;
+            this.txtScan.Focus();
+        }
+
+        private void button63_Click(object sender, EventArgs e) {
+        }
+
+        private void Retail_SizeChanged(object sender, EventArgs e) {
+        }
+
+        private void toolBarToolStripMenuItem_Click(object sender, EventArgs e) {
+        }
+
+        private void button4_Click(object sender, EventArgs e) {
+            new Shared.ProductList().ShowDialog();
+        }
+
+        private void txtScan_TextChanged(object sender, EventArgs e) {
+        }
+
+        private void button76_Click(object sender, EventArgs e) {
+            new Shared.ProductSelection(0).ShowDialog();
+        }
+
+        private void button9_Click(object sender, EventArgs e) {
+            new Shared.MyMenuList().ShowDialog();
+        }
+
+        private void button62_Click(object sender, EventArgs e) {
+        }
+
+        private void dtInvoice_CellContentClick(object sender, DataGridViewCellEventArgs e) {
+        }
+
+        private void dtInvoice_CellEndEdit(object sender, DataGridViewCellEventArgs e) {
+            this.GridCalculation();
+        }
+
+        private void button10_Click(object sender, EventArgs e) {
+            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            transactions.ShowDialog();
+            this.LoadTransaction(transactions.SelectedTID);
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e) {
+            this.ResetControls();
+        }
+
+        private void dtInvoice_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e) {
+            if (e.ColumnIndex == this.col_minus.Index) {
+                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) - 1M);
+                if (Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) < 1M)
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)1;
+            }
+            if (e.ColumnIndex == this.col_plus.Index)
+                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) + 1M);
+            if (e.ColumnIndex == this.col_remove.Index) {
+                DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (num == DialogResult.Yes)
+                    this.dtInvoice.Rows.RemoveAt(e.RowIndex);
+            }
+            if (e.ColumnIndex == this.col_discount.Index || e.ColumnIndex == this.col_pname.Index || (e.ColumnIndex == this.col_total.Index || e.ColumnIndex == this.col_unit.Index) || (e.ColumnIndex == this.col_vat.Index || e.ColumnIndex == this.col_discount.Index)) {
+                Shared.RSProductEdit.DataPackage data = (Shared.RSProductEdit.DataPackage)this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value;
+                data.LoadDefaultInfo = 0;
+                Shared.RSProductEdit PForm = new Shared.RSProductEdit(data);
+                PForm.ShowDialog();
+                if (PForm.IsDeletes == 0) {
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)data.Qty;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_pname"].Value = (object)(data.Qty.ToString() + "x" + data.TotalUnitPrice.ToString() + ") " + data.PName);
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_unit"].Value = (object)data.TotalUnitPrice;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_vat"].Value = (object)data.Tax;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value = (object)data;
+                }
+                else
+                    this.dtInvoice.Rows.RemoveAt(e.RowIndex);
+            }
+            this.GridCalculation();
+        }
+
+        private void flowCheckout_Paint(object sender, PaintEventArgs e) {
+        }
+
+        private void butto4_Click(object sender, EventArgs e) {
+            DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            if (num != DialogResult.Yes)
+                return;
+            Common.CloseShit();
+            Environment.Exit(0);
+        }
+
+        private void button11_Click(object sender, EventArgs e) {
+            new Shared.ProductList().ShowDialog();
+        }
+
+        private void button13_Click(object sender, EventArgs e) {
+            this.Delete();
+        }
+
+        public void Delete() {
+            if (this.SelectedTID > 0) {
+                DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (num != DialogResult.Yes)
+                    return;
+                this.SaveTransaction(0, 0, 2, this.SelectedTID);
+                this.ResetControls();
+            }
+            else
+                MessageBox.Show("Please Select Invoice", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        }
+
+        private void button14_Click(object sender, EventArgs e) {
+            new Reports.ClosingReportRestaurant().ShowDialog();
+        }
+
+        private void button15_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+        }
+
+        private void pictureBox1_Click(object sender, EventArgs e) {
+            new Shared.ProductList().ShowDialog();
+        }
+
+        private void txtScan_KeyPress(object sender, KeyPressEventArgs e) {
+            try {
+              
+                if (e.KeyChar == 13) {
+                    this.IsFound = 0;
+                    this.txtScan.Text = this.txtScan.Text.Replace("\n", "").Replace("\r", "");
+                    this.query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblProducts where Code = '" + this.txtScan.Text.Replace("'", "''") + "'";
+                    using (DataTable dataTable = DBSetup.GetData(this.query)) {
+                        if (dataTable.Rows.Count > 0) {
+                            this.IsFound++;
+                        }
+                        else if (this.txtScan.Text.Length > 12) {
+                            this.query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblProducts where Code = '" + this.txtScan.Text.Substring(0, 7).Replace("'", "''") + "' and IsWt = 1";
+                            using (DataTable dataTablePLU = DBSetup.GetData(this.query)) {
+                                if (dataTablePLU.Rows.Count > 0) {
+                                    this.IsFound++;
+                                }
+                            }
+                        }
+                        if (this.IsFound == 0) {
+                            Shared._ProductAddEdit productAddEdit = new Shared._ProductAddEdit(0, 0, this.txtScan.Text);
+                            productAddEdit.ShowDialog();
+                        }
+                    }
+                    this.txtScan.Text = "";
+                    this.txtScan.Focus();
+                }
+            }
+            catch (Exception) {
+                this.txtScan.Text = "";
+                this.txtScan.Focus();
+            }
+        }
+
+        private void btnHoldList_Click(object sender, EventArgs e) {
+            Shared._Transactions transactions = new Shared._Transactions("SALE", 50);
+            transactions.ShowDialog();
+            this.LoadTransaction(transactions.SelectedTID);
+        }
+
+        private void button1_Click(object sender, EventArgs e) {
+            Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 1);
+            accountSelection.ShowDialog();
+            List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(accountSelection.SelectedID);
+            if (accountsQuickList.Count <= 0)
+                return;
+            this.btnCustomer.Text = accountsQuickList[0].AccountName;
+            this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
+        }
+
+        private void button15_Clck(object sender, EventArgs e) {
+            new Shared._Expense("EXPENSE") {
+                SelectedID = 6
+            }.ShowDialog();
+        }
+
+        private void printerSettingsToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Setup.Settings().ShowDialog();
+        }
+
+        private void usersManagementToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Setup.Users().ShowDialog();
+        }
+
+        private void pRODUCTSToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.ProductList().ShowDialog();
+        }
+
+        private void sCANToolStripMenuItem_Click(object sender, EventArgs e) {
+            this.txtScan.Focus();
+        }
+
+        private void aCCOUNTToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+        }
+
+        private void ePNSEToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared._RVPV("EXPENSE") {
+                SelectedID = 6
+            }.ShowDialog();
+        }
+
+        private void cLSONGToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Reports.ClosingReport().ShowDialog();
+        }
+
+        private void sAVEToolStripMenuItem1_Click(object sender, EventArgs e) {
+            Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
+            checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
+            checkoutCash.ShowDialog();
+            this.SaveTransaction(1, 0, 0, this.SelectedTID);
+        }
+
+        private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e) {
+            Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
+            checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
+            checkoutCash.ShowDialog();
+            this.SaveTransaction(2, 0, 0, this.SelectedTID);
+        }
+
+        private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e) {
+            Shared._Transactions transactions = new Shared._Transactions("SALE", 50);
+            transactions.ShowDialog();
+            this.LoadTransaction(transactions.SelectedTID);
+        }
+
+        private void iNVOICESToolStripMenuItem_Click(object sender, EventArgs e) {
+            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            transactions.ShowDialog();
+            this.LoadTransaction(transactions.SelectedTID);
+        }
+
+        private void dELETEINVOICEToolStripMenuItem_Click(object sender, EventArgs e) {
+            this.Delete();
+        }
+
+        private void rEFRESHToolStripMenuItem_Click(object sender, EventArgs e) {
+            this.ResetControls();
+        }
+
+        private void lOGOUTToolStripMenuItem_Click(object sender, EventArgs e) {
+            Common.CloseShit();
+            Environment.Exit(0);
+        }
+
+        private void panel31_Paint(object sender, PaintEventArgs e) {
+        }
+
+        private void myStaffToolStripMenuItem_Click(object sender, EventArgs e) {
+            new HR.Staff().ShowDialog();
+        }
+
+        private void staffDocumentsExpiryToolStripMenuItem_Click(object sender, EventArgs e) {
+            new HR.StaffDocuments().ShowDialog();
+        }
+
+        private void undoToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void redoToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void itemWisePurchasesToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void cutToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void copyToolStripMenuItem_Click(object sender, EventArgs e) {
+            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            transactions.ShowDialog();
+            if (transactions.SelectedTID <= 0)
+                return;
+            this.LoadTransaction(transactions.SelectedTID);
+        }
+
+        private void itemWiseSalesToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void goodsIssueNoteToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void goodsReceiveNoteToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void payToSupplierToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("SUPPLIER", 0).ShowDialog();
+        }
+
+        private void listOfSuppliersToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("SUPPLIER", 0).ShowDialog();
+        }
+
+        private void customerPaymentsToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+        }
+
+        private void listOfCustomerToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+        }
+
+        private void expensePaymentToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("EXPENSE", 0).ShowDialog();
+        }
+
+        private void listOfExpensesToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("EXPENSE", 0).ShowDialog();
+        }
+
+        private void inventoryReportToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void itemWiseProfitReportToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void itemWisePurchaseReportToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void itemWiseReportToolStripMenuItem1_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void ledgersToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void customerOutstandingsReportToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void supplierOutstandingReportToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void trailBalanceToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void balanceSheetToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void profitAndLossToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        private void saleReportToolStripMenuItem_Click(object sender, EventArgs e) {
+            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        public static bool CheckForInternetConnection() {
+            try {
+                using (WebClient webClient = new WebClient()) {
+                    using (webClient.OpenRead("http://www.google.com")) {
+                        return true;
+                    }
+                }
+            }
+            catch {
+                return false;
+            }
+        }
+
+        private void timer1_Tick(object sender, EventArgs e) {
+            this.timer1.Stop();
+            this.timer1.Enabled = false;
+        }
+
+        private void Retail_FormClosing(object sender, FormClosingEventArgs e) {
+            Environment.Exit(0);
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.MyMenuList().ShowDialog();
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e) {
+            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            transactions.ShowDialog();
+            this.LoadTransaction(transactions.SelectedTID);
+        }
+
+        private void accountsToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+        }
+
+        private void userMasterToolStripMenuItem_Click(object sender, EventArgs e) {
+            new Setup.Users().ShowDialog();
+        }
+
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e) {
+            Environment.Exit(0);
+        }
+
+        private void btnCounter_Click(object sender, EventArgs e) {
+            this.btnCounter.BackColor = Color.MidnightBlue;
+            this.btnDelivery.BackColor = Color.CornflowerBlue;
+            this.btnTable.BackColor = Color.CornflowerBlue;
+        }
+
+        private void btnTable_Click(object sender, EventArgs e) {
+            this.btnTable.BackColor = Color.MidnightBlue;
+            this.btnDelivery.BackColor = Color.CornflowerBlue;
+            this.btnCounter.BackColor = Color.CornflowerBlue;
+        }
+
+        private void btnDelivery_Click(object sender, EventArgs e) {
+            this.btnDelivery.BackColor = Color.MidnightBlue;
+            this.btnTable.BackColor = Color.CornflowerBlue;
+            this.btnCounter.BackColor = Color.CornflowerBlue;
+        }
+
+        private void btnTable_Click_1(object sender, EventArgs e) {
+            this.ChangeTransactionMode(2);
+        }
+
+        private void btnCounter_Click_1(object sender, EventArgs e) {
+            this.ChangeTransactionMode(1);
+        }
+
+        private void btnDelivery_Click_1(object sender, EventArgs e) {
+            this.ChangeTransactionMode(3);
+        }
+
+        private void button10_Click_1(object sender, EventArgs e) {
+            RestaurantPOS.Delivery dPOS = new RestaurantPOS.Delivery(0);
+            dPOS.ShowDialog();
+            if (dPOS.SelectedCustomer <= 0) return;
+            this.OpenDeliveryTransaction(dPOS.SelectedCustomer, 0);
+            this.SelectedDRIVERID = dPOS.SelectedDriver;
+            this.SelectedCUSTOMERID = dPOS.SelectedCustomer;
+            string AccountName = "";
+            string DriverName = "";
+            List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(dPOS.SelectedCustomer);
+            if (accountsQuickList.Count > 0) {
+                AccountName = accountsQuickList[0].AccountName;
+            }
+            accountsQuickList = AccountsQuick.GetAccount(this.SelectedDRIVERID);
+            if (accountsQuickList.Count > 0) {
+                DriverName = accountsQuickList[0].AccountName;
+            }
+            this.btnTableTransaction.Text = "CUSTOMER# " + AccountName + " " + DriverName;
+            this.btnTableTransaction.Visible = true;
+            this.imgTable.Visible = false;
+            this.imgBike.Visible = true;
+            this.btnCancel.Visible = true;
+            if (this.SelectedTID > 0) {
+                this.btnDelete.Visible = true;
+                this.btnPrint.Visible = true;
+            }
+            else {
+                this.btnDelete.Visible = false;
+                this.btnPrint.Visible = false;
+            }
+        }
+
+        public void OpenDeliveryTransaction(int CustomerID, int TID) {
+            if (TID == 0) {
+                this.ResetControls();
+            }
+            this.HoldStatus = "DELIVERY";
+            this.HoldValue = CustomerID;
+            this.btnTable.BackColor = Color.CornflowerBlue;
+            this.btnCounter.BackColor = Color.CornflowerBlue;
+            this.btnDelivery.BackColor = Color.MidnightBlue;
+            this.panelTables.Visible = false;
+            this.panelDelivery.Visible = false;
+            this.panelCounter.Visible = true;
+            this.panelCounter.SetBounds(0, this.panelTables.Location.Y, this.Width - this.PanelWidth, this.panelTables.Height);
+
+            List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(CustomerID);
+            if (accountsQuickList.Count <= 0)
+                return;
+            this.btnCustomer.Text = accountsQuickList[0].AccountName;
+            this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
+
+        }
+        private void button3_Click(object sender, EventArgs e) {
+            this.GetDeliveryList(" and (TA.NAME LIKE '%" + this.txtDeliverySearch.Text.Trim().Replace("'", "''") + "%' OR DV.Name LIKE '%" + this.txtDeliverySearch.Text.Trim().Replace("'", "''") + "%' OR TT.Code LIKE '%" + this.txtDeliverySearch.Text.Trim().Replace("'", "''") + "%') ");
+        }
+
+        private void dtDelivery_CellContentClick(object sender, DataGridViewCellEventArgs e) {
+        }
+    }
+}

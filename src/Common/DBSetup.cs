@@ -18,7 +18,7 @@ namespace MeltaNor.Common
         /// GetPathRoot gives the root with its trailing separator, e.g. "C:\", so dbpath becomes
         /// "C:\\CaltadorDB\MeltaNorv1.sqlite" with a doubled separator.
         /// </summary>
-        public static string path = Path.GetPathRoot(Environment.SystemDirectory);
+        public static string path = Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
         public static string dbpath = path+@"\CaltadorDB\MeltaNorv1.sqlite";
         public static string installeddir = path + @"\CaltadorDB";
         /// <summary>

@@ -13,7 +13,7 @@ namespace MeltaNor.Common
     {
         public static string INSTALL_PATH = "";
         //  C:\\MeltaNor\\
-        public static string path = System.IO.Path.GetPathRoot(System.Environment.SystemDirectory);
+        public static string path = System.IO.Path.GetPathRoot(System.Environment.SystemDirectory + System.IO.Path.DirectorySeparatorChar);
 
         public static string dbpath = path + "\\MeltaNor\\StackLattev1.sqlite";
         public static string installeddir = path + "\\MeltaNor";

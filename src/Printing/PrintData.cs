@@ -259,7 +259,7 @@ namespace MeltaNor.Printing
 
                 TD.CategoryID = "";
 
-                TD.ProductCode = transaction.transactionDetails[i].PCode;
+                TD.ProductCode = transaction.transactionDetails[i].code;
 
                 TD.ProductName = transaction.transactionDetails[i].PName;
 
@@ -267,7 +267,7 @@ namespace MeltaNor.Printing
 
                 TD.TD_Comments = transaction.transactionDetails[i].Comments;
 
-                TD.TD_ID = transaction.transactionDetails[i].td_id;
+                TD.TD_ID = transaction.transactionDetails[i].td_tid;
 
                 TD.TD_Adons = transaction.transactionDetails[i].Adons;
 
@@ -312,7 +312,7 @@ namespace MeltaNor.Printing
 
                 TD.CategoryID = "";
 
-                TD.ProductCode = transaction.kottransactionDetails[i].PCode;
+                TD.ProductCode = transaction.kottransactionDetails[i].code;
 
                 TD.ProductName = transaction.kottransactionDetails[i].PName;
 

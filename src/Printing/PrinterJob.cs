@@ -1,6 +1,3 @@
-using OnBill.DBClasses;
-using OnBill.Properties;
-using MeltaNor.Printing.Printers;
 using System.Collections.Generic;
 
 

@@ -64,7 +64,7 @@ namespace MeltaNor.Printing
 
         private void Line()
         {
-            Add(new string('-', 48));
+            Add(new string('-', 40));
         }
 
         private void LayoutHeader(string title)
@@ -173,19 +173,20 @@ namespace MeltaNor.Printing
             using (Font font = new Font(FontFamily.GenericMonospace, 9))
             using (Font bold = new Font(FontFamily.GenericMonospace, 9, FontStyle.Bold))
             {
-                RectangleF area = e.MarginBounds;
-                float y = area.Top;
-                StringFormat right = new StringFormat { Alignment = StringAlignment.Far };
+                // A receipt roll: one column of text at most 280 hundredths of an inch wide.
+                float left = 10;
+                float right = left + Math.Min(e.PageBounds.Width - 20, 280);
+                float y = 10;
                 while (nextRow < rows.Count)
                 {
                     Row row = rows[nextRow];
                     Font f = row.Bold ? bold : font;
                     float height = f.GetHeight(e.Graphics);
-                    if (y + height > area.Bottom)
+                    if (y + height > e.PageBounds.Bottom - 10)
                         break;
-                    e.Graphics.DrawString(row.Left, f, Brushes.Black, area.Left, y);
+                    e.Graphics.DrawString(row.Left, f, Brushes.Black, left, y);
                     if (row.Right != "")
-                        e.Graphics.DrawString(row.Right, f, Brushes.Black, new RectangleF(area.Left, y, area.Width, height), right);
+                        e.Graphics.DrawString(row.Right, f, Brushes.Black, right - e.Graphics.MeasureString(row.Right, f).Width, y);
                     y += height;
                     nextRow++;
                 }

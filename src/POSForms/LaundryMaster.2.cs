@@ -8,9 +8,7 @@ using System.Runtime.InteropServices;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.Shared;
-using MeltaNor.Modals;
 using MetroFramework.Controls;
-using MeltaNor.Forms;
 using MeltaNor.RestaurantPOS;
 
 namespace MeltaNor.POSForms
@@ -130,6 +128,7 @@ namespace MeltaNor.POSForms
                 MainTran.Location = Common.Common.LoggedInUserLocation;
                 MainTran.ShiftID = Common.Common.LoggedInUserShiftID;
                 MainTran.Tcode = Common.Common.GetInvoiceNewNumber(MainTran.TranType);
+                MainTran.ModeID = ModeID;
 
                 // A fresh detail object is made for every row, so the rows added to
                 // transactionDetails never share one instance.

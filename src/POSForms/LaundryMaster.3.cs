@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Data;
 using MeltaNor.Common;
-using CrystalDecisions.Shared;
-using CrystalDecisions.CrystalReports.Engine;
 
 namespace MeltaNor.POSForms
 {

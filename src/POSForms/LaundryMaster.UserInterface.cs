@@ -8,15 +8,10 @@ using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.Shared;
 using System.Windows.Forms;
-using POS;
-using MeltaNor.POSClasses;
-using POSApp.Properties;
-using MeltaNor.POSForms.Product_Builder;
 using MetroFramework.Forms;
 using MetroFramework.Controls;
 using MaterialSkin.Controls;
 using static MeltaNor.Common.Common;
-using MeltaNor.HelperTools;
 
 namespace MeltaNor.POSForms
 {

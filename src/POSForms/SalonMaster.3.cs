@@ -14,7 +14,6 @@ using System.Net;
 using System.Windows.Forms;
 using System.Data.SQLite;
 using MaterialSkin;
-using Zen.Barcode;
 using System.Management;
 
 
@@ -456,7 +455,7 @@ namespace MeltaNor.POSForms
 
         private void printerSettingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Settings psettings = new Settings();
+            Setup.Settings psettings = new Setup.Settings();
             psettings.ShowDialog();
         }
 
@@ -805,13 +804,13 @@ namespace MeltaNor.POSForms
             List<AccountsQuick> quick = AccountsQuick.GetAccount(_delivery.SelectedCustomerID);
             if (quick.Count > 0)
             {
-                if (string.IsNullOrEmpty(quick[0].AccountAddress))
+                if (string.IsNullOrEmpty(quick[0].Address))
                 {
                     NAME = quick[0].AccountName;
                 }
                 else
                 {
-                    NAME = quick[0].AccountName + ", (" + quick[0].AccountAddress + ")";
+                    NAME = quick[0].AccountName + ", (" + quick[0].Address + ")";
                 }
             }
             

@@ -8,12 +8,9 @@ using System.IO;
 using System.Linq;
 using System.Management;
 using System.Windows.Forms;
-using MeltaNor.adminForms;
 using MeltaNor.Common;
 using MeltaNor.Properties;
 using MeltaNor.Reports;
-using MeltaNor.Settings;
-using Zen.Barcode;
 
 namespace MeltaNor.POSForms
 {
@@ -254,7 +251,7 @@ namespace MeltaNor.POSForms
         {
 
             flowProductPanel.Controls.Clear();
-            button7.Text = "Home";
+            button8.Text = "Home";
             string strQuery = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             
           

@@ -85,7 +85,7 @@ namespace MeltaNor.Shared
         private DataGridViewTextBoxColumn col_size;
         private DataGridViewTextBoxColumn col_value;
         private Label label7;
-        private TextBox txtComments;
+        protected TextBox txtComments;
         private Label label8;
         private Label lblTotalUnit;
         private Label label9;
@@ -271,7 +271,7 @@ namespace MeltaNor.Shared
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        protected virtual void button1_Click(object sender, EventArgs e)
         {
             dtAdons.EndEdit();
             dtSizes.EndEdit();

@@ -4,8 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using CrystalDecisions.CrystalReports.Engine;
-using CrystalDecisions.Shared;
 using MetroFramework.Forms;
 using MeltaNor.Common;
 using MeltaNor.Printing;

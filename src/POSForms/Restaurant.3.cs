@@ -185,12 +185,16 @@ namespace MeltaNor.POSForms {
                     using (DataTable dataTable = DBSetup.GetData(this.query)) {
                         if (dataTable.Rows.Count > 0) {
                             this.IsFound++;
+                            this.AddScannedProduct(dataTable.Rows[0], 1M);
                         }
                         else if (this.txtScan.Text.Length > 12) {
                             this.query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblProducts where Code = '" + this.txtScan.Text.Substring(0, 7).Replace("'", "''") + "' and IsWt = 1";
                             using (DataTable dataTablePLU = DBSetup.GetData(this.query)) {
                                 if (dataTablePLU.Rows.Count > 0) {
                                     this.IsFound++;
+                                    // Weighed label: code (7), kilos (3), grams (2).
+                                    string weight = this.txtScan.Text.Substring(7);
+                                    this.AddScannedProduct(dataTablePLU.Rows[0], Common.ConvertToDecimal(weight.Substring(0, 3)) + Common.ConvertToDecimal(weight.Substring(3, 2)) / 100M);
                                 }
                             }
                         }
@@ -207,6 +211,11 @@ namespace MeltaNor.POSForms {
                 this.txtScan.Text = "";
                 this.txtScan.Focus();
             }
+        }
+
+        // A scanned TblProducts row becomes an invoice line of that quantity.
+        private void AddScannedProduct(DataRow row, decimal qty) {
+            this.SelectProducts(new Shared.RSProductEdit.DataPackage { PID = Common.ConvertToInteger(row["id"]), PName = Common.ConvertToString(row["Name"]), Qty = qty, UnitPrice = Common.ConvertToDecimal(row["Price"]), TotalUnitPrice = Common.ConvertToDecimal(row["Price"]), Tax = Common.ConvertToDecimal(row["Vat"]) });
         }
 
         private void btnHoldList_Click(object sender, EventArgs e) {

@@ -9,7 +9,6 @@ using MeltaNor;
 using MaterialSkin;
 using MaterialSkin.Controls;
 using MeltaNor.Printing;
-using Zen.Barcode;
 using System.Media;
 using MetroFramework.Controls;
 using MeltaNor.Common;

@@ -1,0 +1,334 @@
+using MeltaNor.Common;
+using MeltaNor.POSForms;
+using MeltaNor.Setup;
+using MeltaNor.Tests;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The POS screens driven as a cashier would. Each screen is started the way StartUp starts it
+/// (its seed rows, settings and session), and is only hidden afterwards: closing one ends the
+/// process (Retail_FormClosing calls Environment.Exit).
+/// </summary>
+public class PosScreenTests
+{
+    /// <summary>
+    /// A fresh database set up through StartUp for the business type, with a printer that does
+    /// not exist (a sale's receipt is then only logged), and the POS screen StartUp opens.
+    /// </summary>
+    static T Open<T>(string businessType) where T : Form
+    {
+        TestDb.Fresh(businessType);
+        var start = new StartUp(businessType);
+        Ui.Field<Control>(start, "txtBusiness").Text = "TEST SHOP";
+        Ui.Field<Control>(start, "txtTaxPercentage").Text = "5";
+        Ui.Field<ComboBox>(start, "cmbPrinter").Text = "no printer";
+        var before = Application.OpenForms.Cast<Form>().ToList();
+        Ui.Answering(() => Ui.Call(start, "materialRaisedButton1_Click", null, EventArgs.Empty), f =>
+        {
+            Ui.Field<TextBox>(f, "txtPassword").Text = "1234";
+            Ui.Call(f, "btnOk_Click", null, EventArgs.Empty);
+        });
+        return Application.OpenForms.Cast<Form>().OfType<T>().Single(f => f.GetType() == typeof(T) && !before.Contains(f));
+    }
+
+    /// <summary>
+    /// A click on a tile part or button, through the handler it is wired to.
+    /// </summary>
+    static void Click(Control control)
+    {
+        try
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+        catch (TargetInvocationException ex)
+        {
+            throw ex.InnerException;
+        }
+    }
+
+    static void Tile(Form pos, string name)
+    {
+        Click(Ui.Find<Label>(Ui.Field<Control>(pos, "flowProductPanel"), l => l.Text == name));
+    }
+
+    static void Press(Form pos, string text)
+    {
+        Click(Ui.Find<Button>(Ui.Field<Control>(pos, "flowCheckout"), b => b.Text == text));
+    }
+
+    /// <summary>
+    /// Answers the line editor: quantity, discount per unit, the add-ons ticked by name, and
+    /// "size,value" pairs; then Save.
+    /// </summary>
+    static Action<Form> Line(string qty, string discount, string[] adons, params string[] sizes)
+    {
+        return f =>
+        {
+            Ui.Field<TextBox>(f, "txtQty").Text = qty;
+            Ui.Field<TextBox>(f, "txtDiscount").Text = discount;
+            DataGridView dtAdons = Ui.Field<DataGridView>(f, "dtAdons");
+            foreach (DataGridViewRow row in dtAdons.Rows)
+                if (adons.Contains(Common.ConvertToString(row.Cells["col_name"].Value)))
+                    row.Cells["col_select"].Value = true;
+            DataGridView dtSizes = Ui.Field<DataGridView>(f, "dtSizes");
+            foreach (string size in sizes)
+                foreach (DataGridViewRow row in dtSizes.Rows)
+                    if (Common.ConvertToString(row.Cells["col_size"].Value) == size.Split(',')[0])
+                        row.Cells["col_value"].Value = size.Split(',')[1];
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        };
+    }
+
+    static void AddLine(Form pos, string category, string item, Action<Form> editor)
+    {
+        Tile(pos, category);
+        Ui.Answering(() => Tile(pos, item), editor);
+    }
+
+    /// <summary>
+    /// The totals the screen shows: quantity, gross, VAT, discount, invoice total.
+    /// </summary>
+    static string Totals(Form pos)
+    {
+        return string.Join(" ", new[] { "lblTotalQty", "txtTotalGross", "txtTotalTax", "txtTotalDiscount", "txtTotalInvoice" }.Select(n => Ui.Field<Control>(pos, n).Text));
+    }
+
+    /// <summary>
+    /// Continue, then the CASH mode; the cash dialog is closed with its button. Returns the
+    /// total the dialog showed.
+    /// </summary>
+    static string CashCheckout(Form pos, string continueText)
+    {
+        Press(pos, continueText);
+        string shown = null;
+        Ui.Answering(() => Press(pos, "CASH"), f =>
+        {
+            shown = Ui.Field<Label>(f, "lblTotal").Text;
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        });
+        return shown;
+    }
+
+    static DataRow Sale()
+    {
+        return DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows.Cast<DataRow>().Single();
+    }
+
+    static DataRow SaleLine(int tid)
+    {
+        return DBSetup.GetData("select * from TblTransactionsDetails where TID = " + tid).Rows.Cast<DataRow>().Single();
+    }
+
+    /// <summary>
+    /// The sale's ledger rows as "narration sign account amount".
+    /// </summary>
+    static List<string> Ledger(int tid)
+    {
+        return DBSetup.GetData("select narration,position,AccID,amount from TblFlatFileGL where tid = " + tid + " order by id").Rows.Cast<DataRow>()
+            .Select(r => r["narration"] + " " + r["position"] + " " + r["AccID"] + " " + Common.ConvertToCurrencyFormat(r["amount"])).ToList();
+    }
+
+    static decimal Dec(object value)
+    {
+        return Common.ConvertToDecimal(value);
+    }
+
+    [Fact]
+    public void Restaurant_TileLineWithAddon_ShowsVatInclusiveTotals_CashCheckoutStoresSaleAndLedger()
+    {
+        var pos = Open<Restaurant>("FNB");
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+
+        // EGG FRIED RICE 18 at 5% VAT, two of them with EXTRA SPICY (20) each.
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("2", "0", new[] { "EXTRA SPICY" }));
+
+        Assert.Equal(1, dtInvoice.Rows.Count);
+        Assert.Equal(38m, Dec(dtInvoice["col_unit", 0].Value));
+        Assert.Equal(76m, Dec(dtInvoice["col_total", 0].Value));
+        // qty, gross, VAT, discount, total: (18 + 20) x 2 = 76, VAT inside it 76 x 5 / 105 = 3.62.
+        Assert.Equal("2.00 72.38 3.62 0.00 76.00", Totals(pos));
+
+        Assert.Equal("76.00", CashCheckout(pos, "CONTINUE"));
+
+        DataRow sale = Sale();
+        int tid = Common.ConvertToInteger(sale["tid"]);
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(Common.LoggedInUserCashAccount, Common.ConvertToInteger(sale["AccountID"]));
+        Assert.Equal(76m, Dec(sale["Total"]));
+        Assert.Equal(3.62m, Dec(sale["Tax"]));
+        DataRow line = SaleLine(tid);
+        Assert.Equal(2m, Dec(line["TQty"]));
+        Assert.Equal(18m, Dec(line["TPrice"]));
+        Assert.Equal(":1|20|1", line["Adons"]);
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 76.00", "TAX EXPENSE CR 5 3.62", "INVENTORY CR 7 72.38" }, Ledger(tid));
+        // The screen is cleared for the next sale.
+        Assert.Equal(0, dtInvoice.Rows.Count);
+        Assert.Equal("0.00", Ui.Field<Control>(pos, "txtTotalInvoice").Text);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount()
+    {
+        var pos = Open<Restaurant>("FNB");
+        Control flowTables = Ui.Field<Control>(pos, "flowTables");
+        int table = Common.ConvertToInteger(Common.GetValuefromTable("select id from TblTables where Name = '3'", "id"));
+        Func<Control> tablePicture = () => Ui.Find<PictureBox>(flowTables, p => Common.ConvertToInteger(p.Tag) == table);
+
+        Click(Ui.Field<Button>(pos, "btnTable"));
+        Click(tablePicture());
+        Assert.Equal("TABLE", Ui.Field<string>(pos, "HoldStatus"));
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("3", "2", new string[0]));
+        Press(pos, "SAVE / HOLD");
+
+        DataRow sale = Sale();
+        int tid = Common.ConvertToInteger(sale["tid"]);
+        Assert.Equal(50, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal("TABLE", sale["HoldStatus"]);
+        Assert.Equal(table, Common.ConvertToInteger(sale["HoldValue"]));
+        // A held order is not paid: nothing goes to the ledger.
+        Assert.Empty(Ledger(tid));
+        Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
+
+        Click(Ui.Field<Button>(pos, "btnTable"));
+        Assert.Equal(System.Drawing.Color.Red, Ui.Find<Label>(flowTables, l => Common.ConvertToInteger(l.Tag) == table).BackColor);
+        Ui.Answering(() => Click(tablePicture()), f => Ui.Call(f, "button1_Click", null, EventArgs.Empty));
+
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+        Assert.Equal(tid, Ui.Field<int>(pos, "SelectedTID"));
+        Assert.Equal("Table# 3 GROUND", Ui.Field<Button>(pos, "btnTableTransaction").Text);
+        Assert.Equal(1, dtInvoice.Rows.Count);
+        Assert.Equal(3m, Dec(dtInvoice["col_qty", 0].Value));
+        Assert.Equal(2m, Dec(dtInvoice["col_discount", 0].Value));
+        // (18 - 2) x 3 = 48, VAT inside it 48 x 5 / 105 = 2.29; the discount is 2 per unit.
+        Assert.Equal("3.00 45.71 2.29 2.00 48.00", Totals(pos));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Retail_ScannedCodeAndWeighedLabel_BecomeLines_UnknownCodeOffersNewProduct()
+    {
+        var pos = Open<Retail>("RETAIL");
+        TextBox txtScan = Ui.Field<TextBox>(pos, "txtScan");
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+        Action<string> scan = code =>
+        {
+            txtScan.Text = code;
+            Ui.Call(pos, "txtScan_KeyPress", txtScan, new KeyPressEventArgs('\r'));
+        };
+
+        // WOOD TABLE 3X4: 18 at 5% VAT.
+        scan("101");
+        // Vegetable (9900001, sold by weight, 18 a kilo, no VAT): 002 kilos 50 hundredths, and
+        // the label's check digit.
+        scan("9900001002502");
+
+        Assert.Equal(2, dtInvoice.Rows.Count);
+        // The newest line is on top.
+        Assert.Equal(2.5m, Dec(dtInvoice["col_qty", 0].Value));
+        Assert.Equal(45m, Dec(dtInvoice["col_total", 0].Value));
+        Assert.Equal(1m, Dec(dtInvoice["col_qty", 1].Value));
+        Assert.Equal(18m, Dec(dtInvoice["col_total", 1].Value));
+        // 18 + 45 = 63; VAT only on the table: 18 x 5 / 105 = 0.86.
+        Assert.Equal("3.50 62.14 0.86 0.00 63.00", Totals(pos));
+        Assert.Equal("", txtScan.Text);
+
+        string offered = null;
+        Ui.Answering(() => scan("555"), f =>
+        {
+            offered = Ui.Field<TextBox>(f, "txtCode").Text;
+            Ui.Call(f, "button2_Click", null, EventArgs.Empty);
+        });
+        Assert.Equal("555", offered);
+        Assert.Equal(2, dtInvoice.Rows.Count);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Tailor_MeasuredLine_CashCheckoutStoresSaleWithSizesAndLedger()
+    {
+        var pos = Open<TailorMaster>("TAILOR");
+
+        // ARABI 1 at 5% VAT with TARBOOSH MATEEN (20), measured.
+        AddLine(pos, "STICHING", "ARABI", Line("1", "0", new[] { "TARBOOSH MATEEN" }, "LENGTH,58", "SLEEVE,24"));
+        // 21, VAT inside it 21 x 5 / 105 = 1.00.
+        Assert.Equal("1.00 20.00 1.00 0.00 21.00", Totals(pos));
+
+        Assert.Equal("21.00", CashCheckout(pos, "Continue"));
+
+        DataRow sale = Sale();
+        int tid = Common.ConvertToInteger(sale["tid"]);
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(21m, Dec(sale["Total"]));
+        Assert.Equal("LENGTH,58|SLEEVE,24|", SaleLine(tid)["Size"]);
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 21.00", "TAX EXPENSE CR 5 1.00", "INVENTORY CR 7 20.00" }, Ledger(tid));
+        Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_OrderSentToFactory_IsCompletedFromTheDeliveryView()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+
+        // KANDORA 1 at 5% VAT, washed (10), two of them: 22, VAT inside it 1.05.
+        AddLine(pos, "MENS", "KANDORA", Line("2", "0", new[] { "WASHING" }));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        });
+
+        DataRow sale = Sale();
+        int tid = Common.ConvertToInteger(sale["tid"]);
+        // Sent out on the customer's account, to be paid later.
+        Assert.Equal(3, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(customer, Common.ConvertToInteger(sale["AccountID"]));
+        Assert.Equal("In Factory", sale["Status"]);
+        Assert.Equal(new[] { "SALE DR " + customer + " 22.00", "TAX EXPENSE CR 5 1.05", "INVENTORY CR 7 20.95" }, Ledger(tid));
+
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        DataGridView dtDelivery = Ui.Field<DataGridView>(pos, "dtDelivery");
+        Assert.Equal(1, dtDelivery.Rows.Count);
+        Assert.Equal(tid, Common.ConvertToInteger(dtDelivery["col_delivery_tid", 0].Value));
+        int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Button btnSelectedCash = Ui.Field<Button>(pos, "btnSelectedCash");
+        Assert.Equal("Completed (22.00)", btnSelectedCash.Text);
+        Click(btnSelectedCash);
+
+        Assert.Equal("Completed", Sale()["Status"]);
+        // The list shows the orders still in the factory.
+        Assert.Equal(0, dtDelivery.Rows.Count);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Salon_ServiceLine_CashCheckoutStoresSaleAndLedger()
+    {
+        var pos = Open<SalonMaster>("SALON");
+
+        // FACIAL 18 at 5% VAT, two: 36, VAT inside it 36 x 5 / 105 = 1.71.
+        AddLine(pos, "GROOM PACKAGE", "FACIAL", Line("2", "0", new string[0]));
+        Assert.Equal("2.00 34.29 1.71 0.00 36.00", Totals(pos));
+
+        Assert.Equal("36.00", CashCheckout(pos, "Continue"));
+
+        DataRow sale = Sale();
+        int tid = Common.ConvertToInteger(sale["tid"]);
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(36m, Dec(sale["Total"]));
+        Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 36.00", "TAX EXPENSE CR 5 1.71", "INVENTORY CR 7 34.29" }, Ledger(tid));
+        Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
+        pos.Hide();
+    }
+}

@@ -192,6 +192,7 @@ public class PosScreenTests
         Assert.Equal(50, Common.ConvertToInteger(sale["ModeID"]));
         Assert.Equal("TABLE", sale["HoldStatus"]);
         Assert.Equal(table, Common.ConvertToInteger(sale["HoldValue"]));
+        Assert.Equal(48m, Dec(sale["Total"]));
         // A held order is not paid: nothing goes to the ledger.
         Assert.Empty(Ledger(tid));
         Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
@@ -316,8 +317,15 @@ public class PosScreenTests
     {
         var pos = Open<SalonMaster>("SALON");
 
-        // FACIAL 18 at 5% VAT, two: 36, VAT inside it 36 x 5 / 105 = 1.71.
-        AddLine(pos, "GROOM PACKAGE", "FACIAL", Line("2", "0", new string[0]));
+        DBSetup.ExecuteNonQuery("insert into TblStaff (NAME) values ('MAYA')");
+
+        // FACIAL 18 at 5% VAT, two, by MAYA: 36, VAT inside it 36 x 5 / 105 = 1.71.
+        Tile(pos, "GROOM PACKAGE");
+        Ui.Answering(() => Tile(pos, "FACIAL"), f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbStaff").SelectedValue = 1;
+            Line("2", "0", new string[0])(f);
+        });
         Assert.Equal("2.00 34.29 1.71 0.00 36.00", Totals(pos));
 
         Assert.Equal("36.00", CashCheckout(pos, "Continue"));
@@ -327,6 +335,7 @@ public class PosScreenTests
         Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
         Assert.Equal(36m, Dec(sale["Total"]));
         Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(1, Common.ConvertToInteger(SaleLine(tid)["StaffID"]));
         Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 36.00", "TAX EXPENSE CR 5 1.71", "INVENTORY CR 7 34.29" }, Ledger(tid));
         Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
         pos.Hide();

@@ -241,6 +241,7 @@ namespace MeltaNor.POSForms
                     dtInvoice["col_pname", e.RowIndex].Value = _Data.Qty.ToString() + "x" + _Data.TotalUnitPrice.ToString() + ") " + _Data.PName;
                     dtInvoice["col_unit", e.RowIndex].Value = _Data.TotalUnitPrice;
                     dtInvoice["col_vat", e.RowIndex].Value = _Data.Tax;
+                    dtInvoice["col_discount", e.RowIndex].Value = _Data.Discount;
                     dtInvoice["col_Data", e.RowIndex].Value = _Data;
                 }
             }

@@ -629,6 +629,7 @@ namespace MeltaNor.POSForms
                       + dataPackage.PName;
                 dtInvoice["col_unit", (dtInvoice.Rows.Count - 1)].Value = dataPackage.TotalUnitPrice;
                 dtInvoice["col_vat", (dtInvoice.Rows.Count - 1)].Value = dataPackage.Tax;
+                dtInvoice["col_discount", (dtInvoice.Rows.Count - 1)].Value = dataPackage.Discount;
                 dtInvoice["col_kot", (dtInvoice.Rows.Count - 1)].Value = dataPackage.KOT;
                 // The full package is kept with the row, beyond the few values copied into the
                 // visible cells.

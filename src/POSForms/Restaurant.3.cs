@@ -124,6 +124,7 @@ namespace MeltaNor.POSForms {
                     this.dtInvoice.Rows[e.RowIndex].Cells["col_pname"].Value = (object)(data.Qty.ToString() + "x" + data.TotalUnitPrice.ToString() + ") " + data.PName);
                     this.dtInvoice.Rows[e.RowIndex].Cells["col_unit"].Value = (object)data.TotalUnitPrice;
                     this.dtInvoice.Rows[e.RowIndex].Cells["col_vat"].Value = (object)data.Tax;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_discount"].Value = (object)data.Discount;
                     this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value = (object)data;
                 }
                 else

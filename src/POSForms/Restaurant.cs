@@ -601,6 +601,7 @@ namespace MeltaNor.POSForms
                 dtInvoice["col_pname", dtInvoice.Rows.Count - 1].Value = "(" + dataPackage.Qty + "x" + dataPackage.TotalUnitPrice + ")" + dataPackage.PName;
                 dtInvoice["col_unit", dtInvoice.Rows.Count - 1].Value = dataPackage.TotalUnitPrice;
                 dtInvoice["col_vat", dtInvoice.Rows.Count - 1].Value = dataPackage.Tax;
+                dtInvoice["col_discount", dtInvoice.Rows.Count - 1].Value = dataPackage.Discount;
                 dtInvoice["col_kot", dtInvoice.Rows.Count - 1].Value = dataPackage.KOT;
                 // The whole data package is kept on the row along with the values copied out of
                 // it.

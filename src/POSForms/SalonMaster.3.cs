@@ -284,6 +284,7 @@ namespace MeltaNor.POSForms
                     dtInvoice["col_pname", e.RowIndex].Value = info.Qty + "x" + info.TotalUnitPrice + ") " + info.PName;
                     dtInvoice["col_unit", e.RowIndex].Value = info.TotalUnitPrice;
                     dtInvoice["col_vat", e.RowIndex].Value = info.Tax;
+                    dtInvoice["col_discount", e.RowIndex].Value = info.Discount;
                     dtInvoice["col_staff", e.RowIndex].Value = info.StaffID;
                     dtInvoice["col_kot", e.RowIndex].Value = info.IsCompleted;
                     dtInvoice["col_Data", e.RowIndex].Value = info;

@@ -566,6 +566,8 @@ namespace MeltaNor.POSForms
                 dtInvoice["col_pname", dtInvoice.Rows.Count - 1].Value = "(" + dataPackage.Qty.ToString() + "x" + dataPackage.TotalUnitPrice.ToString() + ")"+ dataPackage.PName;
                 dtInvoice["col_unit", dtInvoice.Rows.Count - 1].Value = dataPackage.TotalUnitPrice;
                 dtInvoice["col_vat", dtInvoice.Rows.Count - 1].Value = dataPackage.Tax;
+                dtInvoice["col_discount", dtInvoice.Rows.Count - 1].Value = dataPackage.Discount;
+                dtInvoice["col_staff", dtInvoice.Rows.Count - 1].Value = dataPackage.StaffID;
                 dtInvoice["col_kot", dtInvoice.Rows.Count - 1].Value = dataPackage.KOT;
                 // The whole package is kept in the row so the line can be read back later with
                 // every detail the dialog returned.

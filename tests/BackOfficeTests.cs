@@ -101,6 +101,23 @@ public class BackOfficeTests
     }
 
     [Fact]
+    public void AddOnSavedFromMyMenuIsListedAndTheMenuStaysUsable()
+    {
+        TestDb.Fresh("FNB");
+        DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,Price,Vat,Category) values ('101','CHICKEN RICE',10,5,1)");
+        Form menu = Open(new MyMenuList());
+        Ui.Answering(() => Click(menu), f =>
+        {
+            Ui.Field<TextBox>(f, "txtAName").Text = "EXTRA MINT";
+            Ui.Field<TextBox>(f, "txtAPrice").Text = "3";
+            Click(f, "button2_Click");
+        });
+        Assert.Equal("3", Common.GetValuefromTable("select Amount from TblAdons where Name = 'EXTRA MINT'", "Amount"));
+        Assert.True(menu.Enabled);
+        menu.Close();
+    }
+
+    [Fact]
     public void ReceiptFromRVPVLowersCustomerBalance()
     {
         TestDb.Fresh();
@@ -217,7 +234,7 @@ public class BackOfficeTests
     {
         TestDb.Fresh();
         Form f = Open(new Users());
-        Ui.Field<TextBox>(f, "txtName").Text = "SARA";
+        Ui.Field<TextBox>(f, "txtName").Text = "sara";
         Ui.Field<TextBox>(f, "txtPass").Text = "s3cret";
         Ui.Field<ComboBox>(f, "cmbRole").SelectedIndex = 1;
         Ui.Field<ComboBox>(f, "cmbCash").SelectedValue = 2;

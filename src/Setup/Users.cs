@@ -126,7 +126,7 @@ namespace MeltaNor.Setup
             DBSetup.ControlConnection();
             using (SQLiteCommand command = new SQLiteCommand(sql, DBSetup.m_dbConnection))
             {
-                command.Parameters.AddWithValue("@name", txtName.Text.Trim());
+                command.Parameters.AddWithValue("@name", txtName.Text.Trim().ToUpper());
                 command.Parameters.AddWithValue("@pass", txtPass.Text);
                 command.Parameters.AddWithValue("@role", cmbRole.SelectedIndex == 1 ? 1 : 0);
                 command.Parameters.AddWithValue("@bank", Common.Common.ConvertToInteger(cmbBank.SelectedValue));

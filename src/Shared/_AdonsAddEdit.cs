@@ -154,9 +154,9 @@ namespace MeltaNor.Shared
                 AID = Common.Common.GetMaxIDfromTable("TblAdons", "id");
             }
             ProcessedAdonsID = AID;
-            // Hide rather than Close keeps the form object alive, so the caller can still read
-            // ProcessedAdonsID afterwards.
-            this.Hide();
+            // Closing a dialog shown with ShowDialog does not dispose it, so the caller can still
+            // read ProcessedAdonsID afterwards.
+            this.Close();
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -168,13 +168,13 @@ namespace MeltaNor.Shared
                 // stays open.
                 if (AID == 0) return;
                 DBSetup.ExecuteNonQuery("delete from TblAdons where id =  " + AID.ToString());
-                this.Hide();
+                this.Close();
             }
         }
 
         private void button3_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            this.Close();
         }
 
         protected override void Dispose(bool disposing)

@@ -10,20 +10,22 @@ namespace MeltaNor.Shared
     /// <summary>
     /// An expense voucher: a TblTransactions row of TType EXPENSE, numbered from the PV series,
     /// and its ledger pair in TblFlatFileGL, the expense account (SelectedID, an account of the
-    /// given AType) debited and the user's cash or bank account credited.
+    /// given AType) debited and the user's cash or bank account credited. _PettyCash is this
+    /// voucher with its own TType, paid from cash now (cmbMode and dtDate hidden).
     /// </summary>
     public class _Expense : Form
     {
         public int SelectedID = 0;
+        protected string TType = "EXPENSE";
         private string AType = "";
-        private Label label1;
+        protected Label label1;
         private ComboBox cmbAccount;
-        private Label label3;
-        private ComboBox cmbMode;
+        protected Label label3;
+        protected ComboBox cmbMode;
         private Label label4;
         private TextBox txtAmount;
-        private Label label5;
-        private DateTimePicker dtDate;
+        protected Label label5;
+        protected DateTimePicker dtDate;
         private Label label6;
         private TextBox txtNarration;
         private Button button1;
@@ -46,6 +48,11 @@ namespace MeltaNor.Shared
             cmbMode.SelectedIndex = 0;
         }
 
+        protected virtual string AfterSave()
+        {
+            return "";
+        }
+
         private void button1_Click(object sender, EventArgs e)
         {
             SelectedID = Common.Common.ConvertToInteger(cmbAccount.SelectedValue);
@@ -63,14 +70,14 @@ namespace MeltaNor.Shared
 
             Transaction voucher = new Transaction();
             voucher.TASK = (int)(enum_TASKS.INSERT);
-            voucher.TranType = "EXPENSE";
+            voucher.TranType = TType;
             voucher.Tcode = Common.Common.GetInvoiceNewNumber("PV");
             voucher.AccountID = SelectedID;
             voucher.ModeID = cmbMode.SelectedIndex == 0 ? 1 : 2;
             voucher.ModeAccountID = cmbMode.SelectedIndex == 0 ? Common.Common.LoggedInUserCashAccount : Common.Common.LoggedInUserBankAccount;
             voucher.TotalAmount = amount;
             voucher.Tcomments = txtNarration.Text;
-            voucher.CDate = Common.Common.ConvertToSQLDateString(dtDate.Value);
+            voucher.CDate = Common.Common.ConvertToSQLDateString(dtDate.Visible ? dtDate.Value : DateTime.Now);
             voucher.Location = Common.Common.LoggedInUserLocation;
             voucher.ShiftID = Common.Common.LoggedInUserShiftID;
             int tid = Transaction.InsertUpdateDeleteTransaction(voucher);
@@ -84,7 +91,7 @@ namespace MeltaNor.Shared
             {
                 Tid = tid,
                 Amount = amount,
-                Narration = "EXPENSE " + txtNarration.Text,
+                Narration = TType + " " + txtNarration.Text,
                 Sign = "DR",
                 AccountID = SelectedID,
                 StampDate = voucher.CDate,
@@ -94,14 +101,14 @@ namespace MeltaNor.Shared
             {
                 Tid = tid,
                 Amount = amount,
-                Narration = "EXPENSE " + txtNarration.Text,
+                Narration = TType + " " + txtNarration.Text,
                 Sign = "CR",
                 AccountID = voucher.ModeAccountID,
                 StampDate = voucher.CDate,
                 TType = voucher.TranType
             });
 
-            MessageBox.Show("Expense Saved, Voucher " + voucher.Tcode, "Saved", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(Text + " Saved, Voucher " + voucher.Tcode + AfterSave(), "Saved", MessageBoxButtons.OK, MessageBoxIcon.Information);
             DialogResult = DialogResult.OK;
             Close();
         }

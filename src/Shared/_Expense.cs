@@ -8,10 +8,10 @@ using MeltaNor.Common;
 namespace MeltaNor.Shared
 {
     /// <summary>
-    /// An expense voucher: a TblTransactions row of TType EXPENSE, numbered from the PV series,
-    /// and its ledger pair in TblFlatFileGL, the expense account (SelectedID, an account of the
-    /// given AType) debited and the user's cash or bank account credited. _PettyCash is this
-    /// voucher with its own TType, paid from cash now (cmbMode and dtDate hidden).
+    /// An expense voucher of TType EXPENSE, posted with Accountant.AddRVorPV: the expense account
+    /// (SelectedID, an account of the given AType) debited and the user's cash or bank account
+    /// credited. _PettyCash is this voucher with its own TType, paid from cash now (cmbMode and
+    /// dtDate hidden).
     /// </summary>
     public class _Expense : Form
     {
@@ -68,47 +68,15 @@ namespace MeltaNor.Shared
                 return;
             }
 
-            Transaction voucher = new Transaction();
-            voucher.TASK = (int)(enum_TASKS.INSERT);
-            voucher.TranType = TType;
-            voucher.Tcode = Common.Common.GetInvoiceNewNumber("PV");
-            voucher.AccountID = SelectedID;
-            voucher.ModeID = cmbMode.SelectedIndex == 0 ? 1 : 2;
-            voucher.ModeAccountID = cmbMode.SelectedIndex == 0 ? Common.Common.LoggedInUserCashAccount : Common.Common.LoggedInUserBankAccount;
-            voucher.TotalAmount = amount;
-            voucher.Tcomments = txtNarration.Text;
-            voucher.CDate = Common.Common.ConvertToSQLDateString(dtDate.Visible ? dtDate.Value : DateTime.Now);
-            voucher.Location = Common.Common.LoggedInUserLocation;
-            voucher.ShiftID = Common.Common.LoggedInUserShiftID;
-            int tid = Transaction.InsertUpdateDeleteTransaction(voucher);
+            int mode = cmbMode.SelectedIndex == 0 ? 1 : 2;
+            int modeAccount = mode == 1 ? Common.Common.LoggedInUserCashAccount : Common.Common.LoggedInUserBankAccount;
+            int tid = Accountant.AddRVorPV(SelectedID, modeAccount, amount, TType, Common.Common.ConvertToSQLDateString(dtDate.Visible ? dtDate.Value : DateTime.Now), " " + txtNarration.Text, 0, mode);
             if (tid == -100)
             {
-                MessageBox.Show("Internal System Error Please Contact Support Team", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
-            Accountant.InsertUpdateDeleteAccountant(new Accountant
-            {
-                Tid = tid,
-                Amount = amount,
-                Narration = TType + " " + txtNarration.Text,
-                Sign = "DR",
-                AccountID = SelectedID,
-                StampDate = voucher.CDate,
-                TType = voucher.TranType
-            });
-            Accountant.InsertUpdateDeleteAccountant(new Accountant
-            {
-                Tid = tid,
-                Amount = amount,
-                Narration = TType + " " + txtNarration.Text,
-                Sign = "CR",
-                AccountID = voucher.ModeAccountID,
-                StampDate = voucher.CDate,
-                TType = voucher.TranType
-            });
-
-            MessageBox.Show(Text + " Saved, Voucher " + voucher.Tcode + AfterSave(), "Saved", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(Text + " Saved" + AfterSave(), "Saved", MessageBoxButtons.OK, MessageBoxIcon.Information);
             DialogResult = DialogResult.OK;
             Close();
         }

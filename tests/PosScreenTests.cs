@@ -174,6 +174,20 @@ public class PosScreenTests
     }
 
     [Fact]
+    public void Restaurant_CustomerPickerClosedWithoutChoice_SaleIsBilledToTheCashAccount()
+    {
+        var pos = Open<Restaurant>("FNB");
+        Button btnCustomer = Ui.Field<Button>(pos, "btnCustomer");
+        Ui.Answering(() => Click(btnCustomer), f => f.Close());
+        Assert.Equal("CUSTOMER", btnCustomer.Text);
+
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        CashCheckout(pos, "CONTINUE");
+        Assert.Equal(Common.LoggedInUserCashAccount, Common.ConvertToInteger(Sale()["AccountID"]));
+        pos.Hide();
+    }
+
+    [Fact]
     public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount()
     {
         var pos = Open<Restaurant>("FNB");

@@ -380,7 +380,7 @@ namespace MeltaNor.POSForms
             Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 1);
             _Form.ShowDialog();
             List<Common.AccountsQuick> _Customer_lst = AccountsQuick.GetAccount(_Form.SelectedID);
-            if (_Customer_lst.Count > 0)
+            if (_Form.SelectedID > 0 && _Customer_lst.Count > 0)
             {
                 btnCustomer.Text = _Customer_lst[0].AccountName;
                 SelectedCUSTOMERID = Common.Common.ConvertToInteger(_Customer_lst[0].AccountID);

@@ -101,7 +101,7 @@ namespace MeltaNor.POSForms
             System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(o.SelectedID);
             // When no account comes back, the list stays as ResetDelivery left it and the balance
             // button is not touched.
-            if (tLst.Count > 0)
+            if (o.SelectedID > 0 && tLst.Count > 0)
             {
                 button7.Visible = true;
                 button7.Text = "Balance: " + MeltaNor.Common.Common.ConvertToCurrencyFormat(MeltaNor.Common.Accountant.GetAccountBalance(MeltaNor.Common.Common.ConvertToInteger(tLst[0].AccountID)));
@@ -140,7 +140,7 @@ namespace MeltaNor.POSForms
             MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("DRIVER", 1);
             o.ShowDialog();
             System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(o.SelectedID);
-            if (tLst.Count > 0)
+            if (o.SelectedID > 0 && tLst.Count > 0)
             {
                 GetDeliveryList(" and (TT.DeliveryAccountID = " + MeltaNor.Common.Common.ConvertToInteger(tLst[0].AccountID) + ")");
 

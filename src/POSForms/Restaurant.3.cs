@@ -229,7 +229,7 @@ namespace MeltaNor.POSForms {
             Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(accountSelection.SelectedID);
-            if (accountsQuickList.Count <= 0)
+            if (accountSelection.SelectedID <= 0 || accountsQuickList.Count <= 0)
                 return;
             this.btnCustomer.Text = accountsQuickList[0].AccountName;
             this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
@@ -513,7 +513,7 @@ namespace MeltaNor.POSForms {
                 AccountName = accountsQuickList[0].AccountName;
             }
             accountsQuickList = AccountsQuick.GetAccount(this.SelectedDRIVERID);
-            if (accountsQuickList.Count > 0) {
+            if (this.SelectedDRIVERID > 0 && accountsQuickList.Count > 0) {
                 DriverName = accountsQuickList[0].AccountName;
             }
             this.btnTableTransaction.Text = "CUSTOMER# " + AccountName + " " + DriverName;

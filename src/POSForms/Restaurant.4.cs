@@ -82,7 +82,7 @@ namespace MeltaNor.POSForms
             Shared.AccountSelection frmselectAccount = new Shared.AccountSelection("CUSTOMER", 1);
             frmselectAccount.ShowDialog();
             List<AccountsQuick> lstAccount = AccountsQuick.GetAccount(frmselectAccount.SelectedID);
-            if (lstAccount.Count > 0)
+            if (frmselectAccount.SelectedID > 0 && lstAccount.Count > 0)
             {
                 // The clause is appended to the list query after a leading " and ", so it must
                 // start that way and use the TT alias. If the dialog yields no account, the list
@@ -117,7 +117,7 @@ namespace MeltaNor.POSForms
             Shared.AccountSelection frmselectAccount = new Shared.AccountSelection("DRIVER", 1);
             frmselectAccount.ShowDialog();
             List<AccountsQuick> lstAccount = AccountsQuick.GetAccount(frmselectAccount.SelectedID);
-            if (lstAccount.Count > 0)
+            if (frmselectAccount.SelectedID > 0 && lstAccount.Count > 0)
             {
                 GetDeliveryList(" and (TT.DeliveryAccountID = " + Common.Common.ConvertToInteger(lstAccount[0].AccountID).ToString() + ")");
             }

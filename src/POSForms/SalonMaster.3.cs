@@ -440,7 +440,7 @@ namespace MeltaNor.POSForms
 
             // If no account comes back, the current customer is kept.
             List<AccountsQuick> quick = AccountsQuick.GetAccount(accountSelection.SelectedID);
-            if (quick.Count > 0)
+            if (accountSelection.SelectedID > 0 && quick.Count > 0)
             {
                 btnCustomer.Text = quick[0].AccountName;
                 SelectedCUSTOMERID = Common.Common.ConvertToInteger(quick[0].AccountID);
@@ -799,6 +799,7 @@ namespace MeltaNor.POSForms
             ChangeTransactionMode(1);
             Delivery _delivery = new Delivery(0);
             _delivery.ShowDialog();
+            if (_delivery.SelectedCustomerID <= 0) return;
 
             bool anySelected = false;
             string Location = "", NAME = "";

@@ -73,7 +73,7 @@ namespace MeltaNor.POSForms
             List<AccountsQuick> accounts = AccountsQuick.GetAccount(accountSelection.SelectedID);
             // If no account comes back from the selection dialog, the list stays as ResetDelivery
             // left it.
-            if (accounts.Count > 0)
+            if (accountSelection.SelectedID > 0 && accounts.Count > 0)
             {
                 button7.Visible = true;
                 button7.Text = "Balance: " + Common.Common.ConvertToCurrencyFormat(Accountant.GetAccountBalance(Common.Common.ConvertToInteger(accounts[0].AccountID)));
@@ -112,7 +112,7 @@ namespace MeltaNor.POSForms
             AccountSelection accountSelection = new AccountSelection("DRIVER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accounts = AccountsQuick.GetAccount(accountSelection.SelectedID);
-            if (accounts.Count > 0)
+            if (accountSelection.SelectedID > 0 && accounts.Count > 0)
             { 
                 GetDeliveryList(" and (TT.DeliveryAccountID = " + Common.Common.ConvertToInteger(accounts[0].AccountID).ToString() + ")");
 

@@ -178,8 +178,11 @@ public class PosScreenTests
     {
         var pos = Open<Restaurant>("FNB");
         Button btnCustomer = Ui.Field<Button>(pos, "btnCustomer");
-        Ui.Answering(() => Click(btnCustomer), f => f.Close());
+        Form picker = null;
+        Ui.Answering(() => Click(btnCustomer), f => { picker = f; f.Close(); });
         Assert.Equal("CUSTOMER", btnCustomer.Text);
+        // The caller disposes the dialog it read, so no finalizer lays out its owner later.
+        Assert.True(picker.IsDisposed);
 
         AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
         CashCheckout(pos, "CONTINUE");

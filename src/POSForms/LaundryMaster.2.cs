@@ -31,7 +31,7 @@ namespace MeltaNor.POSForms
             {
                 ModeID = 3;
                 MainTran.ModeID = 3;
-                Delivery OBJDelivery = new Delivery(Tid);
+                using Delivery OBJDelivery = new Delivery(Tid);
 
                 OBJDelivery.ShowDialog();
 
@@ -695,7 +695,7 @@ namespace MeltaNor.POSForms
 
             if (TIDFOUND > 0)
             {
-                TableOptions OBJ = new TableOptions(TIDFOUND);
+                using TableOptions OBJ = new TableOptions(TIDFOUND);
                 OBJ.ShowDialog();
 
                 // TableOptions Action 1 reopens the held order. Action 2 loads it first, because

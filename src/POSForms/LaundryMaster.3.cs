@@ -146,7 +146,7 @@ namespace MeltaNor.POSForms
 
         private void button4_Click(object sender, EventArgs e)
         {
-            Shared.ProductList _List = new Shared.ProductList();
+            using Shared.ProductList _List = new Shared.ProductList();
             _List.ShowDialog();
         }
 
@@ -157,13 +157,13 @@ namespace MeltaNor.POSForms
 
         private void button76_Click(object sender, EventArgs e)
         {
-            Shared.ProductSelection _List = new Shared.ProductSelection(0);
+            using Shared.ProductSelection _List = new Shared.ProductSelection(0);
             _List.ShowDialog();
         }
 
         private void button9_Click(object sender, EventArgs e)
         {
-            Shared.MyMenuList _List = new Shared.MyMenuList();
+            using Shared.MyMenuList _List = new Shared.MyMenuList();
             _List.ShowDialog();
         }
 
@@ -186,7 +186,7 @@ namespace MeltaNor.POSForms
 
         private void button10_Click(object sender, EventArgs e)
         {
-            Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
             _Form.ShowDialog();
             LoadTransaction(_Form.SelectedTID);
         }
@@ -226,7 +226,7 @@ namespace MeltaNor.POSForms
                 Shared.RSProductEdit.DataPackage _Data = (Shared.RSProductEdit.DataPackage)dtInvoice["col_Data", e.RowIndex].Value;
                 _Data.LoadDefaultInfo = 0;
 
-                Shared.RSProductEdit _Form = new Shared.RSProductEdit(_Data);
+                using Shared.RSProductEdit _Form = new Shared.RSProductEdit(_Data);
                 _Form.ShowDialog();
 
                 if (_Form.IsDeletes == 0)
@@ -267,7 +267,7 @@ namespace MeltaNor.POSForms
 
         private void button11_Click(object sender, EventArgs e)
         {
-            Shared.ProductList _List = new Shared.ProductList();
+            using Shared.ProductList _List = new Shared.ProductList();
             _List.ShowDialog();
         }
 
@@ -297,19 +297,19 @@ namespace MeltaNor.POSForms
 
         private void button14_Click(object sender, EventArgs e)
         {
-            Reports.ClosingReportRestaurant _Form = new Reports.ClosingReportRestaurant();
+            using Reports.ClosingReportRestaurant _Form = new Reports.ClosingReportRestaurant();
             _Form.ShowDialog();
         }
 
         private void button15_Click(object sender, EventArgs e)
         {
-            Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 0);
+            using Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 0);
             _Form.ShowDialog();
         }
 
         private void pictureBox1_Click(object sender, EventArgs e)
         {
-            Shared.ProductList _List = new Shared.ProductList();
+            using Shared.ProductList _List = new Shared.ProductList();
             _List.ShowDialog();
         }
 
@@ -352,7 +352,7 @@ namespace MeltaNor.POSForms
 
                         if (IsFound == 0)
                         {
-                            Shared._ProductAddEdit _PForm = new Shared._ProductAddEdit(0, 0, txtScan.Text);
+                            using Shared._ProductAddEdit _PForm = new Shared._ProductAddEdit(0, 0, txtScan.Text);
                             _PForm.ShowDialog();
                         }
                     }
@@ -370,14 +370,14 @@ namespace MeltaNor.POSForms
 
         private void btnHoldList_Click(object sender, EventArgs e)
         {
-            Shared._Transactions _Form = new Shared._Transactions("SALE", 50);
+            using Shared._Transactions _Form = new Shared._Transactions("SALE", 50);
             _Form.ShowDialog();
             LoadTransaction(_Form.SelectedTID);
         }
 
         private void button1_Click(object sender, EventArgs e)
         {
-            Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 1);
+            using Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 1);
             _Form.ShowDialog();
             List<Common.AccountsQuick> _Customer_lst = AccountsQuick.GetAccount(_Form.SelectedID);
             if (_Form.SelectedID > 0 && _Customer_lst.Count > 0)
@@ -390,26 +390,26 @@ namespace MeltaNor.POSForms
 
         private void button15_Clck(object sender, EventArgs e)
         {
-            Shared._Expense _Form = new Shared._Expense("EXPENSE");
+            using Shared._Expense _Form = new Shared._Expense("EXPENSE");
             _Form.SelectedID = 6;
             _Form.ShowDialog();
         }
 
         private void printerSettingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Setup.Settings _List = new Setup.Settings();
+            using Setup.Settings _List = new Setup.Settings();
             _List.ShowDialog();
         }
 
         private void usersManagementToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Setup.Users _List = new Setup.Users();
+            using Setup.Users _List = new Setup.Users();
             _List.ShowDialog();
         }
 
         private void pRODUCTSToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared.ProductList _List = new Shared.ProductList();
+            using Shared.ProductList _List = new Shared.ProductList();
             _List.ShowDialog();
         }
 
@@ -420,26 +420,26 @@ namespace MeltaNor.POSForms
 
         private void aCCOUNTToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 0);
+            using Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 0);
             _Form.ShowDialog();
         }
 
         private void ePNSEToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared._RVPV _Form = new Shared._RVPV("EXPENSE");
+            using Shared._RVPV _Form = new Shared._RVPV("EXPENSE");
             _Form.SelectedID = 6;
             _Form.ShowDialog();
         }
 
         private void cLSONGToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Reports.ClosingReport _Form = new Reports.ClosingReport();
+            using Reports.ClosingReport _Form = new Reports.ClosingReport();
             _Form.ShowDialog();
         }
 
         private void sAVEToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            Shared.CheckoutCash _List = new Shared.CheckoutCash();
+            using Shared.CheckoutCash _List = new Shared.CheckoutCash();
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             _List.ShowDialog();
             SaveTransaction(1, 0, 0, SelectedTID);
@@ -447,7 +447,7 @@ namespace MeltaNor.POSForms
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared.CheckoutCash _List = new Shared.CheckoutCash();
+            using Shared.CheckoutCash _List = new Shared.CheckoutCash();
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             _List.ShowDialog();
             SaveTransaction(2, 0, 0, SelectedTID);
@@ -455,14 +455,14 @@ namespace MeltaNor.POSForms
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared._Transactions _Form = new Shared._Transactions("SALE", 50);
+            using Shared._Transactions _Form = new Shared._Transactions("SALE", 50);
             _Form.ShowDialog();
             LoadTransaction(_Form.SelectedTID);
         }
 
         private void iNVOICESToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
             _Form.ShowDialog();
             LoadTransaction(_Form.SelectedTID);
         }
@@ -490,13 +490,13 @@ namespace MeltaNor.POSForms
 
         private void myStaffToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            HR.Staff _List = new HR.Staff();
+            using HR.Staff _List = new HR.Staff();
             _List.ShowDialog();
         }
 
         private void staffDocumentsExpiryToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            HR.StaffDocuments _List = new HR.StaffDocuments();
+            using HR.StaffDocuments _List = new HR.StaffDocuments();
             _List.ShowDialog();
         }
 
@@ -658,26 +658,26 @@ namespace MeltaNor.POSForms
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared.ProductList _List = new Shared.ProductList();
+            using Shared.ProductList _List = new Shared.ProductList();
             _List.ShowDialog();
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
             _Form.ShowDialog();
             LoadTransaction(_Form.SelectedTID);
         }
 
         private void accountsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 0);
+            using Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 0);
             _Form.ShowDialog();
         }
 
         private void userMasterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Setup.Users _List = new Setup.Users();
+            using Setup.Users _List = new Setup.Users();
             _List.ShowDialog();
         }
 

@@ -96,7 +96,7 @@ namespace MeltaNor.POSForms
         private void button5_Click(object sender, EventArgs e)
         {
             ResetDelivery();
-            MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("CUSTOMER", 1);
+            using MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("CUSTOMER", 1);
             o.ShowDialog();
             System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(o.SelectedID);
             // When no account comes back, the list stays as ResetDelivery left it and the balance
@@ -137,7 +137,7 @@ namespace MeltaNor.POSForms
         private void button6_Click(object sender, EventArgs e)
         {
             ResetDelivery();
-            MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("DRIVER", 1);
+            using MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("DRIVER", 1);
             o.ShowDialog();
             System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(o.SelectedID);
             if (o.SelectedID > 0 && tLst.Count > 0)
@@ -220,7 +220,7 @@ namespace MeltaNor.POSForms
 
         private void button7_Click(object sender, EventArgs e)
         {
-            MeltaNor.Shared._RVPV o = new MeltaNor.Shared._RVPV("CUSTOMER");
+            using MeltaNor.Shared._RVPV o = new MeltaNor.Shared._RVPV("CUSTOMER");
             o.SelectedID = MeltaNor.Common.Common.ConvertToInteger(button7.Tag);
             o.ShowDialog();
             // The balance is read again after the dialog closes, so the label shows the value as
@@ -233,7 +233,7 @@ namespace MeltaNor.POSForms
 
         private void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SupportPage o = new SupportPage();
+            using SupportPage o = new SupportPage();
             o.ShowDialog();
         }
 

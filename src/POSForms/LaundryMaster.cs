@@ -603,7 +603,7 @@ namespace MeltaNor.POSForms
             DP.PID = productID;
             DP.LoadDefaultInfo = 1;
             DP.KOT = 0;
-            Shared.RSProductEdit frm = new Shared.RSProductEdit(DP);
+            using Shared.RSProductEdit frm = new Shared.RSProductEdit(DP);
             frm.ShowDialog();
             // Only a package returned with a positive PID is added. This is the only check made
             // here on how the dialog ended.
@@ -760,7 +760,7 @@ namespace MeltaNor.POSForms
             int ModeID = int.Parse(tID.Tag.ToString());
             if (ModeID == 1)
             {
-                Shared.CheckoutCash frm = new Shared.CheckoutCash();
+                using Shared.CheckoutCash frm = new Shared.CheckoutCash();
                 // The total is parsed back from the formatted text box. This relies on
                 // GridCalculation having run, and on ConvertToDecimal reading the currency format
                 // that ConvertToCurrencyFormat wrote.
@@ -770,14 +770,14 @@ namespace MeltaNor.POSForms
             }
             else if (ModeID == 2)
             {
-                Shared.CheckoutBank frm = new Shared.CheckoutBank();
+                using Shared.CheckoutBank frm = new Shared.CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
                 SaveTransaction(ModeID, 0, 0, SelectedTID);
             }
             else if (ModeID == 3)
             {
-                Shared.CheckoutCredit frm = new Shared.CheckoutCredit();
+                using Shared.CheckoutCredit frm = new Shared.CheckoutCredit();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
                 // Credit saves only when an account was picked, and passes that account as the

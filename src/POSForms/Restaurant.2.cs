@@ -95,7 +95,7 @@ namespace MeltaNor.POSForms
                         //POSDelivery
                         if (Tid > 0)
                         {
-                            MeltaNor.RestaurantPOS.Delivery frmdel = new MeltaNor.RestaurantPOS.Delivery(Tid);
+                            using MeltaNor.RestaurantPOS.Delivery frmdel = new MeltaNor.RestaurantPOS.Delivery(Tid);
                             frmdel.ShowDialog();
                             if (frmdel.SelectedCustomer > 0)
                             {
@@ -105,7 +105,7 @@ namespace MeltaNor.POSForms
                         }
                         else
                         {
-                            MeltaNor.RestaurantPOS.Delivery frmdel = new MeltaNor.RestaurantPOS.Delivery(SelectedCUSTOMERID, SelectedDRIVERID);
+                            using MeltaNor.RestaurantPOS.Delivery frmdel = new MeltaNor.RestaurantPOS.Delivery(SelectedCUSTOMERID, SelectedDRIVERID);
                             frmdel.ShowDialog();
                             if (frmdel.SelectedCustomer > 0)
                             {
@@ -117,7 +117,7 @@ namespace MeltaNor.POSForms
                     else
                     {
                         //STANDARD ORDERS
-                        CheckoutComments frm = new CheckoutComments(this.SelectedComments);
+                        using CheckoutComments frm = new CheckoutComments(this.SelectedComments);
                         frm.ShowDialog();
                         transactions.Tcomments = frm.Comments;
                     }
@@ -771,7 +771,7 @@ namespace MeltaNor.POSForms
             // order held on it.
             if (tid > 0)
             {
-                TableOptions frm = new TableOptions(tid);
+                using TableOptions frm = new TableOptions(tid);
                 frm.ShowDialog();
                 if (frm.Action == 1)
                 {

@@ -67,18 +67,18 @@ namespace MeltaNor.POSForms {
         }
 
         private void button4_Click(object sender, EventArgs e) {
-            new Shared.ProductList().ShowDialog();
+            using (Shared.ProductList productList = new Shared.ProductList()) productList.ShowDialog();
         }
 
         private void txtScan_TextChanged(object sender, EventArgs e) {
         }
 
         private void button76_Click(object sender, EventArgs e) {
-            new Shared.ProductSelection(0).ShowDialog();
+            using (Shared.ProductSelection productSelection = new Shared.ProductSelection(0)) productSelection.ShowDialog();
         }
 
         private void button9_Click(object sender, EventArgs e) {
-            new Shared.MyMenuList().ShowDialog();
+            using (Shared.MyMenuList myMenuList = new Shared.MyMenuList()) myMenuList.ShowDialog();
         }
 
         private void button62_Click(object sender, EventArgs e) {
@@ -92,7 +92,7 @@ namespace MeltaNor.POSForms {
         }
 
         private void button10_Click(object sender, EventArgs e) {
-            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);
         }
@@ -117,7 +117,7 @@ namespace MeltaNor.POSForms {
             if (e.ColumnIndex == this.col_discount.Index || e.ColumnIndex == this.col_pname.Index || (e.ColumnIndex == this.col_total.Index || e.ColumnIndex == this.col_unit.Index) || (e.ColumnIndex == this.col_vat.Index || e.ColumnIndex == this.col_discount.Index)) {
                 Shared.RSProductEdit.DataPackage data = (Shared.RSProductEdit.DataPackage)this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value;
                 data.LoadDefaultInfo = 0;
-                Shared.RSProductEdit PForm = new Shared.RSProductEdit(data);
+                using Shared.RSProductEdit PForm = new Shared.RSProductEdit(data);
                 PForm.ShowDialog();
                 if (PForm.IsDeletes == 0) {
                     this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)data.Qty;
@@ -145,7 +145,7 @@ namespace MeltaNor.POSForms {
         }
 
         private void button11_Click(object sender, EventArgs e) {
-            new Shared.ProductList().ShowDialog();
+            using (Shared.ProductList productList = new Shared.ProductList()) productList.ShowDialog();
         }
 
         private void button13_Click(object sender, EventArgs e) {
@@ -165,15 +165,15 @@ namespace MeltaNor.POSForms {
         }
 
         private void button14_Click(object sender, EventArgs e) {
-            new Reports.ClosingReportRestaurant().ShowDialog();
+            using (Reports.ClosingReportRestaurant closingReportRestaurant = new Reports.ClosingReportRestaurant()) closingReportRestaurant.ShowDialog();
         }
 
         private void button15_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 0)) accountSelection.ShowDialog();
         }
 
         private void pictureBox1_Click(object sender, EventArgs e) {
-            new Shared.ProductList().ShowDialog();
+            using (Shared.ProductList productList = new Shared.ProductList()) productList.ShowDialog();
         }
 
         private void txtScan_KeyPress(object sender, KeyPressEventArgs e) {
@@ -200,7 +200,7 @@ namespace MeltaNor.POSForms {
                             }
                         }
                         if (this.IsFound == 0) {
-                            Shared._ProductAddEdit productAddEdit = new Shared._ProductAddEdit(0, 0, this.txtScan.Text);
+                            using Shared._ProductAddEdit productAddEdit = new Shared._ProductAddEdit(0, 0, this.txtScan.Text);
                             productAddEdit.ShowDialog();
                         }
                     }
@@ -220,13 +220,13 @@ namespace MeltaNor.POSForms {
         }
 
         private void btnHoldList_Click(object sender, EventArgs e) {
-            Shared._Transactions transactions = new Shared._Transactions("SALE", 50);
+            using Shared._Transactions transactions = new Shared._Transactions("SALE", 50);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);
         }
 
         private void button1_Click(object sender, EventArgs e) {
-            Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 1);
+            using Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(accountSelection.SelectedID);
             if (accountSelection.SelectedID <= 0 || accountsQuickList.Count <= 0)
@@ -236,21 +236,22 @@ namespace MeltaNor.POSForms {
         }
 
         private void button15_Clck(object sender, EventArgs e) {
-            new Shared._Expense("EXPENSE") {
+            using Shared._Expense expense = new Shared._Expense("EXPENSE") {
                 SelectedID = 6
-            }.ShowDialog();
+            };
+            expense.ShowDialog();
         }
 
         private void printerSettingsToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Setup.Settings().ShowDialog();
+            using (Setup.Settings settings = new Setup.Settings()) settings.ShowDialog();
         }
 
         private void usersManagementToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Setup.Users().ShowDialog();
+            using (Setup.Users users = new Setup.Users()) users.ShowDialog();
         }
 
         private void pRODUCTSToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.ProductList().ShowDialog();
+            using (Shared.ProductList productList = new Shared.ProductList()) productList.ShowDialog();
         }
 
         private void sCANToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -258,41 +259,42 @@ namespace MeltaNor.POSForms {
         }
 
         private void aCCOUNTToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 0)) accountSelection.ShowDialog();
         }
 
         private void ePNSEToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared._RVPV("EXPENSE") {
+            using Shared._RVPV rvpv = new Shared._RVPV("EXPENSE") {
                 SelectedID = 6
-            }.ShowDialog();
+            };
+            rvpv.ShowDialog();
         }
 
         private void cLSONGToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Reports.ClosingReport().ShowDialog();
+            using (Reports.ClosingReport closingReport = new Reports.ClosingReport()) closingReport.ShowDialog();
         }
 
         private void sAVEToolStripMenuItem1_Click(object sender, EventArgs e) {
-            Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
+            using Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
             checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
             checkoutCash.ShowDialog();
             this.SaveTransaction(1, 0, 0, this.SelectedTID);
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e) {
-            Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
+            using Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
             checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
             checkoutCash.ShowDialog();
             this.SaveTransaction(2, 0, 0, this.SelectedTID);
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e) {
-            Shared._Transactions transactions = new Shared._Transactions("SALE", 50);
+            using Shared._Transactions transactions = new Shared._Transactions("SALE", 50);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);
         }
 
         private void iNVOICESToolStripMenuItem_Click(object sender, EventArgs e) {
-            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);
         }
@@ -314,11 +316,11 @@ namespace MeltaNor.POSForms {
         }
 
         private void myStaffToolStripMenuItem_Click(object sender, EventArgs e) {
-            new HR.Staff().ShowDialog();
+            using (HR.Staff staff = new HR.Staff()) staff.ShowDialog();
         }
 
         private void staffDocumentsExpiryToolStripMenuItem_Click(object sender, EventArgs e) {
-            new HR.StaffDocuments().ShowDialog();
+            using (HR.StaffDocuments staffDocuments = new HR.StaffDocuments()) staffDocuments.ShowDialog();
         }
 
         private void undoToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -338,7 +340,7 @@ namespace MeltaNor.POSForms {
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e) {
-            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             if (transactions.SelectedTID <= 0)
                 return;
@@ -358,27 +360,27 @@ namespace MeltaNor.POSForms {
         }
 
         private void payToSupplierToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("SUPPLIER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("SUPPLIER", 0)) accountSelection.ShowDialog();
         }
 
         private void listOfSuppliersToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("SUPPLIER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("SUPPLIER", 0)) accountSelection.ShowDialog();
         }
 
         private void customerPaymentsToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 0)) accountSelection.ShowDialog();
         }
 
         private void listOfCustomerToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 0)) accountSelection.ShowDialog();
         }
 
         private void expensePaymentToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("EXPENSE", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("EXPENSE", 0)) accountSelection.ShowDialog();
         }
 
         private void listOfExpensesToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("EXPENSE", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("EXPENSE", 0)) accountSelection.ShowDialog();
         }
 
         private void inventoryReportToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -448,21 +450,21 @@ namespace MeltaNor.POSForms {
         }
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.MyMenuList().ShowDialog();
+            using (Shared.MyMenuList myMenuList = new Shared.MyMenuList()) myMenuList.ShowDialog();
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e) {
-            Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
+            using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);
         }
 
         private void accountsToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Shared.AccountSelection("CUSTOMER", 0).ShowDialog();
+            using (Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 0)) accountSelection.ShowDialog();
         }
 
         private void userMasterToolStripMenuItem_Click(object sender, EventArgs e) {
-            new Setup.Users().ShowDialog();
+            using (Setup.Users users = new Setup.Users()) users.ShowDialog();
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -500,7 +502,7 @@ namespace MeltaNor.POSForms {
         }
 
         private void button10_Click_1(object sender, EventArgs e) {
-            RestaurantPOS.Delivery dPOS = new RestaurantPOS.Delivery(0);
+            using RestaurantPOS.Delivery dPOS = new RestaurantPOS.Delivery(0);
             dPOS.ShowDialog();
             if (dPOS.SelectedCustomer <= 0) return;
             this.OpenDeliveryTransaction(dPOS.SelectedCustomer, 0);

@@ -79,7 +79,7 @@ namespace MeltaNor.POSForms
 
         private void button5_Click(object sender, EventArgs e)
         {
-            Shared.AccountSelection frmselectAccount = new Shared.AccountSelection("CUSTOMER", 1);
+            using Shared.AccountSelection frmselectAccount = new Shared.AccountSelection("CUSTOMER", 1);
             frmselectAccount.ShowDialog();
             List<AccountsQuick> lstAccount = AccountsQuick.GetAccount(frmselectAccount.SelectedID);
             if (frmselectAccount.SelectedID > 0 && lstAccount.Count > 0)
@@ -114,7 +114,7 @@ namespace MeltaNor.POSForms
 
         private void button6_Click(object sender, EventArgs e)
         {
-            Shared.AccountSelection frmselectAccount = new Shared.AccountSelection("DRIVER", 1);
+            using Shared.AccountSelection frmselectAccount = new Shared.AccountSelection("DRIVER", 1);
             frmselectAccount.ShowDialog();
             List<AccountsQuick> lstAccount = AccountsQuick.GetAccount(frmselectAccount.SelectedID);
             if (frmselectAccount.SelectedID > 0 && lstAccount.Count > 0)
@@ -176,13 +176,13 @@ namespace MeltaNor.POSForms
 
         private void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SupportPage CP = new SupportPage();
+            using SupportPage CP = new SupportPage();
             CP.ShowDialog();
         }
 
         private void materailMasterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Shared.ProductList s = new Shared.ProductList();
+            using Shared.ProductList s = new Shared.ProductList();
             s.ShowDialog();
         }
 
@@ -200,7 +200,7 @@ namespace MeltaNor.POSForms
 
         private void button15_Clckd(object sender, EventArgs e)
         {
-            Shared._PettyCash PC1 = new Shared._PettyCash("EXPENSE");
+            using Shared._PettyCash PC1 = new Shared._PettyCash("EXPENSE");
             PC1.ShowDialog();
         }
 

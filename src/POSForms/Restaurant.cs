@@ -570,7 +570,7 @@ namespace MeltaNor.POSForms
             dp.PID = PID;
             dp.LoadDefaultInfo = 1;
             dp.KOT = 0;
-            MeltaNor.Shared.RSProductEdit frm = new MeltaNor.Shared.RSProductEdit(dp);
+            using MeltaNor.Shared.RSProductEdit frm = new MeltaNor.Shared.RSProductEdit(dp);
             frm.ShowDialog();
 
 
@@ -742,7 +742,7 @@ namespace MeltaNor.POSForms
 
             if (ID == 1)
             {
-                CheckoutCash frm = new CheckoutCash();
+                using CheckoutCash frm = new CheckoutCash();
                 // The total is parsed back from the currency-formatted text, so ConvertToDecimal
                 // has to accept whatever ConvertToCurrencyFormat writes.
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
@@ -751,14 +751,14 @@ namespace MeltaNor.POSForms
             }
             else if (ID == 2)
             {
-                CheckoutBank frm = new CheckoutBank();
+                using CheckoutBank frm = new CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
                 SaveTransaction(ID, 0, 0, SelectedTID);
             }
             else if (ID == 3)
             {
-                CheckoutCredit frm = new CheckoutCredit();
+                using CheckoutCredit frm = new CheckoutCredit();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
 

@@ -33,7 +33,7 @@ namespace MeltaNor.POSForms
                 ModeID = 3;
                 objTransaction.ModeID = 3;
 
-                Delivery objDelivery = new Delivery(Tid);
+                using Delivery objDelivery = new Delivery(Tid);
                 objDelivery.ShowDialog();
                 if (objDelivery.SelectedCustomer > 0)
                 {
@@ -833,7 +833,7 @@ namespace MeltaNor.POSForms
 
             if (tid > 0)
             {
-                TableOptions objTO = new TableOptions(tid);
+                using TableOptions objTO = new TableOptions(tid);
                 objTO.ShowDialog();
 
 

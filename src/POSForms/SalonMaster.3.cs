@@ -177,7 +177,7 @@ namespace MeltaNor.POSForms
 
         private void button4_Click(object sender, EventArgs e)
         {
-            ProductList productList = new ProductList();
+            using ProductList productList = new ProductList();
             productList.ShowDialog();
         }
 
@@ -188,13 +188,13 @@ namespace MeltaNor.POSForms
 
         private void button76_Click(object sender, EventArgs e)
         {
-            ProductSelection productSelection = new ProductSelection(0);
+            using ProductSelection productSelection = new ProductSelection(0);
             productSelection.ShowDialog();
         }
 
         private void button9_Click(object sender, EventArgs e)
         {
-            MyMenuList transactions = new MyMenuList();
+            using MyMenuList transactions = new MyMenuList();
             transactions.ShowDialog();
         }
 
@@ -219,7 +219,7 @@ namespace MeltaNor.POSForms
 
         private void button10_Click(object sender, EventArgs e)
         {
-            _Transactions transactions = new _Transactions("SALE", 1000);
+            using _Transactions transactions = new _Transactions("SALE", 1000);
             transactions.ShowDialog();
             // LoadTransaction receives whatever SelectedTID the dialog holds when it closes.
             LoadTransaction(transactions.SelectedTID);
@@ -274,7 +274,7 @@ namespace MeltaNor.POSForms
                 SMProductEdit.DataPackage info = (SMProductEdit.DataPackage)dtInvoice["col_Data", e.RowIndex].Value;
                 info.LoadDefaultInfo = 0;
 
-                SMProductEdit eProducts = new SMProductEdit(info);
+                using SMProductEdit eProducts = new SMProductEdit(info);
                 eProducts.ShowDialog();
                 if (eProducts.IsDeletes == 0)
                 {
@@ -315,7 +315,7 @@ namespace MeltaNor.POSForms
 
         private void button11_Click(object sender, EventArgs e)
         {
-            ProductList productList = new ProductList();
+            using ProductList productList = new ProductList();
             productList.ShowDialog();
         }
 
@@ -345,19 +345,19 @@ namespace MeltaNor.POSForms
         }
         private void button14_Click(object sender, EventArgs e)
         {
-            ClosingReportRestaurant closingReport = new ClosingReportRestaurant();
+            using ClosingReportRestaurant closingReport = new ClosingReportRestaurant();
             closingReport.ShowDialog();
         }
 
         private void button15_Click(object sender, EventArgs e)
         {
-            AccountSelection accountSelection = new AccountSelection("CUSTOMER", 0);
+            using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 0);
             accountSelection.ShowDialog();
         }
 
         private void pictureBox1_Click(object sender, EventArgs e)
         {
-            ProductList productList = new ProductList();
+            using ProductList productList = new ProductList();
             productList.ShowDialog();
         }
 
@@ -409,7 +409,7 @@ namespace MeltaNor.POSForms
                         // prefilled with the full scanned text, not the 7-character prefix.
                         if (IsFound == 0)
                         {
-                            _ProductAddEdit productAdd = new _ProductAddEdit(0, 0, txtScan.Text);
+                            using _ProductAddEdit productAdd = new _ProductAddEdit(0, 0, txtScan.Text);
                             productAdd.ShowDialog();
                         }
                     }
@@ -428,14 +428,14 @@ namespace MeltaNor.POSForms
 
         private void btnHoldList_Click(object sender, EventArgs e)
         {
-            _Transactions transactions = new _Transactions("SALE", 50);
+            using _Transactions transactions = new _Transactions("SALE", 50);
             transactions.ShowDialog();
             LoadTransaction(transactions.SelectedTID);
         }
 
         private void button1_Click(object sender, EventArgs e)
         {
-            AccountSelection accountSelection = new AccountSelection("CUSTOMER", 1);
+            using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
 
             // If no account comes back, the current customer is kept.
@@ -449,26 +449,26 @@ namespace MeltaNor.POSForms
 
         private void button15_Clck(object sender, EventArgs e)
         {
-            _Expense expense = new _Expense("EXPENSE");
+            using _Expense expense = new _Expense("EXPENSE");
             expense.SelectedID = 6;
             expense.ShowDialog();
         }
 
         private void printerSettingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Setup.Settings psettings = new Setup.Settings();
+            using Setup.Settings psettings = new Setup.Settings();
             psettings.ShowDialog();
         }
 
         private void usersManagementToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Users users = new Users();
+            using Users users = new Users();
             users.ShowDialog();
         }
 
         private void pRODUCTSToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ProductList psettings = new ProductList();
+            using ProductList psettings = new ProductList();
             psettings.ShowDialog();
         }
 
@@ -479,26 +479,26 @@ namespace MeltaNor.POSForms
 
         private void aCCOUNTToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AccountSelection accountSelection = new AccountSelection("CUSTOMER", 0);
+            using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 0);
             accountSelection.ShowDialog();
         }
 
         private void ePNSEToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _RVPV expense = new _RVPV("EXPENSE");
+            using _RVPV expense = new _RVPV("EXPENSE");
             expense.SelectedID = 6;
             expense.ShowDialog();
         }
 
         private void cLSONGToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ClosingReport closingReport = new ClosingReport();
+            using ClosingReport closingReport = new ClosingReport();
             closingReport.ShowDialog();
         }
 
         private void sAVEToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            CheckoutCash _checkOutCash = new CheckoutCash();
+            using CheckoutCash _checkOutCash = new CheckoutCash();
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             _checkOutCash.ShowDialog();
             // SaveTransaction runs after the cash dialog closes, whatever button closed it.
@@ -507,7 +507,7 @@ namespace MeltaNor.POSForms
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CheckoutCash _checkOutCash = new CheckoutCash();
+            using CheckoutCash _checkOutCash = new CheckoutCash();
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             _checkOutCash.ShowDialog();
             SaveTransaction(2, 0, 0, SelectedTID);
@@ -515,14 +515,14 @@ namespace MeltaNor.POSForms
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _Transactions transactions = new _Transactions("SALE", 50);
+            using _Transactions transactions = new _Transactions("SALE", 50);
             transactions.ShowDialog();
             LoadTransaction(transactions.SelectedTID);
         }
 
         private void iNVOICESToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _Transactions transactions = new _Transactions("SALE", 1000);
+            using _Transactions transactions = new _Transactions("SALE", 1000);
             transactions.ShowDialog();
             LoadTransaction(transactions.SelectedTID);
         }
@@ -550,13 +550,13 @@ namespace MeltaNor.POSForms
 
         private void myStaffToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Staff staff = new Staff();
+            using Staff staff = new Staff();
             staff.ShowDialog();
         }
 
         private void staffDocumentsExpiryToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            StaffDocuments staff = new StaffDocuments();
+            using StaffDocuments staff = new StaffDocuments();
             staff.ShowDialog();
         }
 
@@ -722,26 +722,26 @@ namespace MeltaNor.POSForms
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MyMenuList transactions = new MyMenuList();
+            using MyMenuList transactions = new MyMenuList();
             transactions.ShowDialog();
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _Transactions transactions = new _Transactions("SALE", 1000);
+            using _Transactions transactions = new _Transactions("SALE", 1000);
             transactions.ShowDialog();
             LoadTransaction(transactions.SelectedTID);
         }
 
         private void accountsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AccountSelection accountSelection = new AccountSelection("CUSTOMER", 0);
+            using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 0);
             accountSelection.ShowDialog();
         }
 
         private void userMasterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Users eData = new Users();
+            using Users eData = new Users();
             eData.ShowDialog();
         }
 
@@ -797,7 +797,7 @@ namespace MeltaNor.POSForms
         {
             ResetDelivery();
             ChangeTransactionMode(1);
-            Delivery _delivery = new Delivery(0);
+            using Delivery _delivery = new Delivery(0);
             _delivery.ShowDialog();
             if (_delivery.SelectedCustomerID <= 0) return;
 

@@ -68,7 +68,7 @@ namespace MeltaNor.POSForms
         private void button5_Click(object sender, EventArgs e)
         {
             ResetDelivery();
-            AccountSelection accountSelection = new AccountSelection("CUSTOMER", 1);
+            using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accounts = AccountsQuick.GetAccount(accountSelection.SelectedID);
             // If no account comes back from the selection dialog, the list stays as ResetDelivery
@@ -109,7 +109,7 @@ namespace MeltaNor.POSForms
         private void button6_Click(object sender, EventArgs e)
         {
             ResetDelivery();
-            AccountSelection accountSelection = new AccountSelection("DRIVER", 1);
+            using AccountSelection accountSelection = new AccountSelection("DRIVER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accounts = AccountsQuick.GetAccount(accountSelection.SelectedID);
             if (accountSelection.SelectedID > 0 && accounts.Count > 0)
@@ -174,7 +174,7 @@ namespace MeltaNor.POSForms
 
         private void button7_Click(object sender, EventArgs e)
         {
-            _RVPV _RVPV = new _RVPV("CUSTOMER");
+            using _RVPV _RVPV = new _RVPV("CUSTOMER");
             _RVPV.SelectedID = Common.Common.ConvertToInteger(button7.Tag); 
             _RVPV.ShowDialog();
             // The balance is read again after the dialog closes, so the button shows any
@@ -185,7 +185,7 @@ namespace MeltaNor.POSForms
 
         private void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SupportPage supportPage = new SupportPage();
+            using SupportPage supportPage = new SupportPage();
             supportPage.ShowDialog();
         }
 

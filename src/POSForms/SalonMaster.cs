@@ -530,7 +530,7 @@ namespace MeltaNor.POSForms
             dp.KOT = 0;
 
 
-            MeltaNor.Shared.SMProductEdit frm = new MeltaNor.Shared.SMProductEdit(dp);
+            using MeltaNor.Shared.SMProductEdit frm = new MeltaNor.Shared.SMProductEdit(dp);
             frm.ShowDialog();
 
             if (frm.Data.PID > 0)
@@ -712,7 +712,7 @@ namespace MeltaNor.POSForms
 
             if (ModeID == 1)
             {
-                MeltaNor.Shared.CheckoutCash frm = new MeltaNor.Shared.CheckoutCash();
+                using MeltaNor.Shared.CheckoutCash frm = new MeltaNor.Shared.CheckoutCash();
                 // The total is parsed back from the formatted text box rather than the field, so
                 // ConvertToDecimal must accept the currency format GridCalculation writes.
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
@@ -722,7 +722,7 @@ namespace MeltaNor.POSForms
                 SaveTransaction(ModeID, 0, 0, SelectedTID);
             } else if (ModeID == 2)
             {
-                MeltaNor.Shared.CheckoutBank frm = new MeltaNor.Shared.CheckoutBank();
+                using MeltaNor.Shared.CheckoutBank frm = new MeltaNor.Shared.CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
 
@@ -731,7 +731,7 @@ namespace MeltaNor.POSForms
             }
             else if (ModeID == 3)
             {
-                MeltaNor.Shared.CheckoutCredit frm = new MeltaNor.Shared.CheckoutCredit();
+                using MeltaNor.Shared.CheckoutCredit frm = new MeltaNor.Shared.CheckoutCredit();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
 

@@ -57,7 +57,7 @@ namespace MeltaNor.Setup
 
         private void materialRaisedButton1_Click(object sender, EventArgs e)
         {
-            SetupPassword p = new SetupPassword();
+            using SetupPassword p = new SetupPassword();
             p.ShowDialog();
 
             if (txtBusiness.Text == "")

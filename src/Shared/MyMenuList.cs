@@ -114,7 +114,7 @@ namespace MeltaNor.Shared
 
         private void button1_Click(object sender, EventArgs e)
         {
-            _AdonsAddEdit adonsAddEdit = new _AdonsAddEdit(0);
+            using _AdonsAddEdit adonsAddEdit = new _AdonsAddEdit(0);
             adonsAddEdit.ShowDialog();
             LoadAdons();
         }
@@ -123,7 +123,7 @@ namespace MeltaNor.Shared
         {
             if (e.RowIndex < 0)
                 return;
-            _AdonsAddEdit adonsAddEdit = new _AdonsAddEdit(Common.Common.ConvertToInteger(dataGridView2["col_adon_id", e.RowIndex].Value));
+            using _AdonsAddEdit adonsAddEdit = new _AdonsAddEdit(Common.Common.ConvertToInteger(dataGridView2["col_adon_id", e.RowIndex].Value));
             adonsAddEdit.ShowDialog();
             LoadAdons();
         }

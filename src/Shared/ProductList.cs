@@ -68,7 +68,7 @@ namespace MeltaNor.Shared
 
         private void button1_Click(object sender, EventArgs e)
         {
-            _ProductAddEdit productAddEdit = new _ProductAddEdit(0, 0, "");
+            using _ProductAddEdit productAddEdit = new _ProductAddEdit(0, 0, "");
             productAddEdit.ShowDialog();
             LoadProducts();
         }
@@ -77,7 +77,7 @@ namespace MeltaNor.Shared
         {
             if (e.RowIndex < 0)
                 return;
-            _ProductAddEdit productAddEdit = new _ProductAddEdit(Common.Common.ConvertToInteger(dataGridView1["col_id", e.RowIndex].Value), 0, "");
+            using _ProductAddEdit productAddEdit = new _ProductAddEdit(Common.Common.ConvertToInteger(dataGridView1["col_id", e.RowIndex].Value), 0, "");
             productAddEdit.ShowDialog();
             LoadProducts();
         }

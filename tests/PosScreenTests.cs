@@ -100,14 +100,14 @@ public class PosScreenTests
     }
 
     /// <summary>
-    /// Continue, then the CASH mode; the cash dialog is closed with its button. Returns the
-    /// total the dialog showed.
+    /// Continue, then a payment mode (CASH or BANK); its dialog is closed with its button.
+    /// Returns the total the dialog showed.
     /// </summary>
-    static string CashCheckout(Form pos, string continueText)
+    static string Checkout(Form pos, string continueText, string mode = "CASH")
     {
         Press(pos, continueText);
         string shown = null;
-        Ui.Answering(() => Press(pos, "CASH"), f =>
+        Ui.Answering(() => Press(pos, mode), f =>
         {
             shown = Ui.Field<Label>(f, "lblTotal").Text;
             Ui.Call(f, "button1_Click", null, EventArgs.Empty);
@@ -154,7 +154,7 @@ public class PosScreenTests
         // qty, gross, VAT, discount, total: (18 + 20) x 2 = 76, VAT inside it 76 x 5 / 105 = 3.62.
         Assert.Equal("2.00 72.38 3.62 0.00 76.00", Totals(pos));
 
-        Assert.Equal("76.00", CashCheckout(pos, "CONTINUE"));
+        Assert.Equal("76.00", Checkout(pos, "CONTINUE"));
 
         DataRow sale = Sale();
         int tid = Common.ConvertToInteger(sale["tid"]);
@@ -185,8 +185,21 @@ public class PosScreenTests
         Assert.True(picker.IsDisposed);
 
         AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
-        CashCheckout(pos, "CONTINUE");
+        Checkout(pos, "CONTINUE");
         Assert.Equal(Common.LoggedInUserCashAccount, Common.ConvertToInteger(Sale()["AccountID"]));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Restaurant_BankCheckout_ShowsTheTotal_StoresABankSale()
+    {
+        var pos = Open<Restaurant>("FNB");
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        Assert.Equal("18.00", Checkout(pos, "CONTINUE", "BANK"));
+
+        DataRow sale = Sale();
+        Assert.Equal(2, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(Common.LoggedInUserBankAccount, Common.ConvertToInteger(sale["AccountID"]));
         pos.Hide();
     }
 
@@ -278,7 +291,7 @@ public class PosScreenTests
         // 21, VAT inside it 21 x 5 / 105 = 1.00.
         Assert.Equal("1.00 20.00 1.00 0.00 21.00", Totals(pos));
 
-        Assert.Equal("21.00", CashCheckout(pos, "Continue"));
+        Assert.Equal("21.00", Checkout(pos, "Continue"));
 
         DataRow sale = Sale();
         int tid = Common.ConvertToInteger(sale["tid"]);
@@ -345,7 +358,7 @@ public class PosScreenTests
         });
         Assert.Equal("2.00 34.29 1.71 0.00 36.00", Totals(pos));
 
-        Assert.Equal("36.00", CashCheckout(pos, "Continue"));
+        Assert.Equal("36.00", Checkout(pos, "Continue"));
 
         DataRow sale = Sale();
         int tid = Common.ConvertToInteger(sale["tid"]);

@@ -7,8 +7,8 @@ using MeltaNor.Common;
 namespace MeltaNor.Shared
 {
     /// <summary>
-    /// Shows the invoice total of a bank (card) sale with a box for the bank reference. The
-    /// caller saves the sale when the dialog closes.
+    /// Shows the invoice total of a bank (card) sale. The caller saves the sale when the dialog
+    /// closes.
     /// </summary>
     public class CheckoutBank : Form
     {
@@ -19,8 +19,6 @@ namespace MeltaNor.Shared
 
         private Label label1;
         private Label lblTotal;
-        private Label label2;
-        private TextBox txtReference;
         private Button button1;
         private IContainer components = null;
 
@@ -52,8 +50,6 @@ namespace MeltaNor.Shared
         {
             this.label1 = new Label();
             this.lblTotal = new Label();
-            this.label2 = new Label();
-            this.txtReference = new TextBox();
             this.button1 = new Button();
             this.SuspendLayout();
 
@@ -72,26 +68,13 @@ namespace MeltaNor.Shared
             this.lblTotal.TabIndex = 1;
             this.lblTotal.Text = "0.00";
 
-            this.label2.AutoSize = true;
-            this.label2.Location = new Point(16, 62);
-            this.label2.Name = "label2";
-            this.label2.Size = new Size(110, 17);
-            this.label2.TabIndex = 2;
-            this.label2.Text = "Bank Reference";
-
-            this.txtReference.CharacterCasing = CharacterCasing.Upper;
-            this.txtReference.Location = new Point(150, 58);
-            this.txtReference.Name = "txtReference";
-            this.txtReference.Size = new Size(160, 23);
-            this.txtReference.TabIndex = 3;
-
             this.button1.BackColor = Color.CornflowerBlue;
             this.button1.FlatStyle = FlatStyle.Popup;
             this.button1.ForeColor = Color.White;
-            this.button1.Location = new Point(170, 100);
+            this.button1.Location = new Point(170, 58);
             this.button1.Name = "button1";
             this.button1.Size = new Size(140, 38);
-            this.button1.TabIndex = 4;
+            this.button1.TabIndex = 2;
             this.button1.Text = "OK";
             this.button1.UseVisualStyleBackColor = false;
             this.button1.Click += new EventHandler(this.button1_Click);
@@ -99,11 +82,9 @@ namespace MeltaNor.Shared
             this.AcceptButton = this.button1;
             this.AutoScaleDimensions = new SizeF(8F, 17F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(330, 152);
+            this.ClientSize = new Size(330, 110);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.lblTotal);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.txtReference);
             this.Controls.Add(this.button1);
             this.Font = new Font("Microsoft Sans Serif", 10.2F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -72,6 +72,42 @@ namespace MeltaNor.Tests
         }
 
         [Fact]
+        public void Setup_waits_for_the_admin_password_and_keeps_a_fractional_tax_rate_as_typed()
+        {
+            TestDb.Fresh("RETAIL");
+            int before = OpenScreens(typeof(Retail));
+            StartUp setup = new StartUp("RETAIL");
+            setup.Show();
+            Ui.Field<TextBox>(setup, "txtBusiness").Text = "Corner Shop";
+            Ui.Field<ComboBox>(setup, "cmbPrinter").Text = "pdf";
+
+            // The password dialog closed without OK: nothing is set up and the setup stays.
+            Ui.Answering(() => Ui.Call(setup, "materialRaisedButton1_Click", null, EventArgs.Empty), f => f.Close());
+            Assert.True(setup.Visible);
+            Assert.Equal("0", Common.Common.GetValuefromTable("select count(*) as N from TblUsers", "N"));
+            Assert.Equal(before, OpenScreens(typeof(Retail)));
+
+            // 5.5 typed key by key keeps its point.
+            TextBox tax = Ui.Field<TextBox>(setup, "txtTaxPercentage");
+            tax.Text = "";
+            foreach (char key in "5.5")
+            {
+                tax.Text += key;
+                Ui.Call(setup, "txtTaxPercentage_KeyUp", tax, new KeyEventArgs(Keys.None));
+            }
+            Assert.Equal("5.5", tax.Text);
+
+            Ui.Answering(() => Ui.Call(setup, "materialRaisedButton1_Click", null, EventArgs.Empty), f =>
+            {
+                Ui.Find<TextBox>(f, t => true).Text = "secret";
+                Ui.Press("OK")(f);
+            });
+            Assert.Equal(before + 1, OpenScreens(typeof(Retail)));
+            Assert.Equal("secret", Common.Common.GetValuefromTable("select TPass from TblUsers where TName = 'ADMIN'", "TPass"));
+            Assert.Equal(5.5m, Common.Common.LoggedInTaxPercentage);
+        }
+
+        [Fact]
         public void Login_opens_the_stored_screen_only_with_the_right_password()
         {
             FirstRun("LAUNDRY");

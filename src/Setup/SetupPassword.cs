@@ -19,6 +19,7 @@ namespace MeltaNor.Setup
         private void btnOk_Click(object sender, EventArgs e)
         {
             pass = txtPassword.Text;
+            DialogResult = DialogResult.OK;
             Close();
         }
 

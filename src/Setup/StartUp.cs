@@ -58,7 +58,10 @@ namespace MeltaNor.Setup
         private void materialRaisedButton1_Click(object sender, EventArgs e)
         {
             using SetupPassword p = new SetupPassword();
-            p.ShowDialog();
+            if (p.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             if (txtBusiness.Text == "")
             {
@@ -88,6 +91,7 @@ namespace MeltaNor.Setup
             DBSetup.ExecuteNonQuery("delete from TblSettings where ID = 'K3PRINTER' ");
             DBSetup.ExecuteNonQuery("delete from TblSettings where ID = 'K4PRINTER' ");
             DBSetup.ExecuteNonQuery("delete from TblSettings where ID = 'K5PRINTER' ");
+            DBSetup.ExecuteNonQuery("delete from TblSettings where ID = 'VERSION' ");
             DBSetup.ExecuteNonQuery("delete from TblUsers");            
 
             DBSetup.ExecuteNonQuery("insert into TblSettings (ID,VALUE) values ('BusinessName','" + SqlText(txtBusiness.Text.ToUpper()) + "')");
@@ -156,8 +160,8 @@ namespace MeltaNor.Setup
                 DBSetup.ExecuteNonQuery("insert into TblCategory (Name,Desp,Parent) values ('MATERIAL','MATERIAL',0)");
 
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','ARABI','البيع النقدي','PCS','LENGTH,0,10|FOLDING,0,10|SHOULDER,0,10|SLEEVE,0,10|HAND TOP,0,10','Cash Sale',1,1,5,0,1,0,0)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','KUWAITI','البيع النقدي','PCS','LENGTH,0,10|FOLDING,0,10|SHOULDER,0,10|SLEEVE,0,10|HAND TOP,0,10','Cash Sale',1,1,5,0,1,0,0)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','AGAL','البيع النقدي','PCS','LENGTH,0,10|FOLDING,0,10|SHOULDER,0,10|SLEEVE,0,10|HAND TOP,0,10','Cash Sale',1,1,5,0,1,0,0)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('102','KUWAITI','البيع النقدي','PCS','LENGTH,0,10|FOLDING,0,10|SHOULDER,0,10|SLEEVE,0,10|HAND TOP,0,10','Cash Sale',1,1,5,0,1,0,0)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('103','AGAL','البيع النقدي','PCS','LENGTH,0,10|FOLDING,0,10|SHOULDER,0,10|SLEEVE,0,10|HAND TOP,0,10','Cash Sale',1,1,5,0,1,0,0)");
 
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('201','COTTON','البيع النقدي','PCS','10|15|20|25|30','Cash Sale',1,1,5,0,2,0,1)");
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('202','SILK','مارلبورو وايت','PCS','10|15|20|25|30','White',25,18,5,100,2,0,1)");
@@ -174,8 +178,8 @@ namespace MeltaNor.Setup
                 DBSetup.ExecuteNonQuery("insert into TblCategory (Name,Desp,Parent) values ('KIDS','KIDS',0)");
 
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','KANDORA','البيع النقدي','PCS','S,10|M,15|L,20|XL,25|XXL,30','Cash Sale',1,1,5,0,1,0,0)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','JEANS','البيع النقدي','PCS','S,10|M,15|L,20|XL,25|XXL,30','Cash Sale',1,1,5,0,1,0,0)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','JACKET','البيع النقدي','PCS','S,10|M,15|L,20|XL,25|XXL,30','Cash Sale',1,1,5,0,1,0,0)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('102','JEANS','البيع النقدي','PCS','S,10|M,15|L,20|XL,25|XXL,30','Cash Sale',1,1,5,0,1,0,0)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('103','JACKET','البيع النقدي','PCS','S,10|M,15|L,20|XL,25|XXL,30','Cash Sale',1,1,5,0,1,0,0)");
 
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('201','TSHIRT','البيع النقدي','PCS','S,10|M,15|L,20|XL,25|XXL,30','Cash Sale',1,1,5,0,2,0,1)");
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('202','BABY SUIT','مارلبورو وايت','PCS','S,10|M,15|L,20|XL,25|XXL,30','White',25,18,5,100,2,0,1)");
@@ -197,13 +201,13 @@ namespace MeltaNor.Setup
                 DBSetup.ExecuteNonQuery("insert into TblCategory (Name,Desp,Parent,Package) values ('GROOM PACKAGE','GROOM PACKAGE',0,1)");
 
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','MEN HAIR CUT','البيع النقدي','PCS','','Cash Sale',1,1,5,0,1,0,0)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','KIDS HAIRCUT','البيع النقدي','PCS','','Cash Sale',1,1,5,0,1,0,0)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('101','HAIR STYLING','البيع النقدي','PCS','','Cash Sale',1,1,5,0,1,0,0)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('102','KIDS HAIRCUT','البيع النقدي','PCS','','Cash Sale',1,1,5,0,1,0,0)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('103','HAIR STYLING','البيع النقدي','PCS','','Cash Sale',1,1,5,0,1,0,0)");
 
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('201','HAIRCUT', 'البيع النقدي','PCS','','Cash Sale',1,1,5,0,2,0,1)");
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('202','SHAVING','مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('202','FACIAL' ,'مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
-                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('202','WAX',    'مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('203','FACIAL' ,'مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
+                DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('204','WAX',    'مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
             }
 
             using (DataTable dtlAccountTypes = DBSetup.GetData("select TName,TRights,Role,BankAccountID,CashAccountID from TblUsers where TName = 'ADMIN' "))
@@ -335,7 +339,7 @@ namespace MeltaNor.Setup
         {
             try
             {
-                txtTaxPercentage.Text = decimal.Parse(txtTaxPercentage.Text) + "";
+                decimal.Parse(txtTaxPercentage.Text);
             }
             catch (Exception)
             {

@@ -58,6 +58,20 @@ namespace MeltaNor.Tests
         }
 
         [Fact]
+        public void A_delivery_sale_keeps_the_customer_s_delivery_details()
+        {
+            TestDb.Fresh("FNB");
+            Common.DBSetup.ExecuteNonQuery("insert into TblAccounts (Code,Name,Address,Contact,AType) values ('C9','SARA','VILLA 7','0501234567','CUSTOMER')");
+            int tid = DataTests.SaveSale();
+            Common.DBSetup.ExecuteNonQuery("update TblTransactions set HoldStatus = 'DELIVERY', AccountID = (select max(id) from TblAccounts) where tid = " + tid);
+
+            PTransaction sale = PrintData.GetPrinterJob(tid).transaction;
+
+            Assert.Equal("DELIVERY C. SARA  ", sale.HoldMode);
+            Assert.Equal("0501234567|VILLA 7|SARA", sale.DeliveryInfo);
+        }
+
+        [Fact]
         public void A_printer_that_does_not_exist_is_logged_not_thrown()
         {
             TestDb.Fresh("RETAIL");

@@ -178,8 +178,6 @@ namespace MeltaNor.Printing
 
             ptransaction.SplitBank = "0";
 
-            ptransaction.DeliveryInfo = "";
-
             ptransaction.ServiceCharge = "";
 
             ptransaction.U_Name = transaction.UID;
@@ -441,7 +439,7 @@ namespace MeltaNor.Printing
 
                     foreach (DataRow dr in dt2.Rows)
                     {
-                        if (_Adons.IndexOf("," + Common.Common.ConvertToInteger(dr["id"]).ToString()) > -1)
+                        if ((_Adons + ",").IndexOf("," + Common.Common.ConvertToInteger(dr["id"]).ToString() + ",") > -1)
                         {
                             Adons = Adons + "," + Common.Common.ConvertToString(dr["Name"]);
                         }
@@ -490,7 +488,7 @@ namespace MeltaNor.Printing
             // column.
             if (ImagePath == "") return "";
 
-            Bitmap testimage = new Bitmap(ImagePath);
+            using Bitmap testimage = new Bitmap(ImagePath);
 
             Image image = testimage;
 
@@ -502,7 +500,9 @@ namespace MeltaNor.Printing
             // image, not the source file.
             image = resizeImage(image, new Size(228, 263));
 
-            Graphics gd = Graphics.FromImage(image);
+            using Image resized = image;
+
+            using Graphics gd = Graphics.FromImage(image);
 
             string[] values;
 
@@ -525,7 +525,9 @@ namespace MeltaNor.Printing
                         }
                     }
 
-                    gd.DrawString(TDVal, new Font(FontFamily.GenericMonospace, 12, FontStyle.Bold, GraphicsUnit.Point), Brushes.Red,
+                    using Font font = new Font(FontFamily.GenericMonospace, 12, FontStyle.Bold, GraphicsUnit.Point);
+
+                    gd.DrawString(TDVal, font, Brushes.Red,
                     int.Parse(pos.Split(',')[1]), int.Parse(pos.Split(',')[2]));
                 }
             }

@@ -114,6 +114,23 @@ public class BackOfficeTests
         });
         Assert.Equal("3", Common.GetValuefromTable("select Amount from TblAdons where Name = 'EXTRA MINT'", "Amount"));
         Assert.True(menu.Enabled);
+
+        CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Ui.Answering(() => Click(menu), f =>
+            {
+                Ui.Field<TextBox>(f, "txtAName").Text = "EXTRA LIME";
+                Ui.Field<TextBox>(f, "txtAPrice").Text = "2.5";
+                Click(f, "button2_Click");
+            });
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+        Assert.Equal("2.5", Common.GetValuefromTable("select Amount from TblAdons where Name = 'EXTRA LIME'", "Amount"));
         menu.Close();
     }
 

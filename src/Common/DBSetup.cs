@@ -535,9 +535,8 @@ namespace MeltaNor.Common
                         cSqLiteCommand.Parameters.AddWithValue("@EntityName", EntityName);
                         cSqLiteCommand.ExecuteNonQuery();
 
-                        // AUTOINCREMENT ids only grow, so max(id) right after the insert is taken
-                        // as the row just added.
-                        var GetInsertedID = "SELECT max(id) as id FROM TblFlatFile";
+                        // The row just added is this insert's own rowid on the shared connection.
+                        var GetInsertedID = "SELECT last_insert_rowid() as id";
                         SQLiteCommand cSqLiteCommand1 = new SQLiteCommand(GetInsertedID, m_dbConnection);
                         SQLiteDataReader sqlS1 = cSqLiteCommand1.ExecuteReader();
                         while (sqlS1.Read())
@@ -593,9 +592,11 @@ namespace MeltaNor.Common
                 }
                 catch (Exception ex) {
 
-                // Errors are only logged. A failed insert returns 0, and a failed update still
-                // returns the id passed in.
+                // Errors are logged and reported through IsError and ErrorMsg. A failed insert
+                // returns 0, and a failed update still returns the id passed in.
                 Common.WriteToErrorLog(ex.Message, ex.StackTrace);
+                IsError = 1;
+                ErrorMsg = ex.Message;
             }
             finally {
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using System.Security.Cryptography;
 
 namespace MeltaNor.Common
@@ -281,12 +282,12 @@ namespace MeltaNor.Common
             {
                 adondetails.RESULT = DBSetup.ExecuteNonQuery(
                      "INSERT INTO TblFlatFile (Entityname, Name, Amount1, Int1, Int2) VALUES ('adon', '" + SqlText.Escape(Common.ConvertToString(adondetails.AD_Name)) + "', "
-                     + Common.ConvertToDecimal(adondetails.AD_Price) +", " + Common.ConvertToString(adondetails.AD_Cid) + ", " + Common.ConvertToString(adondetails.AD_Pid) + ")");
+                     + Common.ConvertToDecimal(adondetails.AD_Price).ToString(CultureInfo.InvariantCulture) +", " + Common.ConvertToString(adondetails.AD_Cid) + ", " + Common.ConvertToString(adondetails.AD_Pid) + ")");
             }
             else if (adondetails.TASK == 1)
             {
                 adondetails.RESULT = DBSetup.ExecuteNonQuery(
-                     "UPDATE TblFlatFile SET Name='" + SqlText.Escape(Common.ConvertToString(adondetails.AD_Name)) + "', Amount1=" + Common.ConvertToDecimal(adondetails.AD_Price) +", Int1=" + Common.ConvertToInteger(adondetails.AD_Cid).ToString() 
+                     "UPDATE TblFlatFile SET Name='" + SqlText.Escape(Common.ConvertToString(adondetails.AD_Name)) + "', Amount1=" + Common.ConvertToDecimal(adondetails.AD_Price).ToString(CultureInfo.InvariantCulture) +", Int1=" + Common.ConvertToInteger(adondetails.AD_Cid).ToString() 
                      + ", Int2=" + Common.ConvertToInteger(adondetails.AD_Pid).ToString() + "  WHERE id = " + Common.ConvertToInteger(adondetails.ID));
             }
             return adondetails.RESULT;
@@ -325,9 +326,9 @@ namespace MeltaNor.Common
                 {
                     stackDetails.Add(new Unit
                     {
-                        ID = Common.ConvertToInteger(dr["int1"]),
+                        ID = Common.ConvertToInteger(dr["id"]),
                         UNAME = Common.ConvertToString(dr["Name"]),
-                        PARENTID = Common.ConvertToInteger(dr["id"]),
+                        PARENTID = Common.ConvertToInteger(dr["int1"]),
                         PARENTNAME = Common.ConvertToString(dr["ParentName"]),
                     });
                 }
@@ -480,15 +481,15 @@ namespace MeltaNor.Common
             {
                 productDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "insert into TblFlatFile (EntityName, NAME, NAME2, INT1, TYPE, AMOUNT1, AMOUNT2, FLAG1) values ('product', '" + SqlText.Escape(Common.ConvertToString(productDetails.PCODE)) + "', '" + SqlText.Escape(Common.ConvertToString(productDetails.PNAME)) + "', "
-                     + Common.ConvertToInteger(productDetails.CATEGORYID) + ", '" + Common.ConvertToInteger(productDetails.UNIT) + "', " + Common.ConvertToDecimal(productDetails.SELLING) + ", " + Common.ConvertToDecimal(productDetails.COST) + ", "
-                     + Common.ConvertToDecimal(productDetails.WEIGHT) + ")");
+                     + Common.ConvertToInteger(productDetails.CATEGORYID) + ", '" + Common.ConvertToInteger(productDetails.UNIT) + "', " + Common.ConvertToDecimal(productDetails.SELLING).ToString(CultureInfo.InvariantCulture) + ", " + Common.ConvertToDecimal(productDetails.COST).ToString(CultureInfo.InvariantCulture) + ", "
+                     + Common.ConvertToDecimal(productDetails.WEIGHT).ToString(CultureInfo.InvariantCulture) + ")");
             }
             else if (productDetails.TASK == 1)
             {
                 productDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "update TblFlatFile set NAME='" + SqlText.Escape(Common.ConvertToString(productDetails.PCODE)) + "', NAME2='" + SqlText.Escape(Common.ConvertToString(productDetails.PNAME)) + "', INT1=" + Common.ConvertToInteger(productDetails.CATEGORYID)
-                     + ", TYPE='" + Common.ConvertToInteger(productDetails.UNIT) + "', AMOUNT1=" + Common.ConvertToDecimal(productDetails.SELLING) + "" +                     
-                     ", AMOUNT2=" + Common.ConvertToDecimal(productDetails.COST) + ", FLAG1=" + Common.ConvertToDecimal(productDetails.WEIGHT) + " where id = " + Common.ConvertToInteger(productDetails.ID));
+                     + ", TYPE='" + Common.ConvertToInteger(productDetails.UNIT) + "', AMOUNT1=" + Common.ConvertToDecimal(productDetails.SELLING).ToString(CultureInfo.InvariantCulture) + "" +                     
+                     ", AMOUNT2=" + Common.ConvertToDecimal(productDetails.COST).ToString(CultureInfo.InvariantCulture) + ", FLAG1=" + Common.ConvertToDecimal(productDetails.WEIGHT).ToString(CultureInfo.InvariantCulture) + " where id = " + Common.ConvertToInteger(productDetails.ID));
             }
             return productDetails.RESULT;
         }

@@ -142,8 +142,8 @@ namespace MeltaNor.Common
 
         }
         /// <summary>
-        /// Adds or edits one TblFlatFile row and returns its id, or 0 when the insert or parse
-        /// fails. Errors are logged and not rethrown.
+        /// Adds or edits one TblFlatFile row and returns its id, or 0 when the insert, update or
+        /// parse fails. Errors are logged, set IsError and ErrorMsg, and are not rethrown.
         /// </summary>
         public static int SP_Data_Add_Edit(int loggedId, string Name, string Name2, string Type, string Type2, string Code, string Code2, string URL, string URL2, string URL3, string URL4, string URL5, string Amount1, string Amount2, string Amount3, string Amount4, string Amount5, string Amount6, string Int1, string Int2, string Int3, string Flag1, string Flag2, string Flag3, string Date1, string Date2, string ModDate, string Active, string ExistanceID, int TypeID, string EntityName, out int InsertedID, out int IsError, out string ErrorMsg)
         {
@@ -178,14 +178,12 @@ namespace MeltaNor.Common
 "values (@Name,@Name2,@Type,@Type2,@Code,@Code2,@Url,@Url2,@Url3,@Url4,@Url5," +
 "@Amount1,@Amount2,@Amount3,@Amount4,@Amount5,@Amount6," +
 "@Flag1,@Int1,@Int2,@Int3," +
-"@Date1,@Date2,'" + currentDateTime + "','" + currentDateTime + "',@Active," + loggedId.ToString() + ",@EntityName)";
+"@Date1,@Date2,'" + currentDateTime + "','" + currentDateTime + "',@Active," + loggedId.ToString() + ",@EntityName); SELECT SCOPE_IDENTITY()";
                     var cmd = new SqlCommand(sql, m_dbConnection);
                     AddTextParameters(cmd, Name, Name2, Type, Type2, Code, Code2, URL, URL2, URL3, URL4, URL5, Date1, Date2, ModDate, EntityName);
                     AddValueParameters(cmd, Amount1, Amount2, Amount3, Amount4, Amount5, Amount6, Flag1, Int1, Int2, Int3, Active);
-                    cmd.ExecuteNonQuery();
-                    // Runs after the insert so the new row is counted in max(id), which becomes
-                    // the returned id.
-                    InsertedID = Common.ConvertToInteger(DBSetup.GetColumnValue("max(id)", " TblFlatFile  "));
+                    // The batch returns this insert's own identity, read on this connection.
+                    InsertedID = Common.ConvertToInteger(cmd.ExecuteScalar());
                 }
                 else
                 {
@@ -205,6 +203,9 @@ namespace MeltaNor.Common
             catch (Exception ex)
             {
                 Common.WriteToErrorLog(ex.Message, ex.StackTrace);
+                InsertedID = 0;
+                IsError = 1;
+                ErrorMsg = ex.Message;
             }
             finally
             {
@@ -354,19 +355,19 @@ namespace MeltaNor.Common
         {
             // These lookups match the Code values seeded for 'account' rows (REVENUE, TAX EXPENSE,
             // EXPENSE, OWNER, OTHER). Renaming a seeded code breaks the matching lookup.
-            return DBSetup.GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='REVENUE' ");
+            return GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='REVENUE' ");
         } public static string GetTaxExpenseID()
         {
-            return DBSetup.GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='TAX EXPENSE' ");
+            return GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='TAX EXPENSE' ");
         } public static string GetExpenseID()
         {
-            return DBSetup.GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='EXPENSE' ");
+            return GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='EXPENSE' ");
         } public static string GetOwnerAccountID()
         {
-            return DBSetup.GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='OWNER' ");
+            return GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='OWNER' ");
         } public static string GetInventoryAccountID()
         {
-            return DBSetup.GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='OTHER' ");
+            return GetColumnValue("id", " TblFlatFile WHERE ENTITYNAME = 'account' and code='OTHER' ");
         }
 
         public static DataSet ExecuteProc(String procName, System.Data.SqlClient.SqlParameter[] parameters, out string Value, string outColumnName)

@@ -73,6 +73,7 @@ namespace MeltaNor.Common
                         CategoryName = Common.ConvertToString(dr["CategoryName"]),
                         Cost = Common.ConvertToDecimal(dr["Amount2"]),
                         Selling = Common.ConvertToDecimal(dr["Amount1"]),
+                        Unit = Common.ConvertToString(dr["Type"]),
                         IsWeight = Common.ConvertToInteger(dr["Flag1"]),
                     });
                 }

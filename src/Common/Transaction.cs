@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace MeltaNor.Common
 {
@@ -358,11 +359,14 @@ namespace MeltaNor.Common
                     // Common.LoggedInUser.
                     transaction.RESULT = DBSetup.ExecuteNonQuery("insert into TblTransactions (Uid,HoldStatus,HoldValue,Code,TType,Comments,Comments2,Discount,Tax,Total,AccountID,ModeID,CDate,Location,ShiftID,ModeAccountID,DeliveryAccountID,Srl,Status,DDate) values ('" + SqlText(Common.LoggedInUser) + "','" + SqlText(Common.ConvertToString(transaction.HoldStatus)) + "','" +
                         SqlText(Common.ConvertToString(transaction.HoldValue)) + "','" + SqlText(Common.ConvertToString(transaction.Tcode)) + "','" + SqlText(Common.ConvertToString(transaction.TranType)) + "','" +
-                        SqlText(Common.ConvertToString(transaction.Tcomments)) + "','" + SqlText(Common.ConvertToString(transaction.Tcomments2)) + "'," + Common.ConvertToDecimal(transaction.Discount).ToString() + "," + Common.ConvertToDecimal(transaction.Tax).ToString() + "," + Common.ConvertToDecimal(transaction.TotalAmount).ToString() + "," + Common.ConvertToInteger(transaction.AccountID).ToString() + "," +
+                        SqlText(Common.ConvertToString(transaction.Tcomments)) + "','" + SqlText(Common.ConvertToString(transaction.Tcomments2)) + "'," + Common.ConvertToDecimal(transaction.Discount).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(transaction.Tax).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(transaction.TotalAmount).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToInteger(transaction.AccountID).ToString() + "," +
                         Common.ConvertToInteger(transaction.ModeID).ToString() + ",'" + Common.ConvertToSQLDateString(transaction.CDate) + "','" + SqlText(Common.ConvertToString(transaction.Location)) + "'," + Common.ConvertToInteger(transaction.ShiftID).ToString() + "," + Common.ConvertToInteger(transaction.ModeAccountID).ToString() + "," + Common.ConvertToInteger(transaction.DeliveryAccountID).ToString() + ","+Common.GetValuefromTable("SELECT  Count(*)+1 as ID FROM TblTransactions WHERE ShiftID = " + Common.LoggedInUserShiftID.ToString(), "ID") +",'"+ SqlText(Common.ConvertToString(transaction.Status)) + "','" + Common.ConvertToSQLDateString(transaction.DDate) + "') ");
-                    // The new tid is read back as the highest tid in the table, so nothing else
-                    // may insert into TblTransactions between these two calls.
-                    transaction.Tid = Common.GetMaxIDfromTable("TblTransactions", "tid");
+                    // The new tid is this insert's own rowid on the shared connection, whatever
+                    // other terminals insert meanwhile. A failed insert leaves Tid at 0.
+                    if (transaction.RESULT != -100)
+                    {
+                        transaction.Tid = Common.ConvertToInteger(Common.GetValuefromTable("select last_insert_rowid() as ID", "ID"));
+                    }
                 }
                 else if (transaction.TASK == 1)
                 {
@@ -370,14 +374,20 @@ namespace MeltaNor.Common
                     // written at insert.
                     transaction.RESULT = DBSetup.ExecuteNonQuery("update TblTransactions set HoldStatus = '" + SqlText(Common.ConvertToString(transaction.HoldStatus)) + "',HoldValue='" + SqlText(Common.ConvertToString(transaction.HoldValue)) + "',Comments='" +
                         SqlText(Common.ConvertToString(transaction.Tcomments)) + "',Comments2='" + SqlText(Common.ConvertToString(transaction.Tcomments2)) +
-                        "',Discount=" + Common.ConvertToDecimal(transaction.Discount).ToString() + ",Tax=" + Common.ConvertToDecimal(transaction.Tax).ToString() + ",Total=" +
-                        Common.ConvertToDecimal(transaction.TotalAmount).ToString() + ",AccountID=" + Common.ConvertToInteger(transaction.AccountID).ToString() + ",ModeID=" + Common.ConvertToInteger(transaction.ModeID).ToString() +
+                        "',Discount=" + Common.ConvertToDecimal(transaction.Discount).ToString(CultureInfo.InvariantCulture) + ",Tax=" + Common.ConvertToDecimal(transaction.Tax).ToString(CultureInfo.InvariantCulture) + ",Total=" +
+                        Common.ConvertToDecimal(transaction.TotalAmount).ToString(CultureInfo.InvariantCulture) + ",AccountID=" + Common.ConvertToInteger(transaction.AccountID).ToString() + ",ModeID=" + Common.ConvertToInteger(transaction.ModeID).ToString() +
                         ",CDate='" + Common.ConvertToSQLDateString(transaction.CDate) + "',Location='" + SqlText(Common.ConvertToString(transaction.Location)) + "',ShiftID=" + Common.ConvertToInteger(transaction.ShiftID).ToString() +
                         ",ModeAccountID=" + Common.ConvertToInteger(transaction.ModeAccountID).ToString() +
                         " ,DeliveryAccountID=" + Common.ConvertToInteger(transaction.DeliveryAccountID).ToString() +
                         " ,Status='" + SqlText(Common.ConvertToString(transaction.Status)) + "'" +
                         " ,DDate='" + Common.ConvertToSQLDateString(transaction.DDate) + "'" +
                         " where tid = " + Common.ConvertToInteger(transaction.Tid).ToString() + "");
+                }
+
+                // A failed header insert or update returns -100 before any line is touched.
+                if (transaction.RESULT == -100)
+                {
+                    return transaction.RESULT;
                 }
 
                 // Every save deletes all of the sale's lines and inserts them again, so line ids
@@ -392,9 +402,9 @@ namespace MeltaNor.Common
                         // header. The line's own TType, CDate, Location and ShiftID properties are
                         // never written.
                         transaction.RESULT = DBSetup.ExecuteNonQuery("insert into TblTransactionsDetails (tid,TType,Comments,Comments2,TDiscount,TTax,TTaxPercentage,TPrice,TCost,TQty,PID,KOT,StaffID,CDate,Location,ShiftID,Adons,Material,Size) values (" + transaction.Tid.ToString() + ",'" + SqlText(Common.ConvertToString(transaction.TranType)) + "','"
-                       + SqlText(Common.ConvertToString(td.Comments)) + "','" + SqlText(Common.ConvertToString(td.Comments2)) + "'," + Common.ConvertToDecimal(td.Discount).ToString() + "," +
-                       Common.ConvertToDecimal(td.Vat).ToString() + "," + Common.ConvertToDecimal(td.Vatper).ToString() + "," + Common.ConvertToDecimal(td.Unit).ToString() + "," +
-                       Common.ConvertToDecimal(td.Cost).ToString() + "," + Common.ConvertToDecimal(td.Qty).ToString() + "," + Common.ConvertToInteger(td.PID).ToString() + "," +
+                       + SqlText(Common.ConvertToString(td.Comments)) + "','" + SqlText(Common.ConvertToString(td.Comments2)) + "'," + Common.ConvertToDecimal(td.Discount).ToString(CultureInfo.InvariantCulture) + "," +
+                       Common.ConvertToDecimal(td.Vat).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(td.Vatper).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(td.Unit).ToString(CultureInfo.InvariantCulture) + "," +
+                       Common.ConvertToDecimal(td.Cost).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(td.Qty).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToInteger(td.PID).ToString() + "," +
                        Common.ConvertToInteger(td.KOT).ToString() + "," + Common.ConvertToInteger(td.StaffID).ToString() + ",'" + Common.ConvertToSQLDateString(transaction.CDate) + "','" + SqlText(Common.ConvertToString(transaction.Location)) + "'," + Common.ConvertToInteger(transaction.ShiftID).ToString() + ",'" +
                        SqlText(Common.ConvertToString(td.Adons)) + "','" + SqlText(Common.ConvertToString(td.Material)) + "','" + SqlText(Common.ConvertToString(td.Size)) + "') ");
                     }

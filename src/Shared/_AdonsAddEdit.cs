@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using MeltaNor.Common;
@@ -144,11 +145,11 @@ namespace MeltaNor.Shared
             string adonName = txtAName.Text.Replace("'", "''");
             if (AID > 0)
             {
-                DBSetup.ExecuteNonQuery("UPDATE TblAdons set Name = '" + adonName + "',Amount=" + Common.Common.ConvertToDecimal(txtAPrice.Text).ToString() + ",ProductId=" + Common.Common.ConvertToInteger(cmbProduct.SelectedValue).ToString() + ",CategoryID=" + Common.Common.ConvertToInteger(cmbCategory.SelectedValue).ToString() + " where id = " + AID.ToString());
+                DBSetup.ExecuteNonQuery("UPDATE TblAdons set Name = '" + adonName + "',Amount=" + Common.Common.ConvertToDecimal(txtAPrice.Text).ToString(CultureInfo.InvariantCulture) + ",ProductId=" + Common.Common.ConvertToInteger(cmbProduct.SelectedValue).ToString() + ",CategoryID=" + Common.Common.ConvertToInteger(cmbCategory.SelectedValue).ToString() + " where id = " + AID.ToString());
             }
             else
             {
-                DBSetup.ExecuteNonQuery("insert into TblAdons (Name,Amount,ProductId,CategoryID) values ('" + adonName + "'," + Common.Common.ConvertToDecimal(txtAPrice.Text).ToString() + "," + Common.Common.ConvertToInteger(cmbProduct.SelectedValue).ToString() + "," + Common.Common.ConvertToInteger(cmbCategory.SelectedValue).ToString() + ")");
+                DBSetup.ExecuteNonQuery("insert into TblAdons (Name,Amount,ProductId,CategoryID) values ('" + adonName + "'," + Common.Common.ConvertToDecimal(txtAPrice.Text).ToString(CultureInfo.InvariantCulture) + "," + Common.Common.ConvertToInteger(cmbProduct.SelectedValue).ToString() + "," + Common.Common.ConvertToInteger(cmbCategory.SelectedValue).ToString() + ")");
                 // The new row's id is read back as the table's highest id, so the caller gets it
                 // through ProcessedAdonsID.
                 AID = Common.Common.GetMaxIDfromTable("TblAdons", "id");

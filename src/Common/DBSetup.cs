@@ -537,8 +537,8 @@ namespace MeltaNor.Common
 
                         // The row just added is this insert's own rowid on the shared connection.
                         var GetInsertedID = "SELECT last_insert_rowid() as id";
-                        SQLiteCommand cSqLiteCommand1 = new SQLiteCommand(GetInsertedID, m_dbConnection);
-                        SQLiteDataReader sqlS1 = cSqLiteCommand1.ExecuteReader();
+                        using SQLiteCommand cSqLiteCommand1 = new SQLiteCommand(GetInsertedID, m_dbConnection);
+                        using SQLiteDataReader sqlS1 = cSqLiteCommand1.ExecuteReader();
                         while (sqlS1.Read())
                         {
                             InsertedID = sqlS1.GetInt32(0);
@@ -688,8 +688,8 @@ namespace MeltaNor.Common
                     }
                 }
             }
-            catch(Exception) {
-                
+            catch(Exception ex) {
+                Common.WriteToErrorLog(ex.Message, ex.StackTrace);
             }
             return null;
         }

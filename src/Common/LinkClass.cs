@@ -578,7 +578,7 @@ namespace MeltaNor.Common
             {
                 accountDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "UPDATE TblFlatFile SET Name='" + SqlText.Escape(Common.ConvertToString(accountDetails.ANAME)) + "', Name2='" + SqlText.Escape(Common.ConvertToString(accountDetails.ATRN)) + "', Type='" + SqlText.Escape(Common.ConvertToString(accountDetails.ADDRESS))
-                     + "', Type2='" + SqlText.Escape(Common.ConvertToString(accountDetails.PHONE)) + "', Code='" + Common.ConvertToInteger(accountDetails.TYPE) + "', Code2='" + SqlText.Escape(Common.ConvertToString(accountDetails.COA)) + "' WHERE id = " + Common.ConvertToString(accountDetails.ID));
+                     + "', Type2='" + SqlText.Escape(Common.ConvertToString(accountDetails.PHONE)) + "', Code='" + SqlText.Escape(Common.ConvertToString(accountDetails.TYPE)) + "', Code2='" + SqlText.Escape(Common.ConvertToString(accountDetails.COA)) + "' WHERE id = " + Common.ConvertToString(accountDetails.ID));
             }
             return accountDetails.RESULT;
         }

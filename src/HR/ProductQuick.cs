@@ -90,6 +90,9 @@ public class ProductQuick
 
         using (DataTable dt = DBSetup.GetData(sql))
         {
+            // A failed query gives null and an empty list, as in SearchProduct.
+            if (dt == null)
+                return s;
             foreach (DataRow dr in dt.Rows)
             {
                 // The generic flat-file columns are mapped to meanings here. Name comes from Name2

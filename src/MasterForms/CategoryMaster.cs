@@ -165,7 +165,9 @@ namespace MeltaNor.MasterForms
         private void dataGridView1_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             // The ID is read from the hidden Column1 of the row holding the first selected cell.
-            // The "No Record Found" row carries ID 0.
+            // The "No Record Found" row carries ID 0. A header click (row -1) opens nothing.
+            if (e.RowIndex < 0)
+                return;
             this.Edit(MeltaNor.Common.Common.ConvertToInteger(this.dataGridView1["Column1", this.dataGridView1.SelectedCells[0].RowIndex].Value));
         }
 

@@ -370,4 +370,106 @@ public class PosScreenTests
         Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
         pos.Hide();
     }
+
+    [Fact]
+    public void Salon_LineRaisedWithPlus_IsStoredAtItsQuantity_AndOnceWhenPostedAgainByBank()
+    {
+        var pos = Open<SalonMaster>("SALON");
+        DBSetup.ExecuteNonQuery("insert into TblStaff (NAME) values ('MAYA')");
+        Tile(pos, "GROOM PACKAGE");
+        Ui.Answering(() => Tile(pos, "FACIAL"), f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbStaff").SelectedValue = 1;
+            Line("2", "0", new string[0])(f);
+        });
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+        var plus = new DataGridViewCellMouseEventArgs(Ui.Field<DataGridViewColumn>(pos, "col_plus").Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+
+        // FACIAL 18 x 3 = 54, VAT inside it 2.57.
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, plus);
+        Assert.Equal("3.00 51.43 2.57 0.00 54.00", Totals(pos));
+        Checkout(pos, "Continue");
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+        Assert.Equal(3m, Dec(SaleLine(tid)["TQty"]));
+
+        // Opened again, one more (18 x 4 = 72, VAT inside it 3.43), posted to the bank.
+        pos.LoadTransaction(tid);
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, plus);
+        Assert.Equal("4.00 68.57 3.43 0.00 72.00", Totals(pos));
+        pos.PostTransaction(MeltaNor.Advance_Classes.ProgramMode.Post, tid, 2);
+
+        DataRow sale = Sale();
+        Assert.Equal(2, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(72m, Dec(sale["Total"]));
+        Assert.Equal(4m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(1, Common.ConvertToInteger(SaleLine(tid)["StaffID"]));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserBankAccount + " 72.00", "TAX EXPENSE CR 5 3.43", "INVENTORY CR 7 68.57" }, Ledger(tid));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Salon_HeldCreditSaleWithAdvance_PostsTheAdvanceOnlyWithTheSale()
+    {
+        var pos = Open<SalonMaster>("SALON");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        Action<Form> advance = f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
+            Ui.Field<TextBox>(f, "txtAdvance").Text = "10";
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        };
+
+        // Saved with no items: refused, and no advance is taken.
+        Ui.Answering(() => Press(pos, "SAVE"), advance, Ui.Press("OK"));
+        Assert.Equal(0, Receipts().Count);
+
+        AddLine(pos, "GROOM PACKAGE", "FACIAL", Line("2", "0", new string[0]));
+        Ui.Answering(() => Press(pos, "SAVE"), advance);
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+        Assert.Equal(customer, Common.ConvertToInteger(Sale()["AccountID"]));
+        Assert.Equal(new[] { "10.00" }, Receipts());
+
+        // Opened again and saved with another advance: the sale keeps its line and total.
+        pos.LoadTransaction(tid);
+        Ui.Answering(() => Press(pos, "SAVE"), advance);
+        Assert.Equal(36m, Dec(Sale()["Total"]));
+        Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "10.00", "10.00" }, Receipts());
+
+        // The delivery list shows the sale; a click on a column header marks nothing.
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        DataGridView dtDelivery = Ui.Field<DataGridView>(pos, "dtDelivery");
+        Assert.Equal(1, dtDelivery.Rows.Count);
+        int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.False(Ui.Field<Button>(pos, "btnSelectedCash").Visible);
+        pos.Hide();
+    }
+
+    /// <summary>
+    /// The advance receipts (RV) as their amounts, oldest first.
+    /// </summary>
+    static List<string> Receipts()
+    {
+        return DBSetup.GetData("select Total from TblTransactions where TType = 'RV' order by tid").Rows.Cast<DataRow>()
+            .Select(r => Common.ConvertToCurrencyFormat(r["Total"])).ToList();
+    }
+
+    [Fact]
+    public void Salon_CategoryAndServiceTiles_AreDisposedWhenLeft()
+    {
+        var pos = Open<SalonMaster>("SALON");
+        Control flowProductPanel = Ui.Field<Control>(pos, "flowProductPanel");
+
+        Control category = flowProductPanel.Controls[0];
+        Tile(pos, "GROOM PACKAGE");
+        Control service = flowProductPanel.Controls[0];
+        Ui.Call(pos, "button8_Click_1", null, EventArgs.Empty);
+
+        Assert.True(category.IsDisposed);
+        Assert.True(service.IsDisposed);
+        Assert.NotEmpty(flowProductPanel.Controls);
+        pos.Hide();
+    }
 }

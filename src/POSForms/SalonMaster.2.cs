@@ -24,6 +24,9 @@ namespace MeltaNor.POSForms
             Transaction objTransaction = new Transaction();
             objTransaction.Tid = Tid;
             objTransaction.TASK = Task;
+            decimal Advance = 0;
+            int AdvanceAccountID = 0;
+            int AdvancePaymentType = 0;
 
             //Credit Sale Transaction
             if (ModeID == 50)
@@ -53,11 +56,12 @@ namespace MeltaNor.POSForms
                         {
                             AccountID = Common.LoggedInUserBankAccount;
                         }
-                        // The advance receipt voucher is posted against the incoming Tid before
-                        // the sale itself is validated or saved, so it is written even when a
-                        // later check stops the save. PaymentType 1 receives into the user's cash
-                        // account, any other value into the bank account.
-                        Accountant.AddRVorPV(objTransaction.AccountID, AccountID, Common.ConvertToDecimal(objDelivery.SelectedAdvance), "RV", Common.ConvertToSQLDateString(DateTime.Now), "Advance Payment", Tid, objDelivery.PaymentType);
+                        // The advance receipt voucher is posted only once the sale is saved.
+                        // PaymentType 1 receives into the user's cash account, any other value
+                        // into the bank account.
+                        Advance = Common.ConvertToDecimal(objDelivery.SelectedAdvance);
+                        AdvanceAccountID = AccountID;
+                        AdvancePaymentType = objDelivery.PaymentType;
                     }
 
 
@@ -154,7 +158,8 @@ namespace MeltaNor.POSForms
                     objTransactionDetail.Vat = Common.GetVat(Common.ConvertToDecimal(PackageData.TotalUnitPrice), Common.ConvertToDecimal(PackageData.Tax));
                     objTransactionDetail.Vatper = Common.ConvertToDecimal(PackageData.Tax);
                     objTransactionDetail.Unit = Common.ConvertToDecimal(PackageData.UnitPrice);
-                    objTransactionDetail.Qty = Common.ConvertToDecimal(PackageData.Qty);
+                    // The grid's quantity, which the plus and minus buttons change.
+                    objTransactionDetail.Qty = Common.ConvertToDecimal(dtInvoice["col_qty", i].Value);
                     objTransactionDetail.PID = Common.ConvertToInteger(PackageData.PID);
                     objTransactionDetail.Comments =Common.ConvertToString(PackageData.Comments);
                     objTransactionDetail.KOT = Common.ConvertToInteger(PackageData.KOT);
@@ -265,6 +270,13 @@ namespace MeltaNor.POSForms
                                 });
                             }
 
+                            // The voucher is a transaction of its own (tid 0): posted against the
+                            // sale's tid it would overwrite the sale.
+                            if (Advance > 0)
+                            {
+                                Accountant.AddRVorPV(objTransaction.AccountID, AdvanceAccountID, Advance, "RV", Common.ConvertToSQLDateString(DateTime.Now), "Advance Payment", 0, AdvancePaymentType);
+                            }
+
 
                             // Three copies are printed, each a separate PerformPrinting call for
                             // the same tid.
@@ -338,6 +350,12 @@ namespace MeltaNor.POSForms
                 objTransaction.AccountID = SelectedCUSTOMERID;
                 objTransaction.ShiftID = Common.LoggedInUserShiftID;
                 objTransaction.ModeID = ModeID;
+                objTransaction.Discount = Common.ConvertToDecimal(txtTotalDiscount.Text);
+                objTransaction.Tax = Common.ConvertToDecimal(txtTotalTax.Text);
+                objTransaction.TotalAmount = Common.ConvertToDecimal(txtTotalInvoice.Text);
+                // The grid's lines replace the stored ones, so a sale loaded onto the screen is
+                // not saved with every line twice.
+                objTransaction.transactionDetails.Clear();
 
 
 
@@ -362,11 +380,13 @@ namespace MeltaNor.POSForms
                     objTransactionDetail.Vat = Common.GetVat(Common.ConvertToDecimal(PackageData.TotalUnitPrice), Common.ConvertToDecimal(PackageData.Tax));
                     objTransactionDetail.Vatper = Common.ConvertToDecimal(PackageData.Tax);
                     objTransactionDetail.Unit = Common.ConvertToDecimal(PackageData.UnitPrice);
-                    objTransactionDetail.Qty = Common.ConvertToDecimal(PackageData.Qty);
+                    // The grid's quantity, which the plus and minus buttons change.
+                    objTransactionDetail.Qty = Common.ConvertToDecimal(dtInvoice["col_qty", i].Value);
                     objTransactionDetail.PID = Common.ConvertToInteger(PackageData.PID);
                     objTransactionDetail.Comments = Common.ConvertToString(PackageData.Comments);
                     objTransactionDetail.KOT = Common.ConvertToInteger(dtInvoice["col_kot", i].Value);
                     objTransactionDetail.Adons = Common.ConvertToString(Adons);
+                    objTransactionDetail.StaffID = Common.ConvertToInteger(dtInvoice["col_staff", i].Value);
                     objTransactionDetail.Size = Common.ConvertToString(PackageData.Size);
 
                     if (Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
@@ -722,7 +742,7 @@ namespace MeltaNor.POSForms
 
         public void AddTables(string FloorID)
         {
-            flowTables.Controls.Clear();
+            ClearTiles(flowTables);
 
             // Single quotes in the floor name are doubled, and null becomes an empty string.
             // TotalTran counts only held TABLE transactions with ModeID 50, the same rule
@@ -906,9 +926,9 @@ namespace MeltaNor.POSForms
                 foreach (Control item in flowFloors.Controls)
                 {
                     Button Items = (Button)item;
-                    // Only the button at index 1 gets the active colours. With a single floor none
-                    // is highlighted.
-                    if (count == 1)
+                    // The last floor's button gets the active colours, since its tables are
+                    // the ones shown below.
+                    if (count == flowFloors.Controls.Count - 1)
                     {
 
                         Items.BackColor = Color.DarkBlue;

@@ -30,8 +30,8 @@ namespace MeltaNor.POSForms
         {
             ResetControls();
             btnDelivery.BackColor = System.Drawing.Color.CornflowerBlue;
-            btnTable.BackColor = System.Drawing.Color.CornflowerBlue;
-            btnCounter.BackColor = System.Drawing.Color.MidnightBlue;
+            btnTable.BackColor = System.Drawing.Color.MidnightBlue;
+            btnCounter.BackColor = System.Drawing.Color.CornflowerBlue;
 
             // The counter panel takes the tables panel's top and height and the width from
             // WidthPanel, so it covers the area the tables panel used.

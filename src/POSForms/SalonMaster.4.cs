@@ -18,6 +18,11 @@ namespace MeltaNor.POSForms
         /// </summary>
         private void dtDelivery_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            // Header clicks arrive with RowIndex -1 and would fail when indexing the rows.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             if (e.ColumnIndex == col_delivery_select.Index)
             {
                 if (dtDelivery.Rows[e.RowIndex].DefaultCellStyle.BackColor == Color.LightBlue)

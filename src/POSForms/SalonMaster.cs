@@ -143,9 +143,9 @@ namespace MeltaNor.POSForms
                 total += Common.Common.ConvertToDecimal(dtInvoice["col_total", i].Value);
                 qty += InLineQty;
                 tax += InLineTax;
-                // Each line adds its per-unit discount once, whatever its quantity. Qty 3 with
-                // discount 5 adds 5, not 15, to the discount total.
-                discount += InLineDiscount;
+                // The per-unit discount counts once per unit. Qty 3 with discount 5 adds 15 to
+                // the discount total.
+                discount += InLineDiscount * InLineQty;
 
             }
 
@@ -244,13 +244,36 @@ namespace MeltaNor.POSForms
         }
 
         /// <summary>
+        /// Empties a panel of tiles. Each tile is disposed, and after it the fonts and images its
+        /// parts were given, so no handle is kept and no image file stays locked.
+        /// </summary>
+        void ClearTiles(Control panel)
+        {
+            while (panel.Controls.Count > 0)
+            {
+                Control tile = panel.Controls[0];
+                List<IDisposable> owned = new List<IDisposable>();
+                foreach (Control part in tile.Controls)
+                {
+                    owned.Add(part.Font);
+                    if (part is PictureBox pct && pct.Image != null)
+                    {
+                        owned.Add(pct.Image);
+                    }
+                }
+                tile.Dispose();
+                owned.ForEach(o => o.Dispose());
+            }
+        }
+
+        /// <summary>
         /// Replaces the tiles in flowProductPanel with one tile per child category of the parent.
         /// The panel is cleared first so the tiles do not pile up across navigation.
         /// </summary>
         public void AddCategories(int parent)
         {
 
-            flowProductPanel.Controls.Clear();
+            ClearTiles(flowProductPanel);
             button8.Text = "Home";
             string strQuery = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             
@@ -375,7 +398,7 @@ namespace MeltaNor.POSForms
             // "Home".
             button8.Text = "< Back";
 
-            flowProductPanel.Controls.Clear();
+            ClearTiles(flowProductPanel);
 
             string strQuery = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Url ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblMenu where Category = " + CategoryID.ToString();
 

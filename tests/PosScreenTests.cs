@@ -153,6 +153,10 @@ public class PosScreenTests
         Assert.Equal(76m, Dec(dtInvoice["col_total", 0].Value));
         // qty, gross, VAT, discount, total: (18 + 20) x 2 = 76, VAT inside it 76 x 5 / 105 = 3.62.
         Assert.Equal("2.00 72.38 3.62 0.00 76.00", Totals(pos));
+        // A click on the plus column's header (row -1) changes nothing.
+        int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal(2m, Dec(dtInvoice["col_qty", 0].Value));
 
         Assert.Equal("76.00", Checkout(pos, "CONTINUE"));
 
@@ -204,7 +208,24 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount()
+    public void Restaurant_CategoryImageFileMissing_TilesStillBuild_AndTheOldTilesAreDisposed()
+    {
+        var pos = Open<Restaurant>("FNB");
+        Control flowProductPanel = Ui.Field<Control>(pos, "flowProductPanel");
+        // The RICE picture's file was moved away.
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/moved.png' where Name = 'RICE'");
+        Ui.Call(pos, "button7_Click", null, EventArgs.Empty);
+        Control rice = Ui.Find<Label>(flowProductPanel, l => l.Text == "RICE").Parent;
+
+        Tile(pos, "RICE");
+        Assert.NotNull(Ui.Find<Label>(flowProductPanel, l => l.Text == "EGG FRIED RICE"));
+        // The category tiles the dishes replaced are released.
+        Assert.True(rice.IsDisposed);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount_AndSettlesWithItsLinesOnce()
     {
         var pos = Open<Restaurant>("FNB");
         Control flowTables = Ui.Field<Control>(pos, "flowTables");
@@ -239,6 +260,13 @@ public class PosScreenTests
         Assert.Equal(2m, Dec(dtInvoice["col_discount", 0].Value));
         // (18 - 2) x 3 = 48, VAT inside it 48 x 5 / 105 = 2.29; the discount is 2 per unit.
         Assert.Equal("3.00 45.71 2.29 2.00 48.00", Totals(pos));
+
+        // Settled in cash while on screen: its one line is saved once.
+        ((Restaurant)pos).PostTransaction(0, tid, 1);
+        sale = Sale();
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(3m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 48.00", "TAX EXPENSE CR 5 2.29", "INVENTORY CR 7 45.71" }, Ledger(tid));
         pos.Hide();
     }
 

@@ -314,8 +314,13 @@ namespace MeltaNor.POSForms
 
                 //Transaction Details
                 Transaction.TransactionDetail transactionDetail = new Transaction.TransactionDetail();
-                // Grid rows are appended to the details of the loaded transaction, using the same
-                // add-on packing and product-id filter as SaveTransaction.
+                // When the grid shows this transaction, its rows replace the stored details, using
+                // the same add-on packing and product-id filter as SaveTransaction. Otherwise the
+                // stored details are saved as they are.
+                if (SelectedTID == Tid)
+                {
+                    transactions.transactionDetails.Clear();
+                }
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
                     transactionDetail = new Transaction.TransactionDetail();
@@ -338,7 +343,7 @@ namespace MeltaNor.POSForms
                     transactionDetail.Size = Common.Common.ConvertToString(payLoad.Size);
 
 
-                    if (Common.Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
+                    if (SelectedTID == Tid && Common.Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
                     {
                         transactions.transactionDetails.Add(transactionDetail);
                     }
@@ -664,7 +669,7 @@ namespace MeltaNor.POSForms
         public void AddTables(string FloorID)
         {
 
-            flowTables.Controls.Clear();
+            ClearTiles(flowTables);
             // A table counts as occupied when any ModeID 50 transaction holds it. Occupied tables
             // get a red caption. The floor name has its quotes doubled before going into the SQL.
             string sql = "SELECT id,Name,Floor,(Select COUNT(1) FROM TblTransactions where HoldStatus = 'TABLE' and HoldValue = TT.id and ModeID = 50 ) as TotalTran  from TblTables as TT WHERE Floor = '" + (FloorID ?? "").Replace("'", "''") + "'";
@@ -854,7 +859,7 @@ namespace MeltaNor.POSForms
                 {
                     Button button = (Button)item;
 
-                    if (count == 1)
+                    if (Common.Common.ConvertToString(button.Tag) == baseFloor)
                     {
                         button.BackColor = Color.DarkBlue;
                         button.ForeColor = Color.White;

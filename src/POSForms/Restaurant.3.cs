@@ -102,6 +102,9 @@ namespace MeltaNor.POSForms {
         }
 
         private void dtInvoice_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e) {
+            // Header clicks report RowIndex -1, and indexing Rows with it would throw.
+            if (e.RowIndex < 0)
+                return;
             if (e.ColumnIndex == this.col_minus.Index) {
                 this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) - 1M);
                 if (Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) < 1M)
@@ -208,7 +211,8 @@ namespace MeltaNor.POSForms {
                     this.txtScan.Focus();
                 }
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.txtScan.Text = "";
                 this.txtScan.Focus();
             }

@@ -320,12 +320,37 @@ namespace MeltaNor.POSForms
             }
         }
         /// <summary>
+        /// Removes the tiles of a panel and disposes them with their pictures and fonts, which
+        /// Controls.Clear alone leaves alive and their image files locked.
+        /// </summary>
+        void ClearTiles(Control flow)
+        {
+            List<Control> tiles = new List<Control>();
+            foreach (Control tile in flow.Controls)
+            {
+                tiles.Add(tile);
+            }
+            flow.Controls.Clear();
+            foreach (Control tile in tiles)
+            {
+                foreach (Control part in tile.Controls)
+                {
+                    if (part is PictureBox picture && picture.Image != null)
+                    {
+                        picture.Image.Dispose();
+                    }
+                    part.Font.Dispose();
+                }
+                tile.Dispose();
+            }
+        }
+        /// <summary>
         /// Replaces the tiles with the child categories of parent, where 0 gives the top level. The
         /// shared button reads "Home" here.
         /// </summary>
         public void AddCategories(int parent)
         {
-            flowProductPanel.Controls.Clear();
+            ClearTiles(flowProductPanel);
             button7.Text = "Home";
             string query = "Select id,Name,Url from TblCategory where Parent = " + parent + " order by Name";
             using (DataTable table = DBSetup.GetData(query))
@@ -365,11 +390,10 @@ namespace MeltaNor.POSForms
                     };
                     System.Windows.Forms.PictureBox btn;
 
-                    // No image is loaded only when there is neither a logo file nor a Url.
-                    // Otherwise the row's Url is used, with the logo as the fallback.
-                    // Bitmap.FromFile throws if the chosen path does not exist, so a stored Url
-                    // must name a real file.
-                    if (logo == "" && Common.Common.ConvertToString(dr["Url"]) == "")
+                    // No image is loaded only when there is neither a logo file nor a file at the
+                    // row's Url. Otherwise the Url's file is used, with the logo as the fallback
+                    // when the Url is empty or its file was moved or deleted.
+                    if (logo == "" && !System.IO.File.Exists(Common.Common.ConvertToString(dr["Url"])))
                     {
                         btn = new System.Windows.Forms.PictureBox
                         {
@@ -390,7 +414,7 @@ namespace MeltaNor.POSForms
                             Left = 1,
                             Top = 22,
                             Width = ItemPerRow,
-                            Image = System.Drawing.Bitmap.FromFile(Common.Common.ConvertToString(dr["Url"]) == "" ? logo : Common.Common.ConvertToString(dr["Url"])),
+                            Image = System.Drawing.Bitmap.FromFile(System.IO.File.Exists(Common.Common.ConvertToString(dr["Url"])) ? Common.Common.ConvertToString(dr["Url"]) : logo),
                             SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new Font("Calibri", 10, FontStyle.Bold),
@@ -431,7 +455,7 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void AddProducts(int CategoryID)
         {
-            flowProductPanel.Controls.Clear();
+            ClearTiles(flowProductPanel);
             button7.Text = "< Back";
 
             string query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Url ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblMenu where Category = " + CategoryID + "";
@@ -468,7 +492,7 @@ namespace MeltaNor.POSForms
                         Name = "panelname",
                     };
                     System.Windows.Forms.PictureBox btn;
-                    if (logo == "" && Common.Common.ConvertToString(dr["Url"]) == "")
+                    if (logo == "" && !System.IO.File.Exists(Common.Common.ConvertToString(dr["Url"])))
                     {
                         btn = new System.Windows.Forms.PictureBox
                         {
@@ -489,7 +513,7 @@ namespace MeltaNor.POSForms
                             Left = 1,
                             Top = 22,
                             Width = ItemPerRow,
-                            Image = System.Drawing.Bitmap.FromFile(Common.Common.ConvertToString(dr["Url"]) == "" ? logo : Common.Common.ConvertToString(dr["Url"])),
+                            Image = System.Drawing.Bitmap.FromFile(System.IO.File.Exists(Common.Common.ConvertToString(dr["Url"])) ? Common.Common.ConvertToString(dr["Url"]) : logo),
                             SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new Font("Calibri", 10, FontStyle.Bold),

@@ -140,7 +140,7 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Restaurant_TileLineWithAddon_ShowsVatInclusiveTotals_CashCheckoutStoresSaleAndLedger()
+    public void Restaurant_TileLineWithAddon_ShowsVatInclusiveTotals_CashCheckoutStoresSaleAndLedger_DeleteRemovesBoth()
     {
         var pos = Open<Restaurant>("FNB");
         DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
@@ -174,6 +174,12 @@ public class PosScreenTests
         // The screen is cleared for the next sale.
         Assert.Equal(0, dtInvoice.Rows.Count);
         Assert.Equal("0.00", Ui.Field<Control>(pos, "txtTotalInvoice").Text);
+
+        // The sale reopened and deleted takes its ledger rows with it.
+        ((Restaurant)pos).LoadTransaction(tid);
+        Ui.Answering(() => Ui.Call(pos, "button13_Click", null, EventArgs.Empty), Ui.Press("Yes"));
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows);
+        Assert.Empty(Ledger(tid));
         pos.Hide();
     }
 

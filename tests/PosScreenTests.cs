@@ -277,6 +277,38 @@ public class PosScreenTests
     }
 
     [Fact]
+    public void Restaurant_HeldDeliveryOrder_SettledInCashFromTheDeliveryList_KeepsItsCustomerAndLine()
+    {
+        var pos = Open<Restaurant>("FNB");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        ((Restaurant)pos).OpenDeliveryTransaction(customer, 0);
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        Ui.Answering(() => Press(pos, "SAVE / HOLD"), f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        });
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+        Assert.Equal(customer, Common.ConvertToInteger(Sale()["AccountID"]));
+
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        DataGridView dtDelivery = Ui.Field<DataGridView>(pos, "dtDelivery");
+        Assert.Equal(tid, Common.ConvertToInteger(dtDelivery["col_delivery_tid", 0].Value));
+        int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Click(Ui.Field<Button>(pos, "btnSelectedCash"));
+
+        DataRow sale = Sale();
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(customer, Common.ConvertToInteger(sale["AccountID"]));
+        Assert.Equal(1m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 18.00", "TAX EXPENSE CR 5 0.86", "INVENTORY CR 7 17.14" }, Ledger(tid));
+        Assert.Equal(0, dtDelivery.Rows.Count);
+        pos.Hide();
+    }
+
+    [Fact]
     public void Retail_ScannedCodeAndWeighedLabel_BecomeLines_UnknownCodeOffersNewProduct()
     {
         var pos = Open<Retail>("RETAIL");

@@ -306,9 +306,12 @@ namespace MeltaNor.POSForms
                 transactions.ModeAccountID = ModeAccountID;
                 transactions.DeliveryAccountID = transactions.DeliveryAccountID;
 
-                // The billed account becomes whatever customer is selected on screen, which may be
-                // 0.
-                transactions.AccountID = SelectedCUSTOMERID;
+                // When the screen shows this transaction, the billed account becomes the customer
+                // selected there, which may be 0. Otherwise the stored account stays.
+                if (SelectedTID == Tid)
+                {
+                    transactions.AccountID = SelectedCUSTOMERID;
+                }
 
                 transactions.ShiftID = Common.Common.LoggedInUserShiftID;
                 transactions.ModeID = ModeID;

@@ -231,7 +231,7 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount_AndSettlesWithItsLinesOnce()
+    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount_AndSettlesWithItsLineOnceAsStored()
     {
         var pos = Open<Restaurant>("FNB");
         Control flowTables = Ui.Field<Control>(pos, "flowTables");
@@ -271,7 +271,10 @@ public class PosScreenTests
         ((Restaurant)pos).PostTransaction(0, tid, 1);
         sale = Sale();
         Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
-        Assert.Equal(3m, Dec(SaleLine(tid)["TQty"]));
+        DataRow line = SaleLine(tid);
+        Assert.Equal(3m, Dec(line["TQty"]));
+        Assert.Equal(2m, Dec(line["TDiscount"]));
+        Assert.Equal(5m, Dec(line["TTaxPercentage"]));
         Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 48.00", "TAX EXPENSE CR 5 2.29", "INVENTORY CR 7 45.71" }, Ledger(tid));
         pos.Hide();
     }

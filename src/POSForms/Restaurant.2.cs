@@ -587,6 +587,11 @@ namespace MeltaNor.POSForms
                     payLoad.UnitPrice = transactionDetail.Unit;
                     payLoad.LoadDefaultInfo = 1;
                     payLoad.Size = transactionDetail.Size;
+                    // The save and the line editor read the VAT rate, discount and comments from
+                    // the package, so a reopened line keeps them.
+                    payLoad.Tax = transactionDetail.Vatper;
+                    payLoad.Discount = transactionDetail.Discount;
+                    payLoad.Comments = transactionDetail.Comments;
                     dtInvoice["col_unit", dtInvoice.Rows.Count - 1].Value = payLoad.TotalUnitPrice;
                     dtInvoice["col_pname", dtInvoice.Rows.Count - 1].Value = payLoad.PName;
                     dtInvoice["col_Data", dtInvoice.Rows.Count - 1].Value = payLoad;

@@ -140,7 +140,7 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Restaurant_TileLineWithAddon_ShowsVatInclusiveTotals_CashCheckoutStoresSaleAndLedger()
+    public void Restaurant_TileLineWithAddon_ShowsVatInclusiveTotals_CashCheckoutStoresSaleAndLedger_DeleteRemovesBoth()
     {
         var pos = Open<Restaurant>("FNB");
         DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
@@ -153,6 +153,10 @@ public class PosScreenTests
         Assert.Equal(76m, Dec(dtInvoice["col_total", 0].Value));
         // qty, gross, VAT, discount, total: (18 + 20) x 2 = 76, VAT inside it 76 x 5 / 105 = 3.62.
         Assert.Equal("2.00 72.38 3.62 0.00 76.00", Totals(pos));
+        // A click on the plus column's header (row -1) changes nothing.
+        int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal(2m, Dec(dtInvoice["col_qty", 0].Value));
 
         Assert.Equal("76.00", Checkout(pos, "CONTINUE"));
 
@@ -170,6 +174,12 @@ public class PosScreenTests
         // The screen is cleared for the next sale.
         Assert.Equal(0, dtInvoice.Rows.Count);
         Assert.Equal("0.00", Ui.Field<Control>(pos, "txtTotalInvoice").Text);
+
+        // The sale reopened and deleted takes its ledger rows with it.
+        ((Restaurant)pos).LoadTransaction(tid);
+        Ui.Answering(() => Ui.Call(pos, "button13_Click", null, EventArgs.Empty), Ui.Press("Yes"));
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows);
+        Assert.Empty(Ledger(tid));
         pos.Hide();
     }
 
@@ -204,7 +214,24 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount()
+    public void Restaurant_CategoryImageFileMissing_TilesStillBuild_AndTheOldTilesAreDisposed()
+    {
+        var pos = Open<Restaurant>("FNB");
+        Control flowProductPanel = Ui.Field<Control>(pos, "flowProductPanel");
+        // The RICE picture's file was moved away.
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/moved.png' where Name = 'RICE'");
+        Ui.Call(pos, "button7_Click", null, EventArgs.Empty);
+        Control rice = Ui.Find<Label>(flowProductPanel, l => l.Text == "RICE").Parent;
+
+        Tile(pos, "RICE");
+        Assert.NotNull(Ui.Find<Label>(flowProductPanel, l => l.Text == "EGG FRIED RICE"));
+        // The category tiles the dishes replaced are released.
+        Assert.True(rice.IsDisposed);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Restaurant_HeldTableOrder_ReopensFromTableView_WithItsLineDiscount_AndSettlesWithItsLineOnceAsStored()
     {
         var pos = Open<Restaurant>("FNB");
         Control flowTables = Ui.Field<Control>(pos, "flowTables");
@@ -239,6 +266,48 @@ public class PosScreenTests
         Assert.Equal(2m, Dec(dtInvoice["col_discount", 0].Value));
         // (18 - 2) x 3 = 48, VAT inside it 48 x 5 / 105 = 2.29; the discount is 2 per unit.
         Assert.Equal("3.00 45.71 2.29 2.00 48.00", Totals(pos));
+
+        // Settled in cash while on screen: its one line is saved once.
+        ((Restaurant)pos).PostTransaction(0, tid, 1);
+        sale = Sale();
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        DataRow line = SaleLine(tid);
+        Assert.Equal(3m, Dec(line["TQty"]));
+        Assert.Equal(2m, Dec(line["TDiscount"]));
+        Assert.Equal(5m, Dec(line["TTaxPercentage"]));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 48.00", "TAX EXPENSE CR 5 2.29", "INVENTORY CR 7 45.71" }, Ledger(tid));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Restaurant_HeldDeliveryOrder_SettledInCashFromTheDeliveryList_KeepsItsCustomerAndLine()
+    {
+        var pos = Open<Restaurant>("FNB");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        ((Restaurant)pos).OpenDeliveryTransaction(customer, 0);
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        Ui.Answering(() => Press(pos, "SAVE / HOLD"), f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        });
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+        Assert.Equal(customer, Common.ConvertToInteger(Sale()["AccountID"]));
+
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        DataGridView dtDelivery = Ui.Field<DataGridView>(pos, "dtDelivery");
+        Assert.Equal(tid, Common.ConvertToInteger(dtDelivery["col_delivery_tid", 0].Value));
+        int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Click(Ui.Field<Button>(pos, "btnSelectedCash"));
+
+        DataRow sale = Sale();
+        Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
+        Assert.Equal(customer, Common.ConvertToInteger(sale["AccountID"]));
+        Assert.Equal(1m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 18.00", "TAX EXPENSE CR 5 0.86", "INVENTORY CR 7 17.14" }, Ledger(tid));
+        Assert.Equal(0, dtDelivery.Rows.Count);
         pos.Hide();
     }
 

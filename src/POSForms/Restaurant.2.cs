@@ -29,6 +29,8 @@ namespace MeltaNor.POSForms
             {
                 //Delete
                 Transaction.InsertUpdateDeleteTransaction(transactions);
+                // The deleted sale's ledger rows go with it.
+                DBSetup.ExecuteNonQuery("Delete from TblFlatFileGL WHERE  tid = " + Tid);
             }
             else
             {
@@ -304,9 +306,12 @@ namespace MeltaNor.POSForms
                 transactions.ModeAccountID = ModeAccountID;
                 transactions.DeliveryAccountID = transactions.DeliveryAccountID;
 
-                // The billed account becomes whatever customer is selected on screen, which may be
-                // 0.
-                transactions.AccountID = SelectedCUSTOMERID;
+                // When the screen shows this transaction, the billed account becomes the customer
+                // selected there, which may be 0. Otherwise the stored account stays.
+                if (SelectedTID == Tid)
+                {
+                    transactions.AccountID = SelectedCUSTOMERID;
+                }
 
                 transactions.ShiftID = Common.Common.LoggedInUserShiftID;
                 transactions.ModeID = ModeID;
@@ -314,8 +319,13 @@ namespace MeltaNor.POSForms
 
                 //Transaction Details
                 Transaction.TransactionDetail transactionDetail = new Transaction.TransactionDetail();
-                // Grid rows are appended to the details of the loaded transaction, using the same
-                // add-on packing and product-id filter as SaveTransaction.
+                // When the grid shows this transaction, its rows replace the stored details, using
+                // the same add-on packing and product-id filter as SaveTransaction. Otherwise the
+                // stored details are saved as they are.
+                if (SelectedTID == Tid)
+                {
+                    transactions.transactionDetails.Clear();
+                }
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
                     transactionDetail = new Transaction.TransactionDetail();
@@ -338,7 +348,7 @@ namespace MeltaNor.POSForms
                     transactionDetail.Size = Common.Common.ConvertToString(payLoad.Size);
 
 
-                    if (Common.Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
+                    if (SelectedTID == Tid && Common.Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
                     {
                         transactions.transactionDetails.Add(transactionDetail);
                     }
@@ -577,6 +587,11 @@ namespace MeltaNor.POSForms
                     payLoad.UnitPrice = transactionDetail.Unit;
                     payLoad.LoadDefaultInfo = 1;
                     payLoad.Size = transactionDetail.Size;
+                    // The save and the line editor read the VAT rate, discount and comments from
+                    // the package, so a reopened line keeps them.
+                    payLoad.Tax = transactionDetail.Vatper;
+                    payLoad.Discount = transactionDetail.Discount;
+                    payLoad.Comments = transactionDetail.Comments;
                     dtInvoice["col_unit", dtInvoice.Rows.Count - 1].Value = payLoad.TotalUnitPrice;
                     dtInvoice["col_pname", dtInvoice.Rows.Count - 1].Value = payLoad.PName;
                     dtInvoice["col_Data", dtInvoice.Rows.Count - 1].Value = payLoad;
@@ -664,7 +679,7 @@ namespace MeltaNor.POSForms
         public void AddTables(string FloorID)
         {
 
-            flowTables.Controls.Clear();
+            ClearTiles(flowTables);
             // A table counts as occupied when any ModeID 50 transaction holds it. Occupied tables
             // get a red caption. The floor name has its quotes doubled before going into the SQL.
             string sql = "SELECT id,Name,Floor,(Select COUNT(1) FROM TblTransactions where HoldStatus = 'TABLE' and HoldValue = TT.id and ModeID = 50 ) as TotalTran  from TblTables as TT WHERE Floor = '" + (FloorID ?? "").Replace("'", "''") + "'";
@@ -854,7 +869,7 @@ namespace MeltaNor.POSForms
                 {
                     Button button = (Button)item;
 
-                    if (count == 1)
+                    if (Common.Common.ConvertToString(button.Tag) == baseFloor)
                     {
                         button.BackColor = Color.DarkBlue;
                         button.ForeColor = Color.White;

@@ -201,6 +201,22 @@ public class PosScreenTests
     }
 
     [Fact]
+    public void Restaurant_CashAndBankDialogsClosedWithoutOK_SaveNothing()
+    {
+        var pos = Open<Restaurant>("FNB");
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        Press(pos, "CONTINUE");
+        Ui.Answering(() => Press(pos, "CASH"), f => f.Close());
+        Ui.Answering(() => Press(pos, "BANK"), f => f.Close());
+        Ui.Answering(() => Ui.Call(pos, "sAVEToolStripMenuItem1_Click", null, EventArgs.Empty), f => f.Close());
+        Ui.Answering(() => Ui.Call(pos, "bANKOUTToolStripMenuItem_Click", null, EventArgs.Empty), f => f.Close());
+
+        Assert.Equal(0, DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows.Count);
+        Assert.Equal(1, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
+        pos.Hide();
+    }
+
+    [Fact]
     public void Restaurant_BankCheckout_ShowsTheTotal_StoresABankSale()
     {
         var pos = Open<Restaurant>("FNB");
@@ -426,6 +442,10 @@ public class PosScreenTests
             Line("2", "0", new string[0])(f);
         });
         Assert.Equal("2.00 34.29 1.71 0.00 36.00", Totals(pos));
+
+        // The SAVE menu's cash dialog closed without OK saves nothing.
+        Ui.Answering(() => Ui.Call(pos, "sAVEToolStripMenuItem1_Click", null, EventArgs.Empty), f => f.Close());
+        Assert.Equal(0, DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows.Count);
 
         Assert.Equal("36.00", Checkout(pos, "Continue"));
 

@@ -138,7 +138,7 @@ namespace MeltaNor.Tests
             Ui.Call(screen, "txtScan_KeyPress", scan, new KeyPressEventArgs('\r'));
 
             string text = PrintTests.PrintedText(() =>
-                Ui.Answering(() => Ui.Call(screen, "CheckOut", new Button { Tag = 1 }, EventArgs.Empty), f => f.Close()));
+                Ui.Answering(() => Ui.Call(screen, "CheckOut", new Button { Tag = 1 }, EventArgs.Empty), f => Ui.Call(f, "button1_Click", null, EventArgs.Empty)));
 
             Assert.Contains("CORNER SHOP", text);
             Assert.Contains("WOOD TABLE", text);

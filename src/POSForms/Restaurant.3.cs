@@ -280,15 +280,15 @@ namespace MeltaNor.POSForms {
         private void sAVEToolStripMenuItem1_Click(object sender, EventArgs e) {
             using Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
             checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
-            checkoutCash.ShowDialog();
-            this.SaveTransaction(1, 0, 0, this.SelectedTID);
+            if (checkoutCash.ShowDialog() == DialogResult.OK)
+                this.SaveTransaction(1, 0, 0, this.SelectedTID);
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e) {
             using Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
             checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
-            checkoutCash.ShowDialog();
-            this.SaveTransaction(2, 0, 0, this.SelectedTID);
+            if (checkoutCash.ShowDialog() == DialogResult.OK)
+                this.SaveTransaction(2, 0, 0, this.SelectedTID);
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e) {

@@ -770,15 +770,21 @@ namespace MeltaNor.POSForms
                 // The total is parsed back from the currency-formatted text, so ConvertToDecimal
                 // has to accept whatever ConvertToCurrencyFormat writes.
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                frm.ShowDialog();
-                SaveTransaction(ID, 0, 0, SelectedTID);
+                // A cash or bank dialog closed without OK leaves the order open, as the credit
+                // one does.
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    SaveTransaction(ID, 0, 0, SelectedTID);
+                }
             }
             else if (ID == 2)
             {
                 using CheckoutBank frm = new CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                frm.ShowDialog();
-                SaveTransaction(ID, 0, 0, SelectedTID);
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    SaveTransaction(ID, 0, 0, SelectedTID);
+                }
             }
             else if (ID == 3)
             {

@@ -500,17 +500,17 @@ namespace MeltaNor.POSForms
         {
             using CheckoutCash _checkOutCash = new CheckoutCash();
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-            _checkOutCash.ShowDialog();
-            // SaveTransaction runs after the cash dialog closes, whatever button closed it.
-            SaveTransaction(1, 0, 0, SelectedTID);
+            // SaveTransaction runs only when the cash dialog closes with OK.
+            if (_checkOutCash.ShowDialog() == DialogResult.OK)
+                SaveTransaction(1, 0, 0, SelectedTID);
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using CheckoutCash _checkOutCash = new CheckoutCash();
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-            _checkOutCash.ShowDialog();
-            SaveTransaction(2, 0, 0, SelectedTID);
+            if (_checkOutCash.ShowDialog() == DialogResult.OK)
+                SaveTransaction(2, 0, 0, SelectedTID);
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e)

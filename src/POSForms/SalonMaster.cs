@@ -724,7 +724,7 @@ namespace MeltaNor.POSForms
 
         /// <summary>
         /// Routes a checkout button by its Tag. Cash (1) and bank (2) show their dialog and then
-        /// save, whichever way the dialog closes. Credit (3) saves only when an account was picked.
+        /// save only when it closes with OK. Credit (3) saves only when an account was picked.
         /// Any other id below 15, zero and negatives included, saves directly. 51 and 52 only
         /// switch between the two button sets.
         /// </summary>
@@ -739,18 +739,18 @@ namespace MeltaNor.POSForms
                 // The total is parsed back from the formatted text box rather than the field, so
                 // ConvertToDecimal must accept the currency format GridCalculation writes.
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                frm.ShowDialog();
-
-                
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                }
             } else if (ModeID == 2)
             {
                 using MeltaNor.Shared.CheckoutBank frm = new MeltaNor.Shared.CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                frm.ShowDialog();
-
-                
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                }
             }
             else if (ModeID == 3)
             {

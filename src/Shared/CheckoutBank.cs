@@ -34,6 +34,7 @@ namespace MeltaNor.Shared
 
         private void button1_Click(object sender, EventArgs e)
         {
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
 

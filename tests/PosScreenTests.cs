@@ -291,7 +291,8 @@ public class PosScreenTests
         // 21, VAT inside it 21 x 5 / 105 = 1.00.
         Assert.Equal("1.00 20.00 1.00 0.00 21.00", Totals(pos));
 
-        Assert.Equal("21.00", Checkout(pos, "Continue"));
+        Press(pos, "Continue");
+        Assert.Equal("21.00", Pay(pos, "CASH", true));
 
         DataRow sale = Sale();
         int tid = Common.ConvertToInteger(sale["tid"]);
@@ -339,6 +340,44 @@ public class PosScreenTests
         Assert.Equal("Completed", Sale()["Status"]);
         // The list shows the orders still in the factory.
         Assert.Equal(0, dtDelivery.Rows.Count);
+        pos.Hide();
+    }
+
+    /// <summary>
+    /// A payment mode (CASH or BANK), whose dialog the cashier answers with its OK button, or
+    /// closes. Returns the total the dialog showed.
+    /// </summary>
+    static string Pay(Form pos, string mode, bool ok)
+    {
+        string shown = null;
+        Ui.Answering(() => Press(pos, mode), f =>
+        {
+            shown = Ui.Field<Label>(f, "lblTotal").Text;
+            if (ok)
+                ((Button)f.AcceptButton).PerformClick();
+            else
+                f.Close();
+        });
+        return shown;
+    }
+
+    [Fact]
+    public void Laundry_PaymentDialogClosedWithoutOK_SavesNothing()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AddLine(pos, "MENS", "KANDORA", Line("1", "0", new string[0]));
+        Press(pos, "Continue");
+        Pay(pos, "CASH", false);
+        Pay(pos, "BANK", false);
+        // The Shortcuts menu's SAVE and BANK OUT.
+        Ui.Answering(() => Ui.Call(pos, "sAVEToolStripMenuItem1_Click", null, EventArgs.Empty), f => f.Close());
+        Ui.Answering(() => Ui.Call(pos, "bANKOUTToolStripMenuItem_Click", null, EventArgs.Empty), f => f.Close());
+
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions").Rows);
+        Assert.Equal(1, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
+
+        Assert.Equal("1.00", Pay(pos, "BANK", true));
+        Assert.Equal(2, Common.ConvertToInteger(Sale()["ModeID"]));
         pos.Hide();
     }
 

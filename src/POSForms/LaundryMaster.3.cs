@@ -441,16 +441,22 @@ namespace MeltaNor.POSForms
         {
             using Shared.CheckoutCash _List = new Shared.CheckoutCash();
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-            _List.ShowDialog();
-            SaveTransaction(1, 0, 0, SelectedTID);
+            ((Button)_List.AcceptButton).DialogResult = DialogResult.OK;
+            if (_List.ShowDialog() == DialogResult.OK)
+            {
+                SaveTransaction(1, 0, 0, SelectedTID);
+            }
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using Shared.CheckoutCash _List = new Shared.CheckoutCash();
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-            _List.ShowDialog();
-            SaveTransaction(2, 0, 0, SelectedTID);
+            ((Button)_List.AcceptButton).DialogResult = DialogResult.OK;
+            if (_List.ShowDialog() == DialogResult.OK)
+            {
+                SaveTransaction(2, 0, 0, SelectedTID);
+            }
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e)

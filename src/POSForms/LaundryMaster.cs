@@ -765,15 +765,22 @@ namespace MeltaNor.POSForms
                 // GridCalculation having run, and on ConvertToDecimal reading the currency format
                 // that ConvertToCurrencyFormat wrote.
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                frm.ShowDialog();
-                SaveTransaction(ModeID,0,0,SelectedTID);
+                // Only the dialog's OK button pays; a dialog closed otherwise saves nothing.
+                ((Button)frm.AcceptButton).DialogResult = DialogResult.OK;
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    SaveTransaction(ModeID,0,0,SelectedTID);
+                }
             }
             else if (ModeID == 2)
             {
                 using Shared.CheckoutBank frm = new Shared.CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                frm.ShowDialog();
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                ((Button)frm.AcceptButton).DialogResult = DialogResult.OK;
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                }
             }
             else if (ModeID == 3)
             {
@@ -781,7 +788,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 frm.ShowDialog();
                 // Credit saves only when an account was picked, and passes that account as the
-                // second argument. Cash and bank save whenever their dialog closes.
+                // second argument. Cash and bank save only when their dialog closes with OK.
                 if (frm.SelectAccountID > 0)
                 {
                     SaveTransaction(ModeID, frm.SelectAccountID, 0, SelectedTID);

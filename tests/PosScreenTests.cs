@@ -361,6 +361,16 @@ public class PosScreenTests
         return shown;
     }
 
+    static Action<Form> SendToFactory(int customer, string advance)
+    {
+        return f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
+            Ui.Field<TextBox>(f, "txtAdvance").Text = advance;
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        };
+    }
+
     [Fact]
     public void Laundry_PaymentDialogClosedWithoutOK_SavesNothing()
     {
@@ -378,6 +388,59 @@ public class PosScreenTests
 
         Assert.Equal("1.00", Pay(pos, "BANK", true));
         Assert.Equal(2, Common.ConvertToInteger(Sale()["ModeID"]));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_OrderReopenedAndPostedOnCredit_KeepsOneLineAndItsLedger()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        AddLine(pos, "MENS", "KANDORA", Line("2", "0", new[] { "WASHING" }));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "0"));
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+
+        // Opened again from the delivery view, then posted on credit.
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        int edit = Ui.Field<DataGridViewColumn>(pos, "col_delivery_edit").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellMouseEventArgs(edit, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal(0, Ui.Answering(() => pos.PostTransaction(0, tid, 3)));
+
+        Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + customer + " 22.00", "TAX EXPENSE CR 5 1.05", "INVENTORY CR 7 20.95" }, Ledger(tid));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_AdvanceOnAnOrderSentToFactory_IsPostedOnlyWithTheSavedOrder()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        Func<DataRow[]> receipts = () => DBSetup.GetData("select * from TblTransactions where TType = 'RV'").Rows.Cast<DataRow>().ToArray();
+
+        // With no items the order is not saved, and neither is its advance.
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "5"), Ui.Press("OK"));
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions").Rows);
+        Assert.Empty(DBSetup.GetData("select * from TblFlatFileGL").Rows);
+
+        // Sent out, opened again from the delivery view and sent with an advance of 5 in cash.
+        AddLine(pos, "MENS", "KANDORA", Line("2", "0", new[] { "WASHING" }));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "0"));
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        int edit = Ui.Field<DataGridViewColumn>(pos, "col_delivery_edit").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellMouseEventArgs(edit, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "5"));
+
+        // The advance is a receipt of its own; the order keeps its line and its ledger.
+        int rv = Common.ConvertToInteger(receipts().Single()["tid"]);
+        Assert.Equal(5m, Dec(receipts().Single()["Total"]));
+        Assert.Equal(new[] { "PAIDADVANCE PAYMENT CR " + customer + " 5.00", "PAYMENT RECEIVEDADVANCE PAYMENT DR " + Common.LoggedInUserCashAccount + " 5.00" }, Ledger(rv));
+        Assert.Equal(22m, Dec(Sale()["Total"]));
+        Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + customer + " 22.00", "TAX EXPENSE CR 5 1.05", "INVENTORY CR 7 20.95" }, Ledger(tid));
         pos.Hide();
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Data.SQLite;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -23,6 +24,8 @@ namespace MeltaNor.POSForms
             MainTran.TASK = Task;
 
             Transaction.TransactionDetail TRD;
+            // The Delivery dialog's advance voucher, posted only once the sale itself is saved.
+            Action PostAdvance = null;
 
             // ModeID 50 opens the Delivery dialog, and from here on the sale is stored as ModeID 3
             // (credit) against the customer picked there. Its status "In Factory" is the same
@@ -60,10 +63,10 @@ namespace MeltaNor.POSForms
                             ModeAccount = Common.Common.LoggedInUserBankAccount;
                         }
 
-                        // The advance voucher is posted against the Tid passed in, before any of
-                        // the sale checks below run.
-                        Accountant.AddRVorPV(MainTran.AccountID, ModeAccount, Common.Common.ConvertToDecimal(OBJDelivery.SelectedAdvance), "RV", Common.Common.ConvertToSQLDateString(DateTime.Now),
-                            "Advance Payment", Tid,OBJDelivery.PaymentType);
+                        // The advance is a receipt of its own (tid 0 inserts it) from the delivery
+                        // customer, posted after the sale below has been saved.
+                        PostAdvance = () => Accountant.AddRVorPV(CustomerID, ModeAccount, Common.Common.ConvertToDecimal(OBJDelivery.SelectedAdvance), "RV", Common.Common.ConvertToSQLDateString(DateTime.Now),
+                            "Advance Payment", 0,OBJDelivery.PaymentType);
                     }
                 }
                 else
@@ -182,7 +185,7 @@ namespace MeltaNor.POSForms
                 }
 
                 // This only warns; the save continues past it.
-                if (Common.Common.ConvertToInteger(MainTran.ModeAccount) > 0)
+                if (Common.Common.ConvertToInteger(MainTran.ModeAccountID) == 0)
                 {
                     MessageBox.Show("Account is Not Linked with this Type of Transaction", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -217,6 +220,7 @@ namespace MeltaNor.POSForms
                         Accountant.InsertUpdateDeleteAccountant(new Accountant { Tid = RES, Amount = MainTran.Tax, Narration = "TAX EXPENSE", Sign = "CR", AccountID = Common.Common.LoggedInUserTaxAccountID, StampDate = Common.Common.ConvertToSQLDateString(MainTran.CDate), TType = MainTran.TranType });
                         Accountant.InsertUpdateDeleteAccountant(new Accountant { Tid = RES, Amount = MainTran.TotalAmount - MainTran.Tax, Narration = "INVENTORY", Sign = "CR", AccountID = Common.Common.LoggedInUserInventoryAccountID, StampDate = Common.Common.ConvertToSQLDateString(MainTran.CDate), TType = MainTran.TranType });
                 }
+                PostAdvance?.Invoke();
                 
                 // The receipt for the saved tid is printed three times.
                 for (int i = 0; i < 3; i++)
@@ -252,8 +256,9 @@ namespace MeltaNor.POSForms
             }
             else
             {
-                // Only ModeIDs 1 and 2 resolve to an account. Any other mode leaves ModeAccountID
-                // at 0, and no ledger entries are posted below.
+                // ModeIDs 1, 2 and 3 resolve to cash, bank and the customer selected on screen.
+                // Any other ModeID is looked up as a CUSTOMER account whose Code equals the ModeID
+                // text, as in SaveTransaction; with no account, no ledger entries are posted below.
                 int ModeAccount = 0;
 
                 if (ModeID == 1)
@@ -263,6 +268,18 @@ namespace MeltaNor.POSForms
                 else if (ModeID == 2)
                 {
                     ModeAccount = Common.Common.LoggedInUserBankAccount;
+                }
+                else if (ModeID == 3)
+                {
+                    ModeAccount = SelectedCUSTOMERID;
+                }
+                else
+                {
+                    using (SQLiteCommand command = new SQLiteCommand("SELECT ID FROM TblAccounts WHERE AType = 'CUSTOMER' AND Code = @code", DBSetup.m_dbConnection))
+                    {
+                        command.Parameters.AddWithValue("@code", ModeID.ToString());
+                        ModeAccount = Common.Common.ConvertToInteger(command.ExecuteScalar());
+                    }
                 }
 
                 MainTran.ModeAccountID = ModeAccount;
@@ -274,6 +291,9 @@ namespace MeltaNor.POSForms
                 MainTran.ShiftID = Common.Common.LoggedInUserShiftID;
                 MainTran.ModeID = ModeID;
 
+                // The grid rows replace the stored lines read back with the sale, so each item is
+                // saved once.
+                MainTran.transactionDetails = new List<Transaction.TransactionDetail>();
                 Transaction.TransactionDetail TRD = new Transaction.TransactionDetail();
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
@@ -317,7 +337,7 @@ namespace MeltaNor.POSForms
 
                 }
 
-                if (Common.Common.ConvertToInteger(MainTran.ModeAccount) > 0)
+                if (Common.Common.ConvertToInteger(MainTran.ModeAccountID) == 0)
                 {
                     MessageBox.Show("Account is Not Linked with this Type of Transaction", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }

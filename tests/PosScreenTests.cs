@@ -392,6 +392,42 @@ public class PosScreenTests
     }
 
     [Fact]
+    public void Laundry_DiscountCountsForEachPiece_HeaderClickLeavesTheLine()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        // KANDORA 1 washed (10), two pieces at 1 off each: (11 - 1) x 2 = 20, VAT inside it 0.95,
+        // discount 2.
+        AddLine(pos, "MENS", "KANDORA", Line("2", "1", new[] { "WASHING" }));
+        Assert.Equal("2.00 19.05 0.95 2.00 20.00", Totals(pos));
+
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+        int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal("2.00 19.05 0.95 2.00 20.00", Totals(pos));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_CategoryTiles_ShowAMovedPictureBlank_AndAreDisposedWhenLeft()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        Control flowProductPanel = Ui.Field<Control>(pos, "flowProductPanel");
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/tables.png' where Name = 'MENS'");
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/moved.png' where Name = 'KIDS'");
+        Click(Ui.Field<Button>(pos, "button11"));
+        Label kids = Ui.Find<Label>(flowProductPanel, l => l.Text == "KIDS");
+        Assert.Null(Ui.Find<PictureBox>(kids.Parent, p => true).Image);
+        Label mens = Ui.Find<Label>(flowProductPanel, l => l.Text == "MENS");
+        System.Drawing.Image picture = Ui.Find<PictureBox>(mens.Parent, p => true).Image;
+
+        Tile(pos, "MENS");
+        Assert.True(mens.Parent == null && mens.IsDisposed);
+        // A disposed image has let go of its file.
+        Assert.Throws<ArgumentException>(() => picture.Width);
+        pos.Hide();
+    }
+
+    [Fact]
     public void Laundry_OrderReopenedAndPostedOnCredit_KeepsOneLineAndItsLedger()
     {
         var pos = Open<LaundryMaster>("LAUNDRY");

@@ -533,7 +533,7 @@ namespace MeltaNor.POSForms
 
         public void AddFloors()
         {
-            flowFloors.Controls.Clear();
+            ClearTiles(flowFloors);
 
             // One button is made per distinct floor value. The query has no ORDER BY, so the
             // button order is whatever the database returns.
@@ -594,7 +594,7 @@ namespace MeltaNor.POSForms
 
         public void AddTables(string FloorID)
         {
-            flowTables.Controls.Clear();
+            ClearTiles(flowTables);
 
             // Single quotes in the floor name are doubled for the SQL literal. A null floor
             // becomes an empty string.

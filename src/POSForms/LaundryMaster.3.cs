@@ -198,6 +198,12 @@ namespace MeltaNor.POSForms
 
         private void dtInvoice_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            // Header clicks report RowIndex -1, which no row lookup below can take.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
+
             if (e.ColumnIndex == col_minus.Index)
             {
                 dtInvoice["col_qty", e.RowIndex].Value = Common.Common.ConvertToDecimal(dtInvoice["col_qty", e.RowIndex].Value) - 1;
@@ -360,8 +366,9 @@ namespace MeltaNor.POSForms
                     txtScan.Focus();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 txtScan.Text = "";
                 txtScan.Focus();
             }

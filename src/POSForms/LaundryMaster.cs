@@ -265,7 +265,7 @@ namespace MeltaNor.POSForms
                 total += Common.Common.ConvertToDecimal(dtInvoice["col_total", i].Value);
                 qty = qty + InLineQty;
                 tax = tax + InLineTax;
-                discount = discount + InLineDiscount;
+                discount = discount + InLineDiscount * InLineQty;
             }
 
             txtTotalDiscount.Text = Common.Common.ConvertToCurrencyFormat(discount);
@@ -344,13 +344,37 @@ namespace MeltaNor.POSForms
             }
         }
         /// <summary>
+        /// Removes the tiles of panel and disposes them. Disposing a control leaves its picture's
+        /// image (which keeps its file open) and the font it was given, so those go too.
+        /// </summary>
+        public void ClearTiles(Control panel)
+        {
+            while (panel.Controls.Count > 0)
+            {
+                Control tile = panel.Controls[0];
+                foreach (Control part in tile.Controls)
+                {
+                    (part as PictureBox)?.Image?.Dispose();
+                    if (part.Font != tile.Font)
+                    {
+                        part.Font.Dispose();
+                    }
+                }
+                if (tile.Font != panel.Font)
+                {
+                    tile.Font.Dispose();
+                }
+                tile.Dispose();
+            }
+        }
+        /// <summary>
         /// Builds one 120 × 150 tile for each child category of parent, sorted by name. Each tile
         /// stacks a price strip at 1–21, a picture at 22–82 and the name at 82–122.
         /// </summary>
         public void AddCategories(int parent)
         {
             // Previous tiles are removed first, and the navigation button goes back to Home.
-            flowProductPanel.Controls.Clear();
+            ClearTiles(flowProductPanel);
             button11.Text = "Home";
             string query = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             using (var dt = DBSetup.GetData(query))
@@ -388,9 +412,9 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
                     PictureBox pictureBox;
-                    // With no logo and no Url the picture box has no image. Otherwise the row's
-                    // Url is used first and the logo is the fallback.
-                    if (img == "" && Common.Common.ConvertToString(dr["Url"]) == "")
+                    // The row's Url is used first and the logo is the fallback. When that file is
+                    // missing (no logo and no Url, or a moved file) the picture box has no image.
+                    if (!File.Exists(Common.Common.ConvertToString(dr["Url"]) == "" ? img : Common.Common.ConvertToString(dr["Url"])))
                     {
                         pictureBox = new System.Windows.Forms.PictureBox()
                         {
@@ -406,8 +430,8 @@ namespace MeltaNor.POSForms
                     }
                     else
                     {
-                        // Image.FromFile throws when the path names a missing or unreadable file,
-                        // and that stops the remaining tiles from being built.
+                        // Image.FromFile throws when the file is unreadable, and that stops the
+                        // remaining tiles from being built.
                         pictureBox = new System.Windows.Forms.PictureBox()
                         {
                             Left = 1,
@@ -453,7 +477,7 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void AddProducts(int CategoryID)
         {
-            flowProductPanel.Controls.Clear();
+            ClearTiles(flowProductPanel);
             // The Back caption marks that the product level is showing.
             button11.Text = "< Back";
             string query = "SELECT id "
@@ -504,7 +528,7 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
                     PictureBox pictureBox;
-                    if (img == "" && Common.Common.ConvertToString(dr["Url"]) == "")
+                    if (!File.Exists(Common.Common.ConvertToString(dr["Url"]) == "" ? img : Common.Common.ConvertToString(dr["Url"])))
                     {
                         pictureBox = new PictureBox()
                         {
@@ -656,7 +680,7 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void AddCheckoutOptions(int IsDefault)
         {
-            flowCheckout.Controls.Clear();
+            ClearTiles(flowCheckout);
             if (IsDefault == 1)
             {
                 // Tags 50, 51 and 52 are action codes read by CheckOut. A payment mode stored with

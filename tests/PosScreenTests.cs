@@ -376,7 +376,8 @@ public class PosScreenTests
         // 21, VAT inside it 21 x 5 / 105 = 1.00.
         Assert.Equal("1.00 20.00 1.00 0.00 21.00", Totals(pos));
 
-        Assert.Equal("21.00", Checkout(pos, "Continue"));
+        Press(pos, "Continue");
+        Assert.Equal("21.00", Pay(pos, "CASH", true));
 
         DataRow sale = Sale();
         int tid = Common.ConvertToInteger(sale["tid"]);
@@ -424,6 +425,143 @@ public class PosScreenTests
         Assert.Equal("Completed", Sale()["Status"]);
         // The list shows the orders still in the factory.
         Assert.Equal(0, dtDelivery.Rows.Count);
+        pos.Hide();
+    }
+
+    /// <summary>
+    /// A payment mode (CASH or BANK), whose dialog the cashier answers with its OK button, or
+    /// closes. Returns the total the dialog showed.
+    /// </summary>
+    static string Pay(Form pos, string mode, bool ok)
+    {
+        string shown = null;
+        Ui.Answering(() => Press(pos, mode), f =>
+        {
+            shown = Ui.Field<Label>(f, "lblTotal").Text;
+            if (ok)
+                ((Button)f.AcceptButton).PerformClick();
+            else
+                f.Close();
+        });
+        return shown;
+    }
+
+    static Action<Form> SendToFactory(int customer, string advance)
+    {
+        return f =>
+        {
+            Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
+            Ui.Field<TextBox>(f, "txtAdvance").Text = advance;
+            Ui.Call(f, "button1_Click", null, EventArgs.Empty);
+        };
+    }
+
+    [Fact]
+    public void Laundry_PaymentDialogClosedWithoutOK_SavesNothing()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AddLine(pos, "MENS", "KANDORA", Line("1", "0", new string[0]));
+        Press(pos, "Continue");
+        Pay(pos, "CASH", false);
+        Pay(pos, "BANK", false);
+        // The Shortcuts menu's SAVE and BANK OUT.
+        Ui.Answering(() => Ui.Call(pos, "sAVEToolStripMenuItem1_Click", null, EventArgs.Empty), f => f.Close());
+        Ui.Answering(() => Ui.Call(pos, "bANKOUTToolStripMenuItem_Click", null, EventArgs.Empty), f => f.Close());
+
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions").Rows);
+        Assert.Equal(1, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
+
+        Assert.Equal("1.00", Pay(pos, "BANK", true));
+        Assert.Equal(2, Common.ConvertToInteger(Sale()["ModeID"]));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_DiscountCountsForEachPiece_HeaderClickLeavesTheLine()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        // KANDORA 1 washed (10), two pieces at 1 off each: (11 - 1) x 2 = 20, VAT inside it 0.95,
+        // discount 2.
+        AddLine(pos, "MENS", "KANDORA", Line("2", "1", new[] { "WASHING" }));
+        Assert.Equal("2.00 19.05 0.95 2.00 20.00", Totals(pos));
+
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+        int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal("2.00 19.05 0.95 2.00 20.00", Totals(pos));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_CategoryTiles_ShowAMovedPictureBlank_AndAreDisposedWhenLeft()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        Control flowProductPanel = Ui.Field<Control>(pos, "flowProductPanel");
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/tables.png' where Name = 'MENS'");
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/moved.png' where Name = 'KIDS'");
+        Click(Ui.Field<Button>(pos, "button11"));
+        Label kids = Ui.Find<Label>(flowProductPanel, l => l.Text == "KIDS");
+        Assert.Null(Ui.Find<PictureBox>(kids.Parent, p => true).Image);
+        Label mens = Ui.Find<Label>(flowProductPanel, l => l.Text == "MENS");
+        System.Drawing.Image picture = Ui.Find<PictureBox>(mens.Parent, p => true).Image;
+
+        Tile(pos, "MENS");
+        Assert.True(mens.Parent == null && mens.IsDisposed);
+        // A disposed image has let go of its file.
+        Assert.Throws<ArgumentException>(() => picture.Width);
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_OrderReopenedAndPostedOnCredit_KeepsOneLineAndItsLedger()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        AddLine(pos, "MENS", "KANDORA", Line("2", "0", new[] { "WASHING" }));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "0"));
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+
+        // Opened again from the delivery view, then posted on credit.
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        int edit = Ui.Field<DataGridViewColumn>(pos, "col_delivery_edit").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellMouseEventArgs(edit, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal(0, Ui.Answering(() => pos.PostTransaction(0, tid, 3)));
+
+        Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + customer + " 22.00", "TAX EXPENSE CR 5 1.05", "INVENTORY CR 7 20.95" }, Ledger(tid));
+        pos.Hide();
+    }
+
+    [Fact]
+    public void Laundry_AdvanceOnAnOrderSentToFactory_IsPostedOnlyWithTheSavedOrder()
+    {
+        var pos = Open<LaundryMaster>("LAUNDRY");
+        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
+        Func<DataRow[]> receipts = () => DBSetup.GetData("select * from TblTransactions where TType = 'RV'").Rows.Cast<DataRow>().ToArray();
+
+        // With no items the order is not saved, and neither is its advance.
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "5"), Ui.Press("OK"));
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions").Rows);
+        Assert.Empty(DBSetup.GetData("select * from TblFlatFileGL").Rows);
+
+        // Sent out, opened again from the delivery view and sent with an advance of 5 in cash.
+        AddLine(pos, "MENS", "KANDORA", Line("2", "0", new[] { "WASHING" }));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "0"));
+        int tid = Common.ConvertToInteger(Sale()["tid"]);
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        int edit = Ui.Field<DataGridViewColumn>(pos, "col_delivery_edit").Index;
+        Ui.Call(pos, "dtDelivery_CellMouseClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellMouseEventArgs(edit, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "5"));
+
+        // The advance is a receipt of its own; the order keeps its line and its ledger.
+        int rv = Common.ConvertToInteger(receipts().Single()["tid"]);
+        Assert.Equal(5m, Dec(receipts().Single()["Total"]));
+        Assert.Equal(new[] { "PAIDADVANCE PAYMENT CR " + customer + " 5.00", "PAYMENT RECEIVEDADVANCE PAYMENT DR " + Common.LoggedInUserCashAccount + " 5.00" }, Ledger(rv));
+        Assert.Equal(22m, Dec(Sale()["Total"]));
+        Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(new[] { "SALE DR " + customer + " 22.00", "TAX EXPENSE CR 5 1.05", "INVENTORY CR 7 20.95" }, Ledger(tid));
         pos.Hide();
     }
 

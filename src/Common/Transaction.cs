@@ -335,10 +335,12 @@ namespace MeltaNor.Common
 
             if (transaction.TASK == 2)
             {
-                // The header is removed before its lines. RESULT is then overwritten by the line
-                // delete, so the caller gets the number of lines removed, not the header count.
+                // The header is removed before its lines, and its ledger rows go with them. RESULT
+                // is overwritten by the line delete, so the caller gets the number of lines
+                // removed, not the header count.
                 transaction.RESULT = DBSetup.ExecuteNonQuery("Delete from TblTransactions WHERE  tid = " + transaction.Tid.ToString() + "");
                 transaction.RESULT = DBSetup.ExecuteNonQuery("Delete from TblTransactionsDetails WHERE  TID = " + transaction.Tid.ToString() + "");
+                DBSetup.ExecuteNonQuery("Delete from TblFlatFileGL WHERE  tid = " + transaction.Tid.ToString() + "");
                 return transaction.RESULT;
             }
             else

@@ -448,7 +448,6 @@ namespace MeltaNor.POSForms
         {
             using Shared.CheckoutCash _List = new Shared.CheckoutCash();
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-            ((Button)_List.AcceptButton).DialogResult = DialogResult.OK;
             if (_List.ShowDialog() == DialogResult.OK)
             {
                 SaveTransaction(1, 0, 0, SelectedTID);
@@ -459,7 +458,6 @@ namespace MeltaNor.POSForms
         {
             using Shared.CheckoutCash _List = new Shared.CheckoutCash();
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-            ((Button)_List.AcceptButton).DialogResult = DialogResult.OK;
             if (_List.ShowDialog() == DialogResult.OK)
             {
                 SaveTransaction(2, 0, 0, SelectedTID);

@@ -789,8 +789,7 @@ namespace MeltaNor.POSForms
                 // GridCalculation having run, and on ConvertToDecimal reading the currency format
                 // that ConvertToCurrencyFormat wrote.
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                // Only the dialog's OK button pays; a dialog closed otherwise saves nothing.
-                ((Button)frm.AcceptButton).DialogResult = DialogResult.OK;
+                // Only the dialog's OK pays; a dialog closed otherwise saves nothing.
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     SaveTransaction(ModeID,0,0,SelectedTID);
@@ -800,7 +799,6 @@ namespace MeltaNor.POSForms
             {
                 using Shared.CheckoutBank frm = new Shared.CheckoutBank();
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
-                ((Button)frm.AcceptButton).DialogResult = DialogResult.OK;
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     SaveTransaction(ModeID, 0, 0, SelectedTID);

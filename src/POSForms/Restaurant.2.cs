@@ -29,8 +29,6 @@ namespace MeltaNor.POSForms
             {
                 //Delete
                 Transaction.InsertUpdateDeleteTransaction(transactions);
-                // The deleted sale's ledger rows go with it.
-                DBSetup.ExecuteNonQuery("Delete from TblFlatFileGL WHERE  tid = " + Tid);
             }
             else
             {

@@ -323,23 +323,22 @@ namespace MeltaNor.POSForms
         /// Removes the tiles of a panel and disposes them with their pictures and fonts, which
         /// Controls.Clear alone leaves alive and their image files locked.
         /// </summary>
-        void ClearTiles(Control flow)
+        void ClearTiles(Control panel)
         {
-            List<Control> tiles = new List<Control>();
-            foreach (Control tile in flow.Controls)
+            while (panel.Controls.Count > 0)
             {
-                tiles.Add(tile);
-            }
-            flow.Controls.Clear();
-            foreach (Control tile in tiles)
-            {
+                Control tile = panel.Controls[0];
                 foreach (Control part in tile.Controls)
                 {
-                    if (part is PictureBox picture && picture.Image != null)
+                    (part as PictureBox)?.Image?.Dispose();
+                    if (part.Font != tile.Font)
                     {
-                        picture.Image.Dispose();
+                        part.Font.Dispose();
                     }
-                    part.Font.Dispose();
+                }
+                if (tile.Font != panel.Font)
+                {
+                    tile.Font.Dispose();
                 }
                 tile.Dispose();
             }

@@ -252,17 +252,19 @@ namespace MeltaNor.POSForms
             while (panel.Controls.Count > 0)
             {
                 Control tile = panel.Controls[0];
-                List<IDisposable> owned = new List<IDisposable>();
                 foreach (Control part in tile.Controls)
                 {
-                    owned.Add(part.Font);
-                    if (part is PictureBox pct && pct.Image != null)
+                    (part as PictureBox)?.Image?.Dispose();
+                    if (part.Font != tile.Font)
                     {
-                        owned.Add(pct.Image);
+                        part.Font.Dispose();
                     }
                 }
+                if (tile.Font != panel.Font)
+                {
+                    tile.Font.Dispose();
+                }
                 tile.Dispose();
-                owned.ForEach(o => o.Dispose());
             }
         }
 

@@ -285,15 +285,17 @@ namespace MeltaNor.POSForms
                 MainTran.ModeAccountID = ModeAccount;
 
                 MainTran.DeliveryAccountID = MainTran.DeliveryAccountID;
-                // The customer currently selected on screen replaces the account stored with the
-                // transaction, even when it is 0.
-                MainTran.AccountID = SelectedCUSTOMERID;
                 MainTran.ShiftID = Common.Common.LoggedInUserShiftID;
                 MainTran.ModeID = ModeID;
 
-                // The grid rows replace the stored lines read back with the sale, so each item is
-                // saved once.
-                MainTran.transactionDetails = new List<Transaction.TransactionDetail>();
+                // When the screen shows this sale, the customer selected there (even 0) and the
+                // grid rows replace the stored account and lines, so each item is saved once.
+                // Otherwise the stored sale stays as it is.
+                if (SelectedTID == Tid)
+                {
+                    MainTran.AccountID = SelectedCUSTOMERID;
+                    MainTran.transactionDetails = new List<Transaction.TransactionDetail>();
+                }
                 Transaction.TransactionDetail TRD = new Transaction.TransactionDetail();
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
@@ -317,7 +319,7 @@ namespace MeltaNor.POSForms
                     TRD.Adons = Common.Common.ConvertToString(Adons);
                     TRD.Size = Common.Common.ConvertToString(BO.Size);
 
-                    if (Common.Common.ConvertToInteger(dtInvoice[col_pid.Index, i].Value) > 0)
+                    if (SelectedTID == Tid && Common.Common.ConvertToInteger(dtInvoice[col_pid.Index, i].Value) > 0)
                     {
                         MainTran.transactionDetails.Add(TRD);
                     }

@@ -301,7 +301,7 @@ namespace MeltaNor.POSForms
 
         /// <summary>
         /// Re-posts a stored SALE under the given payment mode, using the customer and items
-        /// currently on screen.
+        /// on screen when the screen shows that sale.
         /// </summary>
         public void PostTransaction(int Task, int Tid, int ModeID)
         {
@@ -346,16 +346,18 @@ namespace MeltaNor.POSForms
 
                 objTransaction.ModeAccountID = SelectedAccount;
                 objTransaction.DeliveryAccountID = objTransaction.DeliveryAccountID;
-                // The customer comes from the screen selection, not from the stored transaction.
-                objTransaction.AccountID = SelectedCUSTOMERID;
                 objTransaction.ShiftID = Common.LoggedInUserShiftID;
                 objTransaction.ModeID = ModeID;
-                objTransaction.Discount = Common.ConvertToDecimal(txtTotalDiscount.Text);
-                objTransaction.Tax = Common.ConvertToDecimal(txtTotalTax.Text);
-                objTransaction.TotalAmount = Common.ConvertToDecimal(txtTotalInvoice.Text);
-                // The grid's lines replace the stored ones, so a sale loaded onto the screen is
-                // not saved with every line twice.
-                objTransaction.transactionDetails.Clear();
+                // When the screen shows this sale, its customer, totals and grid lines replace the
+                // stored ones, so no line is saved twice. Otherwise the stored sale stays as it is.
+                if (SelectedTID == Tid)
+                {
+                    objTransaction.AccountID = SelectedCUSTOMERID;
+                    objTransaction.Discount = Common.ConvertToDecimal(txtTotalDiscount.Text);
+                    objTransaction.Tax = Common.ConvertToDecimal(txtTotalTax.Text);
+                    objTransaction.TotalAmount = Common.ConvertToDecimal(txtTotalInvoice.Text);
+                    objTransaction.transactionDetails.Clear();
+                }
 
 
 
@@ -389,7 +391,7 @@ namespace MeltaNor.POSForms
                     objTransactionDetail.StaffID = Common.ConvertToInteger(dtInvoice["col_staff", i].Value);
                     objTransactionDetail.Size = Common.ConvertToString(PackageData.Size);
 
-                    if (Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
+                    if (SelectedTID == Tid && Common.ConvertToInteger(dtInvoice[this.col_pid.Index, i].Value) > 0)
                     {
                         objTransaction.transactionDetails.Add(objTransactionDetail);
                     }

@@ -696,10 +696,12 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Salon_CategoryAndServiceTiles_AreDisposedWhenLeft()
+    public void Salon_CategoryAndServiceTiles_AreDisposedWhenLeft_AndAMovedPictureStillBuilds()
     {
         var pos = Open<SalonMaster>("SALON");
         Control flowProductPanel = Ui.Field<Control>(pos, "flowProductPanel");
+        // The GROOM PACKAGE picture's file was moved away.
+        DBSetup.ExecuteNonQuery("update TblCategory set Url = 'Images/menu/moved.png' where Name = 'GROOM PACKAGE'");
 
         Control category = flowProductPanel.Controls[0];
         Tile(pos, "GROOM PACKAGE");
@@ -708,7 +710,7 @@ public class PosScreenTests
 
         Assert.True(category.IsDisposed);
         Assert.True(service.IsDisposed);
-        Assert.NotEmpty(flowProductPanel.Controls);
+        Assert.NotNull(Ui.Find<Label>(flowProductPanel, l => l.Text == "GROOM PACKAGE"));
         pos.Hide();
     }
 }

@@ -323,11 +323,10 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
                     PictureBox pct;
-                    // With no default logo and no Url, the tile has no image. Otherwise the row's
-                    // Url wins and the logo is the fallback. A non-empty Url must name a readable
-                    // image file, because Image.FromFile throws otherwise, and only the logo path
-                    // is checked for existence.
-                    if (defLogo == "" && Common.Common.ConvertToString(dataRow["Url"]) == "")
+                    // With no default logo and no file at the row's Url, the tile has no image.
+                    // Otherwise the Url's file wins and the logo is the fallback when the Url is
+                    // empty or its file was moved or deleted.
+                    if (defLogo == "" && !File.Exists(Common.Common.ConvertToString(dataRow["Url"])))
                     {
                         pct = new PictureBox()
                         {
@@ -348,7 +347,7 @@ namespace MeltaNor.POSForms
                             Left = 1,
                             Top = 22,
                             Width = WidthPanel,
-                            Image = Image.FromFile(Common.Common.ConvertToString(dataRow["Url"]) == "" ? defLogo : Common.Common.ConvertToString(dataRow["Url"])),
+                            Image = Image.FromFile(File.Exists(Common.Common.ConvertToString(dataRow["Url"])) ? Common.Common.ConvertToString(dataRow["Url"]) : defLogo),
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new Font("Calibri", 10, FontStyle.Bold),
@@ -442,7 +441,7 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
                     PictureBox pct;
-                    if (defLogo == "" && Common.Common.ConvertToString(dataRow["Url"]) == "")
+                    if (defLogo == "" && !File.Exists(Common.Common.ConvertToString(dataRow["Url"])))
                     {
                         pct = new PictureBox()
                         {
@@ -463,7 +462,7 @@ namespace MeltaNor.POSForms
                             Left = 1,
                             Top = 22,
                             Width = WidthPanel,
-                            Image = Image.FromFile(Common.Common.ConvertToString(dataRow["Url"]) == "" ? defLogo : Common.Common.ConvertToString(dataRow["Url"])),
+                            Image = Image.FromFile(File.Exists(Common.Common.ConvertToString(dataRow["Url"])) ? Common.Common.ConvertToString(dataRow["Url"]) : defLogo),
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new Font("Calibri", 10, FontStyle.Bold),

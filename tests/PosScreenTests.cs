@@ -266,6 +266,7 @@ public class PosScreenTests
         Assert.Equal("TABLE", sale["HoldStatus"]);
         Assert.Equal(table, Common.ConvertToInteger(sale["HoldValue"]));
         Assert.Equal(48m, Dec(sale["Total"]));
+        Assert.Equal(6m, Dec(sale["Discount"]));
         // A held order is not paid: nothing goes to the ledger.
         Assert.Empty(Ledger(tid));
         Assert.Equal(0, Ui.Field<DataGridView>(pos, "dtInvoice").Rows.Count);
@@ -280,8 +281,8 @@ public class PosScreenTests
         Assert.Equal(1, dtInvoice.Rows.Count);
         Assert.Equal(3m, Dec(dtInvoice["col_qty", 0].Value));
         Assert.Equal(2m, Dec(dtInvoice["col_discount", 0].Value));
-        // (18 - 2) x 3 = 48, VAT inside it 48 x 5 / 105 = 2.29; the discount is 2 per unit.
-        Assert.Equal("3.00 45.71 2.29 2.00 48.00", Totals(pos));
+        // (18 - 2) x 3 = 48, VAT inside it 48 x 5 / 105 = 2.29; the discount is 2 per unit, 6 in all.
+        Assert.Equal("3.00 45.71 2.29 6.00 48.00", Totals(pos));
 
         // Settled in cash while on screen: its one line is saved once.
         ((Restaurant)pos).PostTransaction(0, tid, 1);

@@ -238,9 +238,9 @@ namespace MeltaNor.POSForms
                 total += Common.Common.ConvertToDecimal(dtInvoice["col_total", i].Value);
                 qty += InLineQty;
                 tax += InLineTax;
-                // The order discount adds each row's discount value once and does not multiply it
-                // by the row quantity, so the example row above adds 1 to it.
-                discount += InLineDiscount;
+                // The discount counts once per unit, so the example row above adds 2 to the order
+                // discount.
+                discount += InLineDiscount * InLineQty;
             }
 
             txtTotalDiscount.Text = Common.Common.ConvertToCurrencyFormat(discount);

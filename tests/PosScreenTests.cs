@@ -153,24 +153,27 @@ public class PosScreenTests
         Assert.Equal(76m, Dec(dtInvoice["col_total", 0].Value));
         // qty, gross, VAT, discount, total: (18 + 20) x 2 = 76, VAT inside it 76 x 5 / 105 = 3.62.
         Assert.Equal("2.00 72.38 3.62 0.00 76.00", Totals(pos));
-        // A click on the plus column's header (row -1) changes nothing.
+        // A click on the plus column's header (row -1) changes nothing; one on its cell adds one:
+        // 38 x 3 = 114, VAT inside it 5.43.
         int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
         Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
         Assert.Equal(2m, Dec(dtInvoice["col_qty", 0].Value));
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Assert.Equal("3.00 108.57 5.43 0.00 114.00", Totals(pos));
 
-        Assert.Equal("76.00", Checkout(pos, "CONTINUE"));
+        Assert.Equal("114.00", Checkout(pos, "CONTINUE"));
 
         DataRow sale = Sale();
         int tid = Common.ConvertToInteger(sale["tid"]);
         Assert.Equal(1, Common.ConvertToInteger(sale["ModeID"]));
         Assert.Equal(Common.LoggedInUserCashAccount, Common.ConvertToInteger(sale["AccountID"]));
-        Assert.Equal(76m, Dec(sale["Total"]));
-        Assert.Equal(3.62m, Dec(sale["Tax"]));
+        Assert.Equal(114m, Dec(sale["Total"]));
+        Assert.Equal(5.43m, Dec(sale["Tax"]));
         DataRow line = SaleLine(tid);
-        Assert.Equal(2m, Dec(line["TQty"]));
+        Assert.Equal(3m, Dec(line["TQty"]));
         Assert.Equal(18m, Dec(line["TPrice"]));
         Assert.Equal(":1|20|1", line["Adons"]);
-        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 76.00", "TAX EXPENSE CR 5 3.62", "INVENTORY CR 7 72.38" }, Ledger(tid));
+        Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 114.00", "TAX EXPENSE CR 5 5.43", "INVENTORY CR 7 108.57" }, Ledger(tid));
         // The screen is cleared for the next sale.
         Assert.Equal(0, dtInvoice.Rows.Count);
         Assert.Equal("0.00", Ui.Field<Control>(pos, "txtTotalInvoice").Text);
@@ -478,7 +481,7 @@ public class PosScreenTests
     }
 
     [Fact]
-    public void Laundry_DiscountCountsForEachPiece_HeaderClickLeavesTheLine()
+    public void Laundry_DiscountCountsForEachPiece_HeaderClickLeavesTheLine_PlusAddsAStoredPiece()
     {
         var pos = Open<LaundryMaster>("LAUNDRY");
         // KANDORA 1 washed (10), two pieces at 1 off each: (11 - 1) x 2 = 20, VAT inside it 0.95,
@@ -490,6 +493,12 @@ public class PosScreenTests
         int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
         Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
         Assert.Equal("2.00 19.05 0.95 2.00 20.00", Totals(pos));
+
+        // A click on the plus cell adds a piece, and the sale stores three.
+        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Press(pos, "Continue");
+        Assert.Equal("30.00", Pay(pos, "CASH", true));
+        Assert.Equal(3m, Dec(SaleLine(Common.ConvertToInteger(Sale()["tid"]))["TQty"]));
         pos.Hide();
     }
 

@@ -153,7 +153,8 @@ namespace MeltaNor.POSForms
                     TRD.Vat = Common.Common.GetVat(Common.Common.ConvertToDecimal(BO.TotalUnitPrice), Common.Common.ConvertToDecimal(BO.Tax));
                     TRD.Vatper = Common.Common.ConvertToDecimal(BO.Tax);
                     TRD.Unit = Common.Common.ConvertToDecimal(BO.UnitPrice);
-                    TRD.Qty = Common.Common.ConvertToDecimal(BO.Qty);
+                    // The grid's quantity, which the plus and minus buttons change.
+                    TRD.Qty = Common.Common.ConvertToDecimal(dtInvoice["col_qty", i].Value);
                     TRD.PID = Common.Common.ConvertToInteger(BO.PID);
                     TRD.Comments = Common.Common.ConvertToString(BO.Comments);
                     TRD.KOT = Common.Common.ConvertToInteger(BO.KOT);
@@ -311,7 +312,8 @@ namespace MeltaNor.POSForms
                     TRD.Vat = Common.Common.GetVat(Common.Common.ConvertToDecimal(BO.TotalUnitPrice), Common.Common.ConvertToDecimal(BO.Tax));
                     TRD.Vatper = Common.Common.ConvertToDecimal(BO.Tax);
                     TRD.Unit = Common.Common.ConvertToDecimal(BO.UnitPrice);
-                    TRD.Qty = Common.Common.ConvertToDecimal(BO.Qty);
+                    // The grid's quantity, which the plus and minus buttons change.
+                    TRD.Qty = Common.Common.ConvertToDecimal(dtInvoice["col_qty", i].Value);
                     TRD.PID = Common.Common.ConvertToInteger(BO.PID);
                     TRD.Comments = Common.Common.ConvertToString(BO.Comments);
                     // Unlike SaveTransaction, KOT is taken from the grid only.

@@ -149,7 +149,8 @@ namespace MeltaNor.POSForms
                     transactionDetail.Vat = Common.Common.GetVat(Common.Common.ConvertToDecimal(payLoad.TotalUnitPrice), Common.Common.ConvertToDecimal(payLoad.Tax));
                     transactionDetail.Vatper = Common.Common.ConvertToDecimal(payLoad.Tax);
                     transactionDetail.Unit = Common.Common.ConvertToDecimal(payLoad.UnitPrice);
-                    transactionDetail.Qty = Common.Common.ConvertToDecimal(payLoad.Qty);
+                    // The grid's quantity, which the plus and minus buttons change.
+                    transactionDetail.Qty = Common.Common.ConvertToDecimal(dtInvoice["col_qty", i].Value);
                     transactionDetail.PID = Common.Common.ConvertToInteger(payLoad.PID);
                     transactionDetail.Comments = Common.Common.ConvertToString(payLoad.Comments);
                     transactionDetail.KOT = Common.Common.ConvertToInteger(payLoad.KOT);
@@ -338,7 +339,8 @@ namespace MeltaNor.POSForms
                     transactionDetail.Vat = Common.Common.GetVat(Common.Common.ConvertToDecimal(payLoad.TotalUnitPrice), Common.Common.ConvertToDecimal(payLoad.Tax));
                     transactionDetail.Vatper = Common.Common.ConvertToDecimal(payLoad.Tax);
                     transactionDetail.Unit = Common.Common.ConvertToDecimal(payLoad.UnitPrice);
-                    transactionDetail.Qty = Common.Common.ConvertToDecimal(payLoad.Qty);
+                    // The grid's quantity, which the plus and minus buttons change.
+                    transactionDetail.Qty = Common.Common.ConvertToDecimal(dtInvoice["col_qty", i].Value);
                     transactionDetail.PID = Common.Common.ConvertToInteger(payLoad.PID);
                     transactionDetail.Comments = Common.Common.ConvertToString(payLoad.Comments);
                     transactionDetail.KOT = Common.Common.ConvertToInteger(dtInvoice["col_kot", i].Value);

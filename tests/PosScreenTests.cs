@@ -539,6 +539,7 @@ public class PosScreenTests
         Assert.Equal(0, Ui.Answering(() => pos.PostTransaction(0, tid, 3)));
 
         Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
+        Assert.Equal(5m, Dec(SaleLine(tid)["TTaxPercentage"]));
         Assert.Equal(new[] { "SALE DR " + customer + " 22.00", "TAX EXPENSE CR 5 1.05", "INVENTORY CR 7 20.95" }, Ledger(tid));
 
         // Posted by bank from the list with the screen cleared: the order keeps its customer and line.
@@ -646,6 +647,7 @@ public class PosScreenTests
         Assert.Equal(72m, Dec(sale["Total"]));
         Assert.Equal(4m, Dec(SaleLine(tid)["TQty"]));
         Assert.Equal(1, Common.ConvertToInteger(SaleLine(tid)["StaffID"]));
+        Assert.Equal(5m, Dec(SaleLine(tid)["TTaxPercentage"]));
         Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserBankAccount + " 72.00", "TAX EXPENSE CR 5 3.43", "INVENTORY CR 7 68.57" }, Ledger(tid));
 
         // Posted in cash from the list with the screen cleared: the stored sale stays as it is.

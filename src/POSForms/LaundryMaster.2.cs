@@ -501,6 +501,11 @@ namespace MeltaNor.POSForms
                     // LoadDefaultInfo = 1.
                     data.LoadDefaultInfo = 1;
                     data.Size = trd.Size;
+                    // The save and the line editor read the VAT rate, discount and comments from
+                    // the package, so a reopened line keeps them.
+                    data.Tax = trd.Vatper;
+                    data.Discount = trd.Discount;
+                    data.Comments = trd.Comments;
                     
                     dtInvoice["col_unit", dtInvoice.Rows.Count - 1].Value = data.TotalUnitPrice;
                     dtInvoice["col_pname", dtInvoice.Rows.Count - 1].Value = data.PName;

@@ -643,6 +643,11 @@ namespace MeltaNor.POSForms
                     PackageData.Size = objTransactiondetails.Size;
                     PackageData.IsCompleted = objTransactiondetails.KOT;
                     PackageData.StaffID = objTransactiondetails.StaffID;
+                    // The save and the line editor read the VAT rate, discount and comments from
+                    // the package, so a reopened line keeps them.
+                    PackageData.Tax = objTransactiondetails.Vatper;
+                    PackageData.Discount = objTransactiondetails.Discount;
+                    PackageData.Comments = objTransactiondetails.Comments;
 
                     dtInvoice["col_unit", dtInvoice.Rows.Count - 1].Value = PackageData.TotalUnitPrice;
                     dtInvoice["col_pname", dtInvoice.Rows.Count - 1].Value = PackageData.PName;

@@ -220,6 +220,32 @@ namespace MeltaNor.Common
                 Directory.CreateDirectory(folder);
             return Path.Combine(folder, Guid.NewGuid().ToString("N") + Path.GetExtension(source));
         }
+
+        /// <summary>
+        /// Removes the tiles of a POS screen's panel and disposes them. Disposing a control leaves
+        /// its picture's image (which keeps its file open) and the font it was given, so those go
+        /// too.
+        /// </summary>
+        public static void ClearTiles(System.Windows.Forms.Control panel)
+        {
+            while (panel.Controls.Count > 0)
+            {
+                System.Windows.Forms.Control tile = panel.Controls[0];
+                foreach (System.Windows.Forms.Control part in tile.Controls)
+                {
+                    (part as System.Windows.Forms.PictureBox)?.Image?.Dispose();
+                    if (part.Font != tile.Font)
+                    {
+                        part.Font.Dispose();
+                    }
+                }
+                if (tile.Font != panel.Font)
+                {
+                    tile.Font.Dispose();
+                }
+                tile.Dispose();
+            }
+        }
     }
 
     public enum enum_TASKS

@@ -542,7 +542,7 @@ namespace MeltaNor.POSForms
 
         public void AddFloors()
         {
-            ClearTiles(flowFloors);
+            Common.Common.ClearTiles(flowFloors);
 
             // One button is made per distinct floor value. The query has no ORDER BY, so the
             // button order is whatever the database returns.
@@ -603,7 +603,7 @@ namespace MeltaNor.POSForms
 
         public void AddTables(string FloorID)
         {
-            ClearTiles(flowTables);
+            Common.Common.ClearTiles(flowTables);
 
             // Single quotes in the floor name are doubled for the SQL literal. A null floor
             // becomes an empty string.

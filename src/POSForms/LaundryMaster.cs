@@ -344,37 +344,13 @@ namespace MeltaNor.POSForms
             }
         }
         /// <summary>
-        /// Removes the tiles of panel and disposes them. Disposing a control leaves its picture's
-        /// image (which keeps its file open) and the font it was given, so those go too.
-        /// </summary>
-        public void ClearTiles(Control panel)
-        {
-            while (panel.Controls.Count > 0)
-            {
-                Control tile = panel.Controls[0];
-                foreach (Control part in tile.Controls)
-                {
-                    (part as PictureBox)?.Image?.Dispose();
-                    if (part.Font != tile.Font)
-                    {
-                        part.Font.Dispose();
-                    }
-                }
-                if (tile.Font != panel.Font)
-                {
-                    tile.Font.Dispose();
-                }
-                tile.Dispose();
-            }
-        }
-        /// <summary>
         /// Builds one 120 × 150 tile for each child category of parent, sorted by name. Each tile
         /// stacks a price strip at 1–21, a picture at 22–82 and the name at 82–122.
         /// </summary>
         public void AddCategories(int parent)
         {
             // Previous tiles are removed first, and the navigation button goes back to Home.
-            ClearTiles(flowProductPanel);
+            Common.Common.ClearTiles(flowProductPanel);
             button11.Text = "Home";
             string query = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             using (var dt = DBSetup.GetData(query))
@@ -477,7 +453,7 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void AddProducts(int CategoryID)
         {
-            ClearTiles(flowProductPanel);
+            Common.Common.ClearTiles(flowProductPanel);
             // The Back caption marks that the product level is showing.
             button11.Text = "< Back";
             string query = "SELECT id "
@@ -680,7 +656,7 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void AddCheckoutOptions(int IsDefault)
         {
-            ClearTiles(flowCheckout);
+            Common.Common.ClearTiles(flowCheckout);
             if (IsDefault == 1)
             {
                 // Tags 50, 51 and 52 are action codes read by CheckOut. A payment mode stored with

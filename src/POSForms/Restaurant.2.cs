@@ -679,7 +679,7 @@ namespace MeltaNor.POSForms
         public void AddTables(string FloorID)
         {
 
-            ClearTiles(flowTables);
+            Common.Common.ClearTiles(flowTables);
             // A table counts as occupied when any ModeID 50 transaction holds it. Occupied tables
             // get a red caption. The floor name has its quotes doubled before going into the SQL.
             string sql = "SELECT id,Name,Floor,(Select COUNT(1) FROM TblTransactions where HoldStatus = 'TABLE' and HoldValue = TT.id and ModeID = 50 ) as TotalTran  from TblTables as TT WHERE Floor = '" + (FloorID ?? "").Replace("'", "''") + "'";

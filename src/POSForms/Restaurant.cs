@@ -320,36 +320,12 @@ namespace MeltaNor.POSForms
             }
         }
         /// <summary>
-        /// Removes the tiles of a panel and disposes them with their pictures and fonts, which
-        /// Controls.Clear alone leaves alive and their image files locked.
-        /// </summary>
-        void ClearTiles(Control panel)
-        {
-            while (panel.Controls.Count > 0)
-            {
-                Control tile = panel.Controls[0];
-                foreach (Control part in tile.Controls)
-                {
-                    (part as PictureBox)?.Image?.Dispose();
-                    if (part.Font != tile.Font)
-                    {
-                        part.Font.Dispose();
-                    }
-                }
-                if (tile.Font != panel.Font)
-                {
-                    tile.Font.Dispose();
-                }
-                tile.Dispose();
-            }
-        }
-        /// <summary>
         /// Replaces the tiles with the child categories of parent, where 0 gives the top level. The
         /// shared button reads "Home" here.
         /// </summary>
         public void AddCategories(int parent)
         {
-            ClearTiles(flowProductPanel);
+            Common.Common.ClearTiles(flowProductPanel);
             button7.Text = "Home";
             string query = "Select id,Name,Url from TblCategory where Parent = " + parent + " order by Name";
             using (DataTable table = DBSetup.GetData(query))
@@ -454,7 +430,7 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void AddProducts(int CategoryID)
         {
-            ClearTiles(flowProductPanel);
+            Common.Common.ClearTiles(flowProductPanel);
             button7.Text = "< Back";
 
             string query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Url ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblMenu where Category = " + CategoryID + "";

@@ -749,7 +749,7 @@ namespace MeltaNor.POSForms
 
         public void AddTables(string FloorID)
         {
-            ClearTiles(flowTables);
+            Common.ClearTiles(flowTables);
 
             // Single quotes in the floor name are doubled, and null becomes an empty string.
             // TotalTran counts only held TABLE transactions with ModeID 50, the same rule

@@ -243,30 +243,6 @@ namespace MeltaNor.POSForms
             }
         }
 
-        /// <summary>
-        /// Empties a panel of tiles. Each tile is disposed, and after it the fonts and images its
-        /// parts were given, so no handle is kept and no image file stays locked.
-        /// </summary>
-        void ClearTiles(Control panel)
-        {
-            while (panel.Controls.Count > 0)
-            {
-                Control tile = panel.Controls[0];
-                foreach (Control part in tile.Controls)
-                {
-                    (part as PictureBox)?.Image?.Dispose();
-                    if (part.Font != tile.Font)
-                    {
-                        part.Font.Dispose();
-                    }
-                }
-                if (tile.Font != panel.Font)
-                {
-                    tile.Font.Dispose();
-                }
-                tile.Dispose();
-            }
-        }
 
         /// <summary>
         /// Replaces the tiles in flowProductPanel with one tile per child category of the parent.
@@ -275,7 +251,7 @@ namespace MeltaNor.POSForms
         public void AddCategories(int parent)
         {
 
-            ClearTiles(flowProductPanel);
+            Common.Common.ClearTiles(flowProductPanel);
             button8.Text = "Home";
             string strQuery = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             
@@ -399,7 +375,7 @@ namespace MeltaNor.POSForms
             // "Home".
             button8.Text = "< Back";
 
-            ClearTiles(flowProductPanel);
+            Common.Common.ClearTiles(flowProductPanel);
 
             string strQuery = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Url ,Vat ,Stock ,Category ,IsWt ,IsMt  from TblMenu where Category = " + CategoryID.ToString();
 

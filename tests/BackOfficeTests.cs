@@ -215,7 +215,7 @@ public class BackOfficeTests
     {
         TestDb.Fresh();
         Sale(1, Common.LoggedInUserCashAccount, 999, 0);
-        Common.LoggedInUserShiftID = Common.CreateNewShit();
+        Common.LoggedInUserShiftID = Common.CreateNewShift();
         Sale(1, Common.LoggedInUserCashAccount, 105, 5);
         Sale(1, Common.LoggedInUserCashAccount, 52.5m, 2.5m);
         Sale(2, Common.LoggedInUserBankAccount, 210, 10);

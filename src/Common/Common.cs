@@ -162,7 +162,7 @@ namespace MeltaNor.Common
         /// <summary>
         /// Opens a shift for the logged-in user and returns its id.
         /// </summary>
-        public static int CreateNewShit()
+        public static int CreateNewShift()
         {
             DBSetup.ControlConnection();
             using (var command = new System.Data.SQLite.SQLiteCommand("insert into TblShifts (UID,createddate,Active) values (@uid,@date,1)", DBSetup.m_dbConnection))

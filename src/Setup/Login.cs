@@ -68,7 +68,7 @@ namespace MeltaNor.Setup
             Common.Common.LoggedInUserCashAccount = Common.Common.ConvertToInteger(user.Rows[0]["CashAccountID"]);
             Common.Common.LoggedInUserCompanyCashAccount = Common.Common.LoggedInUserCashAccount;
             Common.Common.LoggedInUserBankAccount = Common.Common.ConvertToInteger(user.Rows[0]["BankAccountID"]);
-            Common.Common.LoggedInUserShiftID = Common.Common.CreateNewShit();
+            Common.Common.LoggedInUserShiftID = Common.Common.CreateNewShift();
             InitCommon();
 
             Hide();

@@ -220,7 +220,7 @@ namespace MeltaNor.Setup
                     Common.Common.LoggedInUser = Common.Common.ConvertToString(drlAccountTypes["TName"]);
                     Common.Common.LoggedInTaxType = (chkVatType.Checked) ? 1 : 0;
                     Common.Common.LoggedInTaxPercentage = Common.Common.ConvertToDecimal(txtTaxPercentage.Text);
-                    Common.Common.LoggedInUserShiftID = Common.Common.CreateNewShit();
+                    Common.Common.LoggedInUserShiftID = Common.Common.CreateNewShift();
                     Login.InitCommon();
                 }
             }

@@ -174,7 +174,7 @@ namespace MeltaNor.Common
             return GetMaxIDfromTable("TblShifts", "id");
         }
 
-        public static void CloseShit()
+        public static void CloseShift()
         {
             DBSetup.ControlConnection();
             using (var command = new System.Data.SQLite.SQLiteCommand("update TblShifts set enddate = @date, Active = 0 where id = @id", DBSetup.m_dbConnection))

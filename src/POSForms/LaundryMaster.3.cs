@@ -266,7 +266,7 @@ namespace MeltaNor.POSForms
                                  MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (confirmResult == DialogResult.Yes)
             {
-                Common.Common.CloseShit();
+                Common.Common.CloseShift();
                 Environment.Exit(0);
             }
         }
@@ -490,7 +490,7 @@ namespace MeltaNor.POSForms
 
         private void lOGOUTToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Common.Common.CloseShit();
+            Common.Common.CloseShift();
             Environment.Exit(0);
         }
 

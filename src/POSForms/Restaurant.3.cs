@@ -143,7 +143,7 @@ namespace MeltaNor.POSForms {
             DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (num != DialogResult.Yes)
                 return;
-            Common.CloseShit();
+            Common.CloseShift();
             Environment.Exit(0);
         }
 
@@ -312,7 +312,7 @@ namespace MeltaNor.POSForms {
         }
 
         private void lOGOUTToolStripMenuItem_Click(object sender, EventArgs e) {
-            Common.CloseShit();
+            Common.CloseShift();
             Environment.Exit(0);
         }
 

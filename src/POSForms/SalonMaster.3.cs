@@ -306,9 +306,9 @@ namespace MeltaNor.POSForms
             DialogResult dialogResult = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (dialogResult == DialogResult.Yes)
             {
-                // CloseShit runs before the process exits. Environment.Exit does not return, so
+                // CloseShift runs before the process exits. Environment.Exit does not return, so
                 // nothing placed after it runs.
-                Common.Common.CloseShit();
+                Common.Common.CloseShift();
                 Environment.Exit(0);
             }
         }
@@ -539,7 +539,7 @@ namespace MeltaNor.POSForms
 
         private void lOGOUTToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Common.Common.CloseShit();
+            Common.Common.CloseShift();
             Environment.Exit(0);
         }
 

@@ -115,7 +115,7 @@ namespace MeltaNor.Common
             }
             return list;
         }
-        public static int InsertUpdateDeleteCategory(ProductQuick categoryDetails)
+        public static int InsertUpdateDeleteProduct(ProductQuick categoryDetails)
         {
             if (categoryDetails.TASK == (int)(enum_TASKS.DELETE))
             {

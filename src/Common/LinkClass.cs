@@ -463,7 +463,7 @@ namespace MeltaNor.Common
             return stackDetails;
         }
 
-        public static int InsertUpdateDeleteCategory(Product productDetails)
+        public static int InsertUpdateDeleteProduct(Product productDetails)
         {
             if (productDetails.TASK == 2)
             {

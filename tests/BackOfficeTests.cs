@@ -138,7 +138,7 @@ public class BackOfficeTests
     public void ReceiptFromRVPVLowersCustomerBalance()
     {
         TestDb.Fresh();
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "AHMED", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "AHMED", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         Sale(3, customer, 100, 0);
 

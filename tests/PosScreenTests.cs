@@ -303,7 +303,7 @@ public class PosScreenTests
     public void Restaurant_HeldDeliveryOrder_SettledInCashFromTheDeliveryList_KeepsItsCustomerAndLine()
     {
         var pos = Open<Restaurant>("FNB");
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         ((Restaurant)pos).OpenDeliveryTransaction(customer, 0);
         AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
@@ -397,7 +397,7 @@ public class PosScreenTests
     public void Laundry_OrderSentToFactory_IsCompletedFromTheDeliveryView()
     {
         var pos = Open<LaundryMaster>("LAUNDRY");
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
 
         // KANDORA 1 at 5% VAT, washed (10), two of them: 22, VAT inside it 1.05.
@@ -526,7 +526,7 @@ public class PosScreenTests
     public void Laundry_OrderReopenedAndPostedOnCredit_KeepsOneLineAndItsLedger()
     {
         var pos = Open<LaundryMaster>("LAUNDRY");
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         AddLine(pos, "MENS", "KANDORA", Line("2", "0", new[] { "WASHING" }));
         Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "0"));
@@ -554,7 +554,7 @@ public class PosScreenTests
     public void Laundry_AdvanceOnAnOrderSentToFactory_IsPostedOnlyWithTheSavedOrder()
     {
         var pos = Open<LaundryMaster>("LAUNDRY");
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         Func<DataRow[]> receipts = () => DBSetup.GetData("select * from TblTransactions where TType = 'RV'").Rows.Cast<DataRow>().ToArray();
 
@@ -662,7 +662,7 @@ public class PosScreenTests
     public void Salon_HeldCreditSaleWithAdvance_PostsTheAdvanceOnlyWithTheSale()
     {
         var pos = Open<SalonMaster>("SALON");
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "SARA", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         Action<Form> advance = f =>
         {

@@ -24,7 +24,7 @@ public class SaleDialogsTests
 
     static int AddAccount(string name, string type, string address = "")
     {
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = name, Type = type, Address = address });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = name, Type = type, Address = address });
         return Common.GetMaxIDfromTable("TblAccounts", "id");
     }
 

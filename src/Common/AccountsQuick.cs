@@ -93,7 +93,7 @@ namespace MeltaNor.Common
         /// whatever TASK says, so an insert happens only when ID is zero or less. The return value
         /// comes from ExecuteNonQuery, or is the earlier RESULT if neither branch runs.
         /// </summary>
-        public static int InsertUpdateDeleteCategory(AccountsQuick categoryDetails)
+        public static int InsertUpdateDeleteAccount(AccountsQuick categoryDetails)
         {
             if (categoryDetails.TASK == (int)(enum_TASKS.DELETE))
             {

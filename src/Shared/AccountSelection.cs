@@ -141,7 +141,7 @@ namespace MeltaNor.Shared
             }
             // An EditID of 0 inserts a new account of this AType; otherwise that account is
             // updated.
-            AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick
+            AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick
             {
                 ID = EditID,
                 TASK = (int)enum_TASKS.INSERT,

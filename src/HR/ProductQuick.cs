@@ -298,7 +298,7 @@ public class ProductQuick
     /// deletes, TASK 0 inserts and TASK 1 updates. Any other TASK with ID 0 writes nothing and
     /// returns the RESULT already on the object.
     /// </summary>
-    public static int InsertUpdateDeleteCategory(ProductQuick categoryDetails)
+    public static int InsertUpdateDeleteStaff(ProductQuick categoryDetails)
     {
         // Delete is checked first, so it runs even when ID is 0. In that case the WHERE matches no
         // row.

@@ -152,7 +152,7 @@ namespace MeltaNor.HR
                 MessageBox.Show("Please Enter Staff Name", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            int result = ProductQuick.InsertUpdateDeleteCategory(new ProductQuick
+            int result = ProductQuick.InsertUpdateDeleteStaff(new ProductQuick
             {
                 ID = SelectedID,
                 Code = txtCode.Text.Trim(),

@@ -90,7 +90,7 @@ public class ProductQuick
 
         using (DataTable dt = DBSetup.GetData(sql))
         {
-            // A failed query gives null and an empty list, as in SearchProduct.
+            // A failed query gives null and an empty list, as in SearchStaff.
             if (dt == null)
                 return s;
             foreach (DataRow dr in dt.Rows)
@@ -125,7 +125,7 @@ public class ProductQuick
     /// Searches staff. Three query shapes are built in turn and the last one that applies wins.
     /// Expiry &gt; 0 overrides ID &gt; 0, and ID &gt; 0 overrides the plain text search.
     /// </summary>
-    public static List<ProductQuick> SearchProduct(string search, int ID = 0, int Leave = 0, int Expiry = 0, string company = "")
+    public static List<ProductQuick> SearchStaff(string search, int ID = 0, int Leave = 0, int Expiry = 0, string company = "")
     {
         // Both values go into single-quoted SQL literals, so quotes are doubled first. A null
         // becomes empty.

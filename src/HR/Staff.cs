@@ -79,7 +79,7 @@ namespace MeltaNor.HR
         private void LoadStaff()
         {
             dataGridView1.Rows.Clear();
-            foreach (ProductQuick staff in ProductQuick.SearchProduct(txtSearch.Text.Trim()))
+            foreach (ProductQuick staff in ProductQuick.SearchStaff(txtSearch.Text.Trim()))
             {
                 dataGridView1.Rows.Add(staff.ID, staff.Code, staff.Name, staff.Category, staff.EmployerID, staff.BranchCode);
             }
@@ -121,7 +121,7 @@ namespace MeltaNor.HR
             if (e.RowIndex < 0)
                 return;
             ClearControls();
-            foreach (ProductQuick staff in ProductQuick.SearchProduct("", Common.Common.ConvertToInteger(dataGridView1["col_id", e.RowIndex].Value)))
+            foreach (ProductQuick staff in ProductQuick.SearchStaff("", Common.Common.ConvertToInteger(dataGridView1["col_id", e.RowIndex].Value)))
             {
                 SelectedID = staff.ID;
                 txtCode.Text = staff.Code;

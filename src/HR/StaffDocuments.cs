@@ -8,7 +8,7 @@ using MeltaNor.Common;
 namespace MeltaNor.HR
 {
     /// <summary>
-    /// The staff whose documents need renewing, as HR.ProductQuick.SearchProduct's expiry search
+    /// The staff whose documents need renewing, as HR.ProductQuick.SearchStaff's expiry search
     /// finds them: a labour card or Emirates ID already expired, or a passport expiring within 90
     /// days. Each document shows its expiry date and the days left (negative once expired).
     /// </summary>
@@ -45,7 +45,7 @@ namespace MeltaNor.HR
         private void LoadDocuments()
         {
             dataGridView1.Rows.Clear();
-            foreach (ProductQuick staff in ProductQuick.SearchProduct(txtSearch.Text.Trim(), Expiry: 1))
+            foreach (ProductQuick staff in ProductQuick.SearchStaff(txtSearch.Text.Trim(), Expiry: 1))
             {
                 dataGridView1.Rows.Add(staff.Code, staff.Name, staff.EmployerID,
                     staff.PassportNo, ShowDate(staff.PassportExpiry), staff.PassportExpiry_Days,

@@ -52,7 +52,7 @@ namespace MeltaNor.Shared
             bool IsNew = (Data.LoadDefaultInfo == 1);
             List<Category> lstStaff = new List<Category>();
             lstStaff.Add(new Category { CNAME = "SELECT", ID = 0 });
-            foreach (HR.ProductQuick staff in HR.ProductQuick.SearchProduct(""))
+            foreach (HR.ProductQuick staff in HR.ProductQuick.SearchStaff(""))
             {
                 lstStaff.Add(new Category { CNAME = staff.Name, ID = staff.ID });
             }

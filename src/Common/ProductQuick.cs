@@ -115,46 +115,46 @@ namespace MeltaNor.Common
             }
             return list;
         }
-        public static int InsertUpdateDeleteProduct(ProductQuick categoryDetails)
+        public static int InsertUpdateDeleteProduct(ProductQuick productDetails)
         {
-            if (categoryDetails.TASK == (int)(enum_TASKS.DELETE))
+            if (productDetails.TASK == (int)(enum_TASKS.DELETE))
             {
                 // The ENTITYNAME filter stops this from removing a row of another kind, since all
                 // kinds share TblFlatFile ids.
-                categoryDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'product' and id = " + categoryDetails.ID.ToString());
-                return categoryDetails.RESULT;
+                productDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'product' and id = " + productDetails.ID.ToString());
+                return productDetails.RESULT;
             }
 
             // Any positive ID turns the call into an update, so an insert needs an ID of zero or
             // less.
-            if (categoryDetails.ID > 0) { categoryDetails.TASK = (int)(enum_TASKS.UPDATE); }
+            if (productDetails.ID > 0) { productDetails.TASK = (int)(enum_TASKS.UPDATE); }
 
             //Start INSERT
-            if (categoryDetails.TASK == (int)(enum_TASKS.INSERT))
+            if (productDetails.TASK == (int)(enum_TASKS.INSERT))
             {
                 // Name and code are stored upper-cased. The numeric fields are written as quoted
                 // text.
-                categoryDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblFlatFile (Entityname,Name2,Name,int1,Amount2,Amount1,Flag1,Type) values ('product'," +
-                    "'" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Name)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Code)) + "','" + Common.ConvertToUpperCaseString(categoryDetails.Category) +
-                    "','" + Common.ConvertToUpperCaseString(categoryDetails.Cost) + "','" + Common.ConvertToUpperCaseString(categoryDetails.Selling) + "',"+
-                    "'" + Common.ConvertToUpperCaseString(categoryDetails.IsWeight) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.Unit)) + "') ");
+                productDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblFlatFile (Entityname,Name2,Name,int1,Amount2,Amount1,Flag1,Type) values ('product'," +
+                    "'" + EscapeSql(Common.ConvertToUpperCaseString(productDetails.Name)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(productDetails.Code)) + "','" + Common.ConvertToUpperCaseString(productDetails.Category) +
+                    "','" + Common.ConvertToUpperCaseString(productDetails.Cost) + "','" + Common.ConvertToUpperCaseString(productDetails.Selling) + "',"+
+                    "'" + Common.ConvertToUpperCaseString(productDetails.IsWeight) + "','" + EscapeSql(Common.ConvertToString(productDetails.Unit)) + "') ");
 
             }
             // End INSERT
 
             // Start UPDATE
-            if (categoryDetails.TASK == (int)(enum_TASKS.UPDATE))
+            if (productDetails.TASK == (int)(enum_TASKS.UPDATE))
             {
                 // This update writes name and code as given, without upper-casing, and matches on
                 // id alone.
-                categoryDetails.RESULT = DBSetup.ExecuteNonQuery("update TblFlatFile set Name2='" + EscapeSql(Common.ConvertToString(categoryDetails.Name)) + "'," +
-                    "Name='" + EscapeSql(Common.ConvertToString(categoryDetails.Code)) + "'," +
-                    "int1='" + Common.ConvertToString(categoryDetails.Category) + "',Amount2='" + Common.ConvertToString(categoryDetails.Cost) + "'," +
-                    "Amount1='" + Common.ConvertToString(categoryDetails.Selling) + "',Flag1='"+ Common.ConvertToString(categoryDetails.IsWeight) + "'," +
-                    "Type='" + EscapeSql(Common.ConvertToString(categoryDetails.Unit)) + "' where id = " + categoryDetails.ID.ToString());
+                productDetails.RESULT = DBSetup.ExecuteNonQuery("update TblFlatFile set Name2='" + EscapeSql(Common.ConvertToString(productDetails.Name)) + "'," +
+                    "Name='" + EscapeSql(Common.ConvertToString(productDetails.Code)) + "'," +
+                    "int1='" + Common.ConvertToString(productDetails.Category) + "',Amount2='" + Common.ConvertToString(productDetails.Cost) + "'," +
+                    "Amount1='" + Common.ConvertToString(productDetails.Selling) + "',Flag1='"+ Common.ConvertToString(productDetails.IsWeight) + "'," +
+                    "Type='" + EscapeSql(Common.ConvertToString(productDetails.Unit)) + "' where id = " + productDetails.ID.ToString());
             }
             // End
-            return categoryDetails.RESULT;
+            return productDetails.RESULT;
         }
     }
 }

@@ -93,43 +93,43 @@ namespace MeltaNor.Common
         /// whatever TASK says, so an insert happens only when ID is zero or less. The return value
         /// comes from ExecuteNonQuery, or is the earlier RESULT if neither branch runs.
         /// </summary>
-        public static int InsertUpdateDeleteAccount(AccountsQuick categoryDetails)
+        public static int InsertUpdateDeleteAccount(AccountsQuick accountDetails)
         {
-            if (categoryDetails.TASK == (int)(enum_TASKS.DELETE))
+            if (accountDetails.TASK == (int)(enum_TASKS.DELETE))
             {
-                categoryDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblAccounts WHERE id = " + categoryDetails.ID.ToString());
-                return categoryDetails.RESULT;
+                accountDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblAccounts WHERE id = " + accountDetails.ID.ToString());
+                return accountDetails.RESULT;
             }
 
-            if (categoryDetails.ID > 0) { categoryDetails.TASK = (int)(enum_TASKS.UPDATE); }
+            if (accountDetails.ID > 0) { accountDetails.TASK = (int)(enum_TASKS.UPDATE); }
 
             //Start INSERT
-            if (categoryDetails.TASK == (int)(enum_TASKS.INSERT))
+            if (accountDetails.TASK == (int)(enum_TASKS.INSERT))
             {
-                categoryDetails.COA = "0";
+                accountDetails.COA = "0";
                 // Text fields are stored upper-cased, and a new account starts with IsActive set
                 // to 1.
-                categoryDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblAccounts (Name,Trn,Address,Contact,AType,ALimit,IsActive) values " +
-                    "('" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.AccountName)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.TRN)) + "'," +
-                    "'" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Address)) + "'," +
-                    "'" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Phone)) +
-                    "','" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Type)) +
-                    "','" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.LIMIT)) + "',1)");
+                accountDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblAccounts (Name,Trn,Address,Contact,AType,ALimit,IsActive) values " +
+                    "('" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.AccountName)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.TRN)) + "'," +
+                    "'" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.Address)) + "'," +
+                    "'" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.Phone)) +
+                    "','" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.Type)) +
+                    "','" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.LIMIT)) + "',1)");
 
             }
             // End INSERT
 
             // Start UPDATE
-            if (categoryDetails.TASK == (int)(enum_TASKS.UPDATE))
+            if (accountDetails.TASK == (int)(enum_TASKS.UPDATE))
             {
                 // Type is written only on insert. An update leaves AType and IsActive as they are.
-                categoryDetails.RESULT = DBSetup.ExecuteNonQuery("update TblAccounts set Name='" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.AccountName)) + "'," +
-                    "Trn='" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.TRN)) + "'," +
-                    "Address='" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Address)) + "',Contact='" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Phone)) + "'," +
-                    "ALimit='" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.LIMIT)) + "' where id = " + categoryDetails.ID.ToString());
+                accountDetails.RESULT = DBSetup.ExecuteNonQuery("update TblAccounts set Name='" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.AccountName)) + "'," +
+                    "Trn='" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.TRN)) + "'," +
+                    "Address='" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.Address)) + "',Contact='" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.Phone)) + "'," +
+                    "ALimit='" + EscapeSql(Common.ConvertToUpperCaseString(accountDetails.LIMIT)) + "' where id = " + accountDetails.ID.ToString());
             }
             // End
-            return categoryDetails.RESULT;
+            return accountDetails.RESULT;
         }
     }
 }

@@ -298,35 +298,35 @@ public class ProductQuick
     /// deletes, TASK 0 inserts and TASK 1 updates. Any other TASK with ID 0 writes nothing and
     /// returns the RESULT already on the object.
     /// </summary>
-    public static int InsertUpdateDeleteStaff(ProductQuick categoryDetails)
+    public static int InsertUpdateDeleteStaff(ProductQuick staffDetails)
     {
         // Delete is checked first, so it runs even when ID is 0. In that case the WHERE matches no
         // row.
-        if (categoryDetails.TASK == 2)
+        if (staffDetails.TASK == 2)
         {
-            categoryDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblStaff WHERE  id = " + categoryDetails.ID.ToString());
-            return categoryDetails.RESULT;
+            staffDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblStaff WHERE  id = " + staffDetails.ID.ToString());
+            return staffDetails.RESULT;
         }
 
         // A positive ID always means update, even if the caller left TASK at 0. This prevents
         // inserting a duplicate of an existing row.
-        if (categoryDetails.ID > 0)
+        if (staffDetails.ID > 0)
         {
-            categoryDetails.TASK = 1;
+            staffDetails.TASK = 1;
         }
 
         // Name, code and trade are upper-cased on insert. Basic and WPS are held as strings, so
         // they are converted to decimals to fill the numeric columns.
-        if (categoryDetails.TASK == 0)
+        if (staffDetails.TASK == 0)
         {
-            categoryDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblStaff (NAME,CODE,TRADE,RATEBUY,RATESELL,SITE,BASIC,WPS,PASSPORTNO,EMIRATESID,NATIONALITY,LABOURCARD,BRANCH,EMIRATEIDEXPIRY,LABOURCARDEXPIRY,PASSPORTEXPIRY,EMPLOYER,LEAVE) values ('" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Name)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Code)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Category)) + "'," + Common.ConvertToDecimal(categoryDetails.Cost).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(categoryDetails.Selling).ToString(CultureInfo.InvariantCulture) + ",'" + EscapeSql(Common.ConvertToString(categoryDetails.Company)) + "'," + Common.ConvertToDecimal(categoryDetails.Basic).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(categoryDetails.WPS).ToString(CultureInfo.InvariantCulture) + ",'" + EscapeSql(Common.ConvertToString(categoryDetails.PassportNo)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.EmiratesIDNo)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.Nationality)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.LabourCard)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.BranchCode)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.EmiratesIDExpiry)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.LabourExpiry)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.PassportExpiry)) + "','" + EscapeSql(Common.ConvertToString(categoryDetails.EmployerID)) + "','" + Common.ConvertToString(categoryDetails.LEAVE) + "') ");
+            staffDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblStaff (NAME,CODE,TRADE,RATEBUY,RATESELL,SITE,BASIC,WPS,PASSPORTNO,EMIRATESID,NATIONALITY,LABOURCARD,BRANCH,EMIRATEIDEXPIRY,LABOURCARDEXPIRY,PASSPORTEXPIRY,EMPLOYER,LEAVE) values ('" + EscapeSql(Common.ConvertToUpperCaseString(staffDetails.Name)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(staffDetails.Code)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(staffDetails.Category)) + "'," + Common.ConvertToDecimal(staffDetails.Cost).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(staffDetails.Selling).ToString(CultureInfo.InvariantCulture) + ",'" + EscapeSql(Common.ConvertToString(staffDetails.Company)) + "'," + Common.ConvertToDecimal(staffDetails.Basic).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(staffDetails.WPS).ToString(CultureInfo.InvariantCulture) + ",'" + EscapeSql(Common.ConvertToString(staffDetails.PassportNo)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDNo)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.Nationality)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.LabourCard)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.BranchCode)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDExpiry)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.LabourExpiry)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.PassportExpiry)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.EmployerID)) + "','" + Common.ConvertToString(staffDetails.LEAVE) + "') ");
         }
-        else if (categoryDetails.TASK == 1)
+        else if (staffDetails.TASK == 1)
         {
-            categoryDetails.RESULT = DBSetup.ExecuteNonQuery("update TblStaff set NAME='" + EscapeSql(Common.ConvertToString(categoryDetails.Name)) + "',CODE='" + EscapeSql(Common.ConvertToString(categoryDetails.Code)) + "',TRADE='" + EscapeSql(Common.ConvertToString(categoryDetails.Category)) + "',RATEBUY=" + Common.ConvertToDecimal(categoryDetails.Cost).ToString(CultureInfo.InvariantCulture) + ",RATESELL=" + Common.ConvertToDecimal(categoryDetails.Selling).ToString(CultureInfo.InvariantCulture) + ",SITE='" + EscapeSql(Common.ConvertToString(categoryDetails.Company)) + "',BASIC=" + Common.ConvertToDecimal(categoryDetails.Basic).ToString(CultureInfo.InvariantCulture) + ",WPS=" + Common.ConvertToDecimal(categoryDetails.WPS).ToString(CultureInfo.InvariantCulture) + ",PASSPORTNO='" + EscapeSql(Common.ConvertToString(categoryDetails.PassportNo)) + "',EMIRATESID='" + EscapeSql(Common.ConvertToString(categoryDetails.EmiratesIDNo)) + "',NATIONALITY='" + EscapeSql(Common.ConvertToString(categoryDetails.Nationality)) + "',LABOURCARD='" + EscapeSql(Common.ConvertToString(categoryDetails.LabourCard)) + "',BRANCH='" + EscapeSql(Common.ConvertToString(categoryDetails.BranchCode)) + "',EMIRATEIDEXPIRY='" + EscapeSql(Common.ConvertToString(categoryDetails.EmiratesIDExpiry)) + "',LABOURCARDEXPIRY='" + EscapeSql(Common.ConvertToString(categoryDetails.LabourExpiry)) + "',PASSPORTEXPIRY='" + EscapeSql(Common.ConvertToString(categoryDetails.PassportExpiry)) + "',EMPLOYER='" + EscapeSql(Common.ConvertToString(categoryDetails.EmployerID)) + "',LEAVE='" + Common.ConvertToString(categoryDetails.LEAVE) + "' where id = " + Common.ConvertToInteger(categoryDetails.ID).ToString());
+            staffDetails.RESULT = DBSetup.ExecuteNonQuery("update TblStaff set NAME='" + EscapeSql(Common.ConvertToString(staffDetails.Name)) + "',CODE='" + EscapeSql(Common.ConvertToString(staffDetails.Code)) + "',TRADE='" + EscapeSql(Common.ConvertToString(staffDetails.Category)) + "',RATEBUY=" + Common.ConvertToDecimal(staffDetails.Cost).ToString(CultureInfo.InvariantCulture) + ",RATESELL=" + Common.ConvertToDecimal(staffDetails.Selling).ToString(CultureInfo.InvariantCulture) + ",SITE='" + EscapeSql(Common.ConvertToString(staffDetails.Company)) + "',BASIC=" + Common.ConvertToDecimal(staffDetails.Basic).ToString(CultureInfo.InvariantCulture) + ",WPS=" + Common.ConvertToDecimal(staffDetails.WPS).ToString(CultureInfo.InvariantCulture) + ",PASSPORTNO='" + EscapeSql(Common.ConvertToString(staffDetails.PassportNo)) + "',EMIRATESID='" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDNo)) + "',NATIONALITY='" + EscapeSql(Common.ConvertToString(staffDetails.Nationality)) + "',LABOURCARD='" + EscapeSql(Common.ConvertToString(staffDetails.LabourCard)) + "',BRANCH='" + EscapeSql(Common.ConvertToString(staffDetails.BranchCode)) + "',EMIRATEIDEXPIRY='" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDExpiry)) + "',LABOURCARDEXPIRY='" + EscapeSql(Common.ConvertToString(staffDetails.LabourExpiry)) + "',PASSPORTEXPIRY='" + EscapeSql(Common.ConvertToString(staffDetails.PassportExpiry)) + "',EMPLOYER='" + EscapeSql(Common.ConvertToString(staffDetails.EmployerID)) + "',LEAVE='" + Common.ConvertToString(staffDetails.LEAVE) + "' where id = " + Common.ConvertToInteger(staffDetails.ID).ToString());
         }
 
-        return categoryDetails.RESULT;
+        return staffDetails.RESULT;
     }
 
     /// <summary>

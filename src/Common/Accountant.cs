@@ -168,16 +168,16 @@ namespace MeltaNor.Common
         /// is upper-cased, and the balance code counts only 'DR' and 'CR'. Shift and user come from
         /// the logged-in session, not from the object.
         /// </summary>
-        public static int InsertUpdateDeleteAccountant(Accountant categoryDetails)
+        public static int InsertUpdateDeleteAccountant(Accountant ledgerEntry)
         {
 
-            categoryDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblFlatFileGL (narration,createddate,AccID,position,amount,tid,ShiftID,TType,UID) values " +
-                    "('" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Narration)) + "',"+ 
-                    "'" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.StampDate)) + "','" + Common.ConvertToUpperCaseString(categoryDetails.AccountID) + "'," +
-                    "'" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.Sign)) + "','" + Common.ConvertToUpperCaseString(categoryDetails.Amount) + "',"+
-                    "'" + Common.ConvertToUpperCaseString(categoryDetails.Tid) + "'," + Common.LoggedInUserShiftID.ToString() + "," +
-                    "'" + EscapeSql(Common.ConvertToUpperCaseString(categoryDetails.TType)) + "','" + EscapeSql(Common.ConvertToString(Common.LoggedInUser)) + "')");
-            return categoryDetails.RESULT;
+            ledgerEntry.RESULT = DBSetup.ExecuteNonQuery("insert into TblFlatFileGL (narration,createddate,AccID,position,amount,tid,ShiftID,TType,UID) values " +
+                    "('" + EscapeSql(Common.ConvertToUpperCaseString(ledgerEntry.Narration)) + "',"+ 
+                    "'" + EscapeSql(Common.ConvertToUpperCaseString(ledgerEntry.StampDate)) + "','" + Common.ConvertToUpperCaseString(ledgerEntry.AccountID) + "'," +
+                    "'" + EscapeSql(Common.ConvertToUpperCaseString(ledgerEntry.Sign)) + "','" + Common.ConvertToUpperCaseString(ledgerEntry.Amount) + "',"+
+                    "'" + Common.ConvertToUpperCaseString(ledgerEntry.Tid) + "'," + Common.LoggedInUserShiftID.ToString() + "," +
+                    "'" + EscapeSql(Common.ConvertToUpperCaseString(ledgerEntry.TType)) + "','" + EscapeSql(Common.ConvertToString(Common.LoggedInUser)) + "')");
+            return ledgerEntry.RESULT;
         }
         /// <summary>
         /// Records a receipt (RV) or payment (PV) as a transaction plus an equal debit and credit

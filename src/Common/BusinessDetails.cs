@@ -75,7 +75,7 @@ namespace MeltaNor.Common
         {
             // TASK 2 deletes every 'setting' row. With ID 0 no later branch runs, so RESULT keeps
             // the delete's return value.
-            if (businessDetails.TASK == 2)
+            if (businessDetails.TASK == (int)enum_TASKS.DELETE)
             {
                 businessDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'setting'");
             }
@@ -84,16 +84,16 @@ namespace MeltaNor.Common
             // delete above.
             if (businessDetails.ID > 0)
             {
-                businessDetails.TASK = 1;
+                businessDetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
-            if (businessDetails.TASK == 0)
+            if (businessDetails.TASK == (int)enum_TASKS.INSERT)
             {
                 // TaxPercentage goes in unquoted as a decimal in Amount1. All other fields are
                 // quoted text, including TaxType in Int1.
                 businessDetails.RESULT = DBSetup.ExecuteNonQuery($"insert into TblFlatFile (Entityname,Name,Name2,Type,Type2,Code,Code2,Amount1,Amount2,Amount3,Int1,URL,URL2) values ('setting','" + SqlText(businessDetails.CompanyName) + "','" + SqlText(businessDetails.PrinterType) + "','" + SqlText(businessDetails.TRN) + "','" + SqlText(businessDetails.Addess) + "','" + SqlText(businessDetails.Logo) + "','" + SqlText(businessDetails.BusinessType) + "'," + Common.ConvertToDecimal(businessDetails.TaxPercentage).ToString(CultureInfo.InvariantCulture) + ",'" + SqlText(businessDetails.ScaleLength) + "','" + SqlText(businessDetails.ScaleAmount) + "','" + SqlText(businessDetails.TaxType) + "','" + SqlText(businessDetails.PrinterMain) + "','" + SqlText(businessDetails.PrinterKOT) + "') ");
             }
-            else if (businessDetails.TASK == 1)
+            else if (businessDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 // No id filter is used, so every 'setting' row gets these values.
                 businessDetails.RESULT = DBSetup.ExecuteNonQuery($"update TblFlatFile set Name='" + SqlText(businessDetails.CompanyName) + "',Name2='" + SqlText(businessDetails.PrinterType) + "',Type='" + SqlText(businessDetails.TRN) + "',Type2='" + SqlText(businessDetails.Addess) + "',Code='" + SqlText(businessDetails.Logo) + "',Code2='" + SqlText(businessDetails.BusinessType) + "',Amount1=" + Common.ConvertToDecimal(businessDetails.TaxPercentage).ToString(CultureInfo.InvariantCulture) + ",Amount2='" + SqlText(businessDetails.ScaleLength) + "',Amount3='" + SqlText(businessDetails.ScaleAmount) + "',Int1='" + SqlText(businessDetails.TaxType) + "',URL='" + SqlText(businessDetails.PrinterMain) + "',URL2='" + SqlText(businessDetails.PrinterKOT) + "' where ENTITYNAME = 'setting' ");

@@ -92,7 +92,7 @@ namespace MeltaNor.Common
 
         public static int InsertUpdateDeleteClassification(Classification classificationDetails)
         {
-            if (classificationDetails.TASK == 2)
+            if (classificationDetails.TASK == (int)enum_TASKS.DELETE)
             {
                 classificationDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'class' and id = " + classificationDetails.ID.ToString());
                 return classificationDetails.RESULT;
@@ -100,16 +100,16 @@ namespace MeltaNor.Common
 
             if (classificationDetails.ID > 0)
             {
-                classificationDetails.TASK = 1;
+                classificationDetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
 
-            if (classificationDetails.TASK == 0)
+            if (classificationDetails.TASK == (int)enum_TASKS.INSERT)
             {
                 classificationDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "INSERT INTO TblFlatFile (Entityname, name, name2, type) VALUES ('class', '" + SqlText.Escape(Common.ConvertToString(classificationDetails.CLNAME)) + "', '" + SqlText.Escape(Common.ConvertToString(classificationDetails.CLVALUE)) + "', '" + SqlText.Escape(Common.ConvertToString(classificationDetails.CLTYPE)) + "') ");
             }
-            else if (classificationDetails.TASK == 1)
+            else if (classificationDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 classificationDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "UPDATE TblFlatFile SET Entityname = 'class', Name = '" + SqlText.Escape(Common.ConvertToString(classificationDetails.CLNAME)) + "', Name2 = '" + SqlText.Escape(Common.ConvertToString(classificationDetails.CLVALUE)) + "', Type = '" + SqlText.Escape(Common.ConvertToString(classificationDetails.CLTYPE)) + "' WHERE ID = " + Common.ConvertToInteger(classificationDetails.ID));
@@ -189,7 +189,7 @@ namespace MeltaNor.Common
 
         public static int InsertUpdateDeleteCategory(Category categoryDetails)
         {
-            if (categoryDetails.TASK == 2)
+            if (categoryDetails.TASK == (int)enum_TASKS.DELETE)
             {
                 categoryDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'category' and id = " + categoryDetails.ID.ToString());
                 return categoryDetails.RESULT;
@@ -197,16 +197,16 @@ namespace MeltaNor.Common
 
             if (categoryDetails.ID > 0)
             {
-                categoryDetails.TASK = 1;
+                categoryDetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
 
-            if (categoryDetails.TASK == 0)
+            if (categoryDetails.TASK == (int)enum_TASKS.INSERT)
             {
                 categoryDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "insert into TblFlatFile (Entityname,Name,Int1) values ('category','" + SqlText.Escape(Common.ConvertToString(categoryDetails.CNAME)) + "'," + Common.ConvertToInteger(categoryDetails.PARENTID).ToString() + ") ");                     
             }
-            else if (categoryDetails.TASK == 1)
+            else if (categoryDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 categoryDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "update TblFlatFile set Name='" + SqlText.Escape(Common.ConvertToString(categoryDetails.CNAME)) + "',Int1=" + Common.ConvertToInteger(categoryDetails.PARENTID).ToString() 
@@ -266,7 +266,7 @@ namespace MeltaNor.Common
 
         public static int InsertUpdateDeleteAdon(Adons adondetails)
         {
-            if (adondetails.TASK == 2)
+            if (adondetails.TASK == (int)enum_TASKS.DELETE)
             {
                 adondetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'adon' and id = " + adondetails.ID.ToString());
                 return adondetails.RESULT;
@@ -274,17 +274,17 @@ namespace MeltaNor.Common
 
             if (adondetails.ID > 0)
             {
-                adondetails.TASK = 1;
+                adondetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
 
-            if (adondetails.TASK == 0)
+            if (adondetails.TASK == (int)enum_TASKS.INSERT)
             {
                 adondetails.RESULT = DBSetup.ExecuteNonQuery(
                      "INSERT INTO TblFlatFile (Entityname, Name, Amount1, Int1, Int2) VALUES ('adon', '" + SqlText.Escape(Common.ConvertToString(adondetails.AD_Name)) + "', "
                      + Common.ConvertToDecimal(adondetails.AD_Price).ToString(CultureInfo.InvariantCulture) +", " + Common.ConvertToString(adondetails.AD_Cid) + ", " + Common.ConvertToString(adondetails.AD_Pid) + ")");
             }
-            else if (adondetails.TASK == 1)
+            else if (adondetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 adondetails.RESULT = DBSetup.ExecuteNonQuery(
                      "UPDATE TblFlatFile SET Name='" + SqlText.Escape(Common.ConvertToString(adondetails.AD_Name)) + "', Amount1=" + Common.ConvertToDecimal(adondetails.AD_Price).ToString(CultureInfo.InvariantCulture) +", Int1=" + Common.ConvertToInteger(adondetails.AD_Cid).ToString() 
@@ -465,7 +465,7 @@ namespace MeltaNor.Common
 
         public static int InsertUpdateDeleteProduct(Product productDetails)
         {
-            if (productDetails.TASK == 2)
+            if (productDetails.TASK == (int)enum_TASKS.DELETE)
             {
                 productDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'product' and id = " + productDetails.ID.ToString());
                 return productDetails.RESULT;
@@ -473,18 +473,18 @@ namespace MeltaNor.Common
 
             if (productDetails.ID > 0)
             {
-                productDetails.TASK = 1;
+                productDetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
 
-            if (productDetails.TASK == 0)
+            if (productDetails.TASK == (int)enum_TASKS.INSERT)
             {
                 productDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "insert into TblFlatFile (EntityName, NAME, NAME2, INT1, TYPE, AMOUNT1, AMOUNT2, FLAG1) values ('product', '" + SqlText.Escape(Common.ConvertToString(productDetails.PCODE)) + "', '" + SqlText.Escape(Common.ConvertToString(productDetails.PNAME)) + "', "
                      + Common.ConvertToInteger(productDetails.CATEGORYID) + ", '" + Common.ConvertToInteger(productDetails.UNIT) + "', " + Common.ConvertToDecimal(productDetails.SELLING).ToString(CultureInfo.InvariantCulture) + ", " + Common.ConvertToDecimal(productDetails.COST).ToString(CultureInfo.InvariantCulture) + ", "
                      + Common.ConvertToDecimal(productDetails.WEIGHT).ToString(CultureInfo.InvariantCulture) + ")");
             }
-            else if (productDetails.TASK == 1)
+            else if (productDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 productDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "update TblFlatFile set NAME='" + SqlText.Escape(Common.ConvertToString(productDetails.PCODE)) + "', NAME2='" + SqlText.Escape(Common.ConvertToString(productDetails.PNAME)) + "', INT1=" + Common.ConvertToInteger(productDetails.CATEGORYID)
@@ -555,7 +555,7 @@ namespace MeltaNor.Common
 
         public static int InsertUpdateDeleteAccount(Account accountDetails)
         {
-            if (accountDetails.TASK == 2)
+            if (accountDetails.TASK == (int)enum_TASKS.DELETE)
             {
                 accountDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'account' and id = " + accountDetails.ID.ToString());
                 return accountDetails.RESULT;
@@ -563,18 +563,18 @@ namespace MeltaNor.Common
 
             if (accountDetails.ID > 0)
             {
-                accountDetails.TASK = 1;
+                accountDetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
 
-            if (accountDetails.TASK == 0)
+            if (accountDetails.TASK == (int)enum_TASKS.INSERT)
             {
                 accountDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "INSERT INTO TblFlatFile (EntityName, Name, Name2, Type, Type2, Code, Code2) VALUES ('account', '" + SqlText.Escape(Common.ConvertToString(accountDetails.ANAME))
                      + "', '" + SqlText.Escape(Common.ConvertToString(accountDetails.ATRN)) + "', '" + SqlText.Escape(Common.ConvertToString(accountDetails.ADDRESS)) + "', '" + SqlText.Escape(Common.ConvertToString(accountDetails.PHONE)) + "', '" + SqlText.Escape(Common.ConvertToString(accountDetails.TYPE))
                      + "', '" + SqlText.Escape(Common.ConvertToString(accountDetails.COA)) + "')");
             }
-            else if (accountDetails.TASK == 1)
+            else if (accountDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 accountDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "UPDATE TblFlatFile SET Name='" + SqlText.Escape(Common.ConvertToString(accountDetails.ANAME)) + "', Name2='" + SqlText.Escape(Common.ConvertToString(accountDetails.ATRN)) + "', Type='" + SqlText.Escape(Common.ConvertToString(accountDetails.ADDRESS))
@@ -693,7 +693,7 @@ namespace MeltaNor.Common
 
         public static int InsertUpdateDeleteUser(User userDetails)
         {
-            if (userDetails.TASK == 2)
+            if (userDetails.TASK == (int)enum_TASKS.DELETE)
             {
                 userDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblFlatFile WHERE ENTITYNAME = 'user' and id = " + userDetails.ID.ToString());
                 return userDetails.RESULT;
@@ -701,18 +701,18 @@ namespace MeltaNor.Common
 
             if (userDetails.ID > 0)
             {
-                userDetails.TASK = 1;
+                userDetails.TASK = (int)enum_TASKS.UPDATE;
             }
 
 
-            if (userDetails.TASK == 0)
+            if (userDetails.TASK == (int)enum_TASKS.INSERT)
             {
                 userDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "INSERT INTO TblFlatFile (Entityname, Name, Name2, Code, Int1, Int2, Amount1, Amount2, Amount3, Amount4, Amount5) VALUES ('user', '" + SqlText.Escape(Common.ConvertToString(userDetails.Username))
                      + "', '" + SqlText.Escape(Common.ConvertToString(userDetails.Userpass)) + "', '" + SqlText.Escape(Common.ConvertToString(userDetails.Menurights)) + "', " + Common.ConvertToInteger(userDetails.Isadmin) + ", " + Common.ConvertToInteger(userDetails.Sysadmin) + ", " + Common.ConvertToInteger(userDetails.Cashaccount)
                      + ", " + Common.ConvertToInteger(userDetails.Bankaccount) + ", " + Common.ConvertToInteger(userDetails.Expenseaccount) + ", " + Common.ConvertToInteger(userDetails.Taxexpenseaccount) + ", " + Common.ConvertToInteger(userDetails.Revenueaccount) + ")");
             }
-            else if (userDetails.TASK == 1)
+            else if (userDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 userDetails.RESULT = DBSetup.ExecuteNonQuery(
                      "UPDATE TblFlatFile SET Name='" + SqlText.Escape(Common.ConvertToString(userDetails.Username)) + "', Name2='" + SqlText.Escape(Common.ConvertToString(userDetails.Userpass)) + "', Code='" + SqlText.Escape(Common.ConvertToString(userDetails.Menurights))

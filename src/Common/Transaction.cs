@@ -333,7 +333,7 @@ namespace MeltaNor.Common
                 transaction.DDate = Common.ConvertToSQLDateString(DateTime.Now);
             }
 
-            if (transaction.TASK == 2)
+            if (transaction.TASK == (int)enum_TASKS.DELETE)
             {
                 // The header is removed before its lines, and its ledger rows go with them. RESULT
                 // is overwritten by the line delete, so the caller gets the number of lines
@@ -350,10 +350,10 @@ namespace MeltaNor.Common
                 // keeps its own meaning when Tid is set.
                 if (transaction.Tid > 0)
                 {
-                    transaction.TASK = 1;
+                    transaction.TASK = (int)enum_TASKS.UPDATE;
                 }
 
-                if (transaction.TASK == 0)
+                if (transaction.TASK == (int)enum_TASKS.INSERT)
                 {
                     // Srl is the number of rows already stored for the logged-in user's shift plus
                     // one, taken from Common.LoggedInUserShiftID rather than transaction.ShiftID.
@@ -370,7 +370,7 @@ namespace MeltaNor.Common
                         transaction.Tid = Common.ConvertToInteger(Common.GetValuefromTable("select last_insert_rowid() as ID", "ID"));
                     }
                 }
-                else if (transaction.TASK == 1)
+                else if (transaction.TASK == (int)enum_TASKS.UPDATE)
                 {
                     // The update never touches Uid, Code, TType or Srl, so those keep the values
                     // written at insert.

@@ -302,7 +302,7 @@ public class ProductQuick
     {
         // Delete is checked first, so it runs even when ID is 0. In that case the WHERE matches no
         // row.
-        if (staffDetails.TASK == 2)
+        if (staffDetails.TASK == (int)enum_TASKS.DELETE)
         {
             staffDetails.RESULT = DBSetup.ExecuteNonQuery("Delete from TblStaff WHERE  id = " + staffDetails.ID.ToString());
             return staffDetails.RESULT;
@@ -312,16 +312,16 @@ public class ProductQuick
         // inserting a duplicate of an existing row.
         if (staffDetails.ID > 0)
         {
-            staffDetails.TASK = 1;
+            staffDetails.TASK = (int)enum_TASKS.UPDATE;
         }
 
         // Name, code and trade are upper-cased on insert. Basic and WPS are held as strings, so
         // they are converted to decimals to fill the numeric columns.
-        if (staffDetails.TASK == 0)
+        if (staffDetails.TASK == (int)enum_TASKS.INSERT)
         {
             staffDetails.RESULT = DBSetup.ExecuteNonQuery("insert into TblStaff (NAME,CODE,TRADE,RATEBUY,RATESELL,SITE,BASIC,WPS,PASSPORTNO,EMIRATESID,NATIONALITY,LABOURCARD,BRANCH,EMIRATEIDEXPIRY,LABOURCARDEXPIRY,PASSPORTEXPIRY,EMPLOYER,LEAVE) values ('" + EscapeSql(Common.ConvertToUpperCaseString(staffDetails.Name)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(staffDetails.Code)) + "','" + EscapeSql(Common.ConvertToUpperCaseString(staffDetails.Category)) + "'," + Common.ConvertToDecimal(staffDetails.Cost).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(staffDetails.Selling).ToString(CultureInfo.InvariantCulture) + ",'" + EscapeSql(Common.ConvertToString(staffDetails.Company)) + "'," + Common.ConvertToDecimal(staffDetails.Basic).ToString(CultureInfo.InvariantCulture) + "," + Common.ConvertToDecimal(staffDetails.WPS).ToString(CultureInfo.InvariantCulture) + ",'" + EscapeSql(Common.ConvertToString(staffDetails.PassportNo)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDNo)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.Nationality)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.LabourCard)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.BranchCode)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDExpiry)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.LabourExpiry)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.PassportExpiry)) + "','" + EscapeSql(Common.ConvertToString(staffDetails.EmployerID)) + "','" + Common.ConvertToString(staffDetails.LEAVE) + "') ");
         }
-        else if (staffDetails.TASK == 1)
+        else if (staffDetails.TASK == (int)enum_TASKS.UPDATE)
         {
             staffDetails.RESULT = DBSetup.ExecuteNonQuery("update TblStaff set NAME='" + EscapeSql(Common.ConvertToString(staffDetails.Name)) + "',CODE='" + EscapeSql(Common.ConvertToString(staffDetails.Code)) + "',TRADE='" + EscapeSql(Common.ConvertToString(staffDetails.Category)) + "',RATEBUY=" + Common.ConvertToDecimal(staffDetails.Cost).ToString(CultureInfo.InvariantCulture) + ",RATESELL=" + Common.ConvertToDecimal(staffDetails.Selling).ToString(CultureInfo.InvariantCulture) + ",SITE='" + EscapeSql(Common.ConvertToString(staffDetails.Company)) + "',BASIC=" + Common.ConvertToDecimal(staffDetails.Basic).ToString(CultureInfo.InvariantCulture) + ",WPS=" + Common.ConvertToDecimal(staffDetails.WPS).ToString(CultureInfo.InvariantCulture) + ",PASSPORTNO='" + EscapeSql(Common.ConvertToString(staffDetails.PassportNo)) + "',EMIRATESID='" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDNo)) + "',NATIONALITY='" + EscapeSql(Common.ConvertToString(staffDetails.Nationality)) + "',LABOURCARD='" + EscapeSql(Common.ConvertToString(staffDetails.LabourCard)) + "',BRANCH='" + EscapeSql(Common.ConvertToString(staffDetails.BranchCode)) + "',EMIRATEIDEXPIRY='" + EscapeSql(Common.ConvertToString(staffDetails.EmiratesIDExpiry)) + "',LABOURCARDEXPIRY='" + EscapeSql(Common.ConvertToString(staffDetails.LabourExpiry)) + "',PASSPORTEXPIRY='" + EscapeSql(Common.ConvertToString(staffDetails.PassportExpiry)) + "',EMPLOYER='" + EscapeSql(Common.ConvertToString(staffDetails.EmployerID)) + "',LEAVE='" + Common.ConvertToString(staffDetails.LEAVE) + "' where id = " + Common.ConvertToInteger(staffDetails.ID).ToString());
         }

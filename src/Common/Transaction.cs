@@ -146,12 +146,12 @@ namespace MeltaNor.Common
                            "                           WHERE TT.tid = " + ID.ToString();
             }
 
-            List<Transaction> User = new List<Transaction>();
+            List<Transaction> list = new List<Transaction>();
             using (DataTable data = DBSetup.GetData(query))
             {
                 foreach (DataRow Item in data.Rows)
                 {
-                    User.Add(new Transaction
+                    list.Add(new Transaction
                     {
                         Tid = Common.ConvertToInteger(Item["tid"]),
                         Srl = Common.ConvertToInteger(Item["Srl"]),
@@ -184,7 +184,7 @@ namespace MeltaNor.Common
                 }
             }
 
-            return User;
+            return list;
         }
 
         /// <summary>

@@ -86,18 +86,18 @@ public class ProductQuick
                             WHERE ent1.ENTITYNAME = 'product'  and ent1.id = " + ID.ToString();
         }
 
-        List<ProductQuick> s = new List<ProductQuick>();
+        List<ProductQuick> list = new List<ProductQuick>();
 
         using (DataTable dt = DBSetup.GetData(sql))
         {
             // A failed query gives null and an empty list, as in SearchStaff.
             if (dt == null)
-                return s;
+                return list;
             foreach (DataRow dr in dt.Rows)
             {
                 // The generic flat-file columns are mapped to meanings here. Name comes from Name2
                 // and Code from Name, so the swap is intended.
-                s.Add(new ProductQuick
+                list.Add(new ProductQuick
                 {
                     ID = Common.ConvertToInteger(dr["id"]),
                     Name = Common.ConvertToString(dr["Name2"]),
@@ -118,7 +118,7 @@ public class ProductQuick
             }
         }
 
-        return s;
+        return list;
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public class ProductQuick
 							(EMIRATEIDEXPIRY_DAYS < 0) ) ORDER BY BRANCH,NAME";
         }
 
-        List<ProductQuick> s = new List<ProductQuick>();
+        List<ProductQuick> list = new List<ProductQuick>();
 
         using (DataTable dt = DBSetup.GetData(sql))
         {
@@ -262,7 +262,7 @@ public class ProductQuick
             {
                 foreach (DataRow dr in dt.Rows)
                 {
-                    s.Add(new ProductQuick
+                    list.Add(new ProductQuick
                     {
                         ID = Common.ConvertToInteger(dr["id"]),
                         Name = Common.ConvertToString(dr["NAME"]),
@@ -290,7 +290,7 @@ public class ProductQuick
                 }
             }
         }
-        return s;
+        return list;
     }
 
     /// <summary>

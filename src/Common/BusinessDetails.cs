@@ -34,10 +34,10 @@ namespace MeltaNor.Common
         /// </summary>
         public static List<BusinessDetails> GetBusinessDetails()
         {
-            string d = "SELECT * FROM TblFlatFile WHERE ENTITYNAME = 'setting'";
+            string sql = "SELECT * FROM TblFlatFile WHERE ENTITYNAME = 'setting'";
             List<BusinessDetails> lst = new List<BusinessDetails>();
 
-            using (DataTable dt = DBSetup.GetData(d))
+            using (DataTable dt = DBSetup.GetData(sql))
             {
                 foreach (DataRow dr in dt.Rows)
                 {

@@ -125,7 +125,7 @@ namespace MeltaNor.Common
         public static decimal GetAccountBalance( int Aid)
         {
 
-            decimal balance = 0; balance = Common.ConvertToDecimal(DBSetup.GetColumnValue("sum(amount)", "TblFlatFileGL WHERE position='DR' and AccId =  " + Aid.ToString()));
+            decimal balance = Common.ConvertToDecimal(DBSetup.GetColumnValue("sum(amount)", "TblFlatFileGL WHERE position='DR' and AccId =  " + Aid.ToString()));
             balance -= Common.ConvertToDecimal(DBSetup.GetColumnValue("sum(amount)", "TblFlatFileGL WHERE position='CR' and AccId =  " + Aid.ToString()));
             return balance;
         }

@@ -469,10 +469,9 @@ namespace MeltaNor.Common
 
               try
             {
-                    DateTime date1 = DateTime.Now;
                     // The fixed "yyyy-MM-dd HH:mm:ss.fff" form sorts the same as text and as time,
                     // e.g. "…-09 …" before "…-10 …".
-                    var currdatetime = date1.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                    var currdatetime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
 
                     // Date1, Date2, ModDate and ExistanceID must not be null. Equals on null
                     // throws, the catch logs it, and the method returns 0.

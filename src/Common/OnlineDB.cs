@@ -156,10 +156,9 @@ namespace MeltaNor.Common
             ControlConnection();
             try
             {
-                DateTime dt = System.DateTime.Now;
                 // Empty date fields take this local timestamp, with milliseconds, e.g.
                 // "13:05:09.120" after the date.
-                string currentDateTime = dt.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                string currentDateTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
                 if (Date1.Equals(""))
                     Date1 = currentDateTime;
                 if (Date2.Equals(""))

@@ -535,8 +535,7 @@ namespace MeltaNor.Common
                         cSqLiteCommand.ExecuteNonQuery();
 
                         // The row just added is this insert's own rowid on the shared connection.
-                        var GetInsertedID = "SELECT last_insert_rowid() as id";
-                        using SQLiteCommand cSqLiteCommand1 = new SQLiteCommand(GetInsertedID, m_dbConnection);
+                        using SQLiteCommand cSqLiteCommand1 = new SQLiteCommand("SELECT last_insert_rowid() as id", m_dbConnection);
                         using SQLiteDataReader sqlS1 = cSqLiteCommand1.ExecuteReader();
                         while (sqlS1.Read())
                         {

@@ -666,19 +666,19 @@ namespace MeltaNor.Common
             ControlConnection();
             try
             {
-                using (DataTable CompanyDataTable = new DataTable())
+                using (DataTable table = new DataTable())
                 {
                     using (SQLiteCommand command = m_dbConnection.CreateCommand())
                     {
                         using (SQLiteDataAdapter da = new SQLiteDataAdapter("select " + columnName + " from " + Table + " ", m_dbConnection))
                         {
-                            da.Fill(CompanyDataTable);
+                            da.Fill(table);
 
-                            if (CompanyDataTable.Rows.Count > 0)
+                            if (table.Rows.Count > 0)
                             {
                                 // Reads the result column by columnName, so columnName must equal
                                 // the name the query gives that column.
-                                return MeltaNor.Common.Common.ConvertToString( CompanyDataTable.Rows[0][columnName]);
+                                return MeltaNor.Common.Common.ConvertToString( table.Rows[0][columnName]);
                             }
                             else
                                 return "";

@@ -10,7 +10,7 @@ namespace MeltaNor.Common
         public string CompanyName { get; set; } = "";
         public string PrinterType { get; set; } = "";
         public string TRN { get; set; } = "";
-        public string Addess { get; set; } = "";
+        public string Address { get; set; } = "";
         public string Logo { get; set; } = "";
         public string BusinessType { get; set; } = "";
         public string TaxPercentage { get; set; } = "";
@@ -49,7 +49,7 @@ namespace MeltaNor.Common
                         CompanyName = Common.ConvertToString(dr["Name"]),
                         PrinterType = Common.ConvertToString(dr["Name2"]),
                         TRN = Common.ConvertToString(dr["Type"]),
-                        Addess = Common.ConvertToString(dr["Type2"]),
+                        Address = Common.ConvertToString(dr["Type2"]),
                         Logo = Common.ConvertToString(dr["Code"]),
                         BusinessType = Common.ConvertToString(dr["Code2"]),
                         TaxPercentage = Common.ConvertToString(dr["Amount1"]),
@@ -91,12 +91,12 @@ namespace MeltaNor.Common
             {
                 // TaxPercentage goes in unquoted as a decimal in Amount1. All other fields are
                 // quoted text, including TaxType in Int1.
-                businessDetails.RESULT = DBSetup.ExecuteNonQuery($"insert into TblFlatFile (Entityname,Name,Name2,Type,Type2,Code,Code2,Amount1,Amount2,Amount3,Int1,URL,URL2) values ('setting','" + SqlText(businessDetails.CompanyName) + "','" + SqlText(businessDetails.PrinterType) + "','" + SqlText(businessDetails.TRN) + "','" + SqlText(businessDetails.Addess) + "','" + SqlText(businessDetails.Logo) + "','" + SqlText(businessDetails.BusinessType) + "'," + Common.ConvertToDecimal(businessDetails.TaxPercentage).ToString(CultureInfo.InvariantCulture) + ",'" + SqlText(businessDetails.ScaleLength) + "','" + SqlText(businessDetails.ScaleAmount) + "','" + SqlText(businessDetails.TaxType) + "','" + SqlText(businessDetails.PrinterMain) + "','" + SqlText(businessDetails.PrinterKOT) + "') ");
+                businessDetails.RESULT = DBSetup.ExecuteNonQuery($"insert into TblFlatFile (Entityname,Name,Name2,Type,Type2,Code,Code2,Amount1,Amount2,Amount3,Int1,URL,URL2) values ('setting','" + SqlText(businessDetails.CompanyName) + "','" + SqlText(businessDetails.PrinterType) + "','" + SqlText(businessDetails.TRN) + "','" + SqlText(businessDetails.Address) + "','" + SqlText(businessDetails.Logo) + "','" + SqlText(businessDetails.BusinessType) + "'," + Common.ConvertToDecimal(businessDetails.TaxPercentage).ToString(CultureInfo.InvariantCulture) + ",'" + SqlText(businessDetails.ScaleLength) + "','" + SqlText(businessDetails.ScaleAmount) + "','" + SqlText(businessDetails.TaxType) + "','" + SqlText(businessDetails.PrinterMain) + "','" + SqlText(businessDetails.PrinterKOT) + "') ");
             }
             else if (businessDetails.TASK == (int)enum_TASKS.UPDATE)
             {
                 // No id filter is used, so every 'setting' row gets these values.
-                businessDetails.RESULT = DBSetup.ExecuteNonQuery($"update TblFlatFile set Name='" + SqlText(businessDetails.CompanyName) + "',Name2='" + SqlText(businessDetails.PrinterType) + "',Type='" + SqlText(businessDetails.TRN) + "',Type2='" + SqlText(businessDetails.Addess) + "',Code='" + SqlText(businessDetails.Logo) + "',Code2='" + SqlText(businessDetails.BusinessType) + "',Amount1=" + Common.ConvertToDecimal(businessDetails.TaxPercentage).ToString(CultureInfo.InvariantCulture) + ",Amount2='" + SqlText(businessDetails.ScaleLength) + "',Amount3='" + SqlText(businessDetails.ScaleAmount) + "',Int1='" + SqlText(businessDetails.TaxType) + "',URL='" + SqlText(businessDetails.PrinterMain) + "',URL2='" + SqlText(businessDetails.PrinterKOT) + "' where ENTITYNAME = 'setting' ");
+                businessDetails.RESULT = DBSetup.ExecuteNonQuery($"update TblFlatFile set Name='" + SqlText(businessDetails.CompanyName) + "',Name2='" + SqlText(businessDetails.PrinterType) + "',Type='" + SqlText(businessDetails.TRN) + "',Type2='" + SqlText(businessDetails.Address) + "',Code='" + SqlText(businessDetails.Logo) + "',Code2='" + SqlText(businessDetails.BusinessType) + "',Amount1=" + Common.ConvertToDecimal(businessDetails.TaxPercentage).ToString(CultureInfo.InvariantCulture) + ",Amount2='" + SqlText(businessDetails.ScaleLength) + "',Amount3='" + SqlText(businessDetails.ScaleAmount) + "',Int1='" + SqlText(businessDetails.TaxType) + "',URL='" + SqlText(businessDetails.PrinterMain) + "',URL2='" + SqlText(businessDetails.PrinterKOT) + "' where ENTITYNAME = 'setting' ");
             }
             return businessDetails.RESULT;
         }

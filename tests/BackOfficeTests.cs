@@ -138,7 +138,7 @@ public class BackOfficeTests
     public void ReceiptFromRVPVLowersCustomerBalance()
     {
         TestDb.Fresh();
-        AccountsQuick.InsertUpdateDeleteCategory(new AccountsQuick { AccountName = "AHMED", Type = "CUSTOMER" });
+        AccountsQuick.InsertUpdateDeleteAccount(new AccountsQuick { AccountName = "AHMED", Type = "CUSTOMER" });
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         Sale(3, customer, 100, 0);
 
@@ -215,7 +215,7 @@ public class BackOfficeTests
     {
         TestDb.Fresh();
         Sale(1, Common.LoggedInUserCashAccount, 999, 0);
-        Common.LoggedInUserShiftID = Common.CreateNewShit();
+        Common.LoggedInUserShiftID = Common.CreateNewShift();
         Sale(1, Common.LoggedInUserCashAccount, 105, 5);
         Sale(1, Common.LoggedInUserCashAccount, 52.5m, 2.5m);
         Sale(2, Common.LoggedInUserBankAccount, 210, 10);

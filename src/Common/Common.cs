@@ -162,7 +162,7 @@ namespace MeltaNor.Common
         /// <summary>
         /// Opens a shift for the logged-in user and returns its id.
         /// </summary>
-        public static int CreateNewShit()
+        public static int CreateNewShift()
         {
             DBSetup.ControlConnection();
             using (var command = new System.Data.SQLite.SQLiteCommand("insert into TblShifts (UID,createddate,Active) values (@uid,@date,1)", DBSetup.m_dbConnection))
@@ -174,7 +174,7 @@ namespace MeltaNor.Common
             return GetMaxIDfromTable("TblShifts", "id");
         }
 
-        public static void CloseShit()
+        public static void CloseShift()
         {
             DBSetup.ControlConnection();
             using (var command = new System.Data.SQLite.SQLiteCommand("update TblShifts set enddate = @date, Active = 0 where id = @id", DBSetup.m_dbConnection))

@@ -469,10 +469,9 @@ namespace MeltaNor.Common
 
               try
             {
-                    DateTime date1 = DateTime.Now;
                     // The fixed "yyyy-MM-dd HH:mm:ss.fff" form sorts the same as text and as time,
                     // e.g. "…-09 …" before "…-10 …".
-                    var currdatetime = date1.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                    var currdatetime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
 
                     // Date1, Date2, ModDate and ExistanceID must not be null. Equals on null
                     // throws, the catch logs it, and the method returns 0.
@@ -536,8 +535,7 @@ namespace MeltaNor.Common
                         cSqLiteCommand.ExecuteNonQuery();
 
                         // The row just added is this insert's own rowid on the shared connection.
-                        var GetInsertedID = "SELECT last_insert_rowid() as id";
-                        using SQLiteCommand cSqLiteCommand1 = new SQLiteCommand(GetInsertedID, m_dbConnection);
+                        using SQLiteCommand cSqLiteCommand1 = new SQLiteCommand("SELECT last_insert_rowid() as id", m_dbConnection);
                         using SQLiteDataReader sqlS1 = cSqLiteCommand1.ExecuteReader();
                         while (sqlS1.Read())
                         {
@@ -668,19 +666,19 @@ namespace MeltaNor.Common
             ControlConnection();
             try
             {
-                using (DataTable CompanyDataTable = new DataTable())
+                using (DataTable table = new DataTable())
                 {
                     using (SQLiteCommand command = m_dbConnection.CreateCommand())
                     {
                         using (SQLiteDataAdapter da = new SQLiteDataAdapter("select " + columnName + " from " + Table + " ", m_dbConnection))
                         {
-                            da.Fill(CompanyDataTable);
+                            da.Fill(table);
 
-                            if (CompanyDataTable.Rows.Count > 0)
+                            if (table.Rows.Count > 0)
                             {
                                 // Reads the result column by columnName, so columnName must equal
                                 // the name the query gives that column.
-                                return MeltaNor.Common.Common.ConvertToString( CompanyDataTable.Rows[0][columnName]);
+                                return MeltaNor.Common.Common.ConvertToString( table.Rows[0][columnName]);
                             }
                             else
                                 return "";

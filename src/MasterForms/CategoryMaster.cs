@@ -35,7 +35,7 @@ namespace MeltaNor.MasterForms
         private MetroButton metroButton2;
         private MetroLabel metroLabel2;
         private MetroComboBox metroComboBox1;
-        private IContainer components = (IContainer)null;
+        private IContainer components = null;
 
         public CategoryMaster()
         {
@@ -57,7 +57,7 @@ namespace MeltaNor.MasterForms
             {
                 foreach (MeltaNor.Common.Category category in this.list)
                 {
-                    this.dataGridView1.Rows.Add((object)category.ID, (object)category.CNAME, (object)category.PARENTNAME);
+                    this.dataGridView1.Rows.Add(category.ID, category.CNAME, category.PARENTNAME);
                 }
                 // parentList is the same list object as list, so the "SELECT CATEGORY" entry is
                 // added to list as well. The grid is filled first, so that entry never shows as a
@@ -68,14 +68,14 @@ namespace MeltaNor.MasterForms
                     CNAME = "SELECT CATEGORY",
                     ID = 0
                 });
-                ((ComboBox)this.metroComboBox1).DataSource = (object)this.parentList;
-                ((ListControl)this.metroComboBox1).DisplayMember = "CNAME";
-                ((ListControl)this.metroComboBox1).ValueMember = "ID";
-                ((ListControl)this.metroComboBox1).SelectedValue = (object)0;
+                this.metroComboBox1.DataSource = this.parentList;
+                this.metroComboBox1.DisplayMember = "CNAME";
+                this.metroComboBox1.ValueMember = "ID";
+                this.metroComboBox1.SelectedValue = 0;
             }
             else
-                this.dataGridView1.Rows.Add((object)0, (object)"No Record Found", (object)"");
-            ((TabControl)this.metroTabControl1).SelectedIndex = 0;
+                this.dataGridView1.Rows.Add(0, "No Record Found", "");
+            this.metroTabControl1.SelectedIndex = 0;
         }
 
         private void metroButton1_Click(object sender, EventArgs e)
@@ -86,14 +86,14 @@ namespace MeltaNor.MasterForms
         private void metroButton4_Click(object sender, EventArgs e)
         {
             // Only an exactly empty name is rejected.
-            if (((Control)this.metroTextBox1).Text == "")
+            if (this.metroTextBox1.Text == "")
             {
                 MessageBox.Show("Please Enter Category Name", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             else if (MeltaNor.Common.Category.InsertUpdateDeleteCategory(new MeltaNor.Common.Category()
             {
-                CNAME = MeltaNor.Common.Common.ConvertToUpperCaseString(((Control)this.metroTextBox1).Text),
-                PARENTID = MeltaNor.Common.Common.ConvertToInteger(((ListControl)this.metroComboBox1).SelectedValue),
+                CNAME = MeltaNor.Common.Common.ConvertToUpperCaseString(this.metroTextBox1.Text),
+                PARENTID = MeltaNor.Common.Common.ConvertToInteger(this.metroComboBox1.SelectedValue),
                 ID = this.SelectedID
             }) == -100)
             {
@@ -108,9 +108,9 @@ namespace MeltaNor.MasterForms
         public void ClearControls()
         {
             this.SelectedID = 0;
-            ((Control)this.metroTextBox1).Text = "";
-            ((Control)this.metroComboBox1).Text = "";
-            ((ListControl)this.metroComboBox1).SelectedValue = (object)0;
+            this.metroTextBox1.Text = "";
+            this.metroComboBox1.Text = "";
+            this.metroComboBox1.SelectedValue = 0;
             // This reloads from storage and switches back to the list tab, so callers that want
             // the edit tab must select it after calling this.
             this.LoadCategories();
@@ -119,8 +119,8 @@ namespace MeltaNor.MasterForms
         public void CreateNew()
         {
             this.ClearControls();
-            ((TabControl)this.metroTabControl1).SelectedIndex = 1;
-            ((Control)this.metroTextBox1).Focus();
+            this.metroTabControl1.SelectedIndex = 1;
+            this.metroTextBox1.Focus();
         }
 
         public void Edit(int CID)
@@ -130,11 +130,11 @@ namespace MeltaNor.MasterForms
             // insert. If several come back, the last one wins.
             foreach (MeltaNor.Common.Category category in MeltaNor.Common.Category.GetCategory(CID))
             {
-                ((Control)this.metroTextBox1).Text = category.CNAME;
-                ((ListControl)this.metroComboBox1).SelectedValue = (object)category.PARENTID;
-                this.SelectedID = MeltaNor.Common.Common.ConvertToInteger((object)category.ID);
+                this.metroTextBox1.Text = category.CNAME;
+                this.metroComboBox1.SelectedValue = category.PARENTID;
+                this.SelectedID = MeltaNor.Common.Common.ConvertToInteger(category.ID);
             }
-            ((TabControl)this.metroTabControl1).SelectedIndex = 1;
+            this.metroTabControl1.SelectedIndex = 1;
         }
 
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -205,7 +205,7 @@ namespace MeltaNor.MasterForms
             this.dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             this.dataGridView1.BackgroundColor = Color.White;
             this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGridView1.Columns.AddRange((DataGridViewColumn)this.Column1, (DataGridViewColumn)this.Column2, (DataGridViewColumn)this.Column3);
+            this.dataGridView1.Columns.AddRange(this.Column1, this.Column2, this.Column3);
             this.dataGridView1.Location = new Point(3, 13);
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
@@ -274,7 +274,7 @@ namespace MeltaNor.MasterForms
             this.metroTabPage2.VerticalScrollbarHighlightOnWheel = false;
             this.metroTabPage2.VerticalScrollbarSize = 10;
             this.metroTextBox1.CharacterCasing = CharacterCasing.Upper;
-            this.metroTextBox1.CustomButton.Image = (Image)null;
+            this.metroTextBox1.CustomButton.Image = null;
             ((Control)this.metroTextBox1.CustomButton).Location = new Point(497, 2);
             ((Control)this.metroTextBox1.CustomButton).Name = "";
             ((Control)this.metroTextBox1.CustomButton).Size = new Size(25, 25);

@@ -155,7 +155,7 @@ namespace MeltaNor.MasterForms
             if (MeltaNor.Common.Category.InsertUpdateDeleteCategory(new MeltaNor.Common.Category()
             {
                 ID = this.SelectedID,
-                TASK = 2
+                TASK = (int)enum_TASKS.DELETE
             }) == -100)
                 MessageBox.Show("Internal System Error Please Contact Support Team", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             else

@@ -40,7 +40,7 @@ namespace MeltaNor.Shared
             this.InitializeComponent();
         }
 
-        private void _CategoryAddEdit_Load(object sender, EventArgs e)
+        private void _AdonsAddEdit_Load(object sender, EventArgs e)
         {
             LoadDefaultValues();
         }
@@ -329,7 +329,7 @@ namespace MeltaNor.Shared
             this.ShowIcon = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Add Edit Adons";
-            this.Load += new EventHandler(this._CategoryAddEdit_Load);
+            this.Load += new EventHandler(this._AdonsAddEdit_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -47,8 +47,8 @@ namespace MeltaNor.Shared
 
         public void LoadDefaultValues()
         {
-            List<Category> lstParent = new List<Category>();
-            List<Category> lstParent1 = new List<Category>();
+            List<Category> lstCategories = new List<Category>();
+            List<Category> lstProducts = new List<Category>();
             // SQLite applies ORDER BY to the whole UNION, so the id 0 'SELECT' placeholder is
             // sorted among the category names rather than pinned first.
             string query = "Select 0 as id, 'SELECT' as Name UNION ALL SELECT id,Name from TblCategory order by Name";
@@ -56,11 +56,11 @@ namespace MeltaNor.Shared
             {
                 foreach (DataRow dr in dt.Rows)
                 {
-                    lstParent.Add(new Category { CNAME = Common.Common.ConvertToString(dr["Name"]), ID = Common.Common.ConvertToInteger(dr["id"]) });
+                    lstCategories.Add(new Category { CNAME = Common.Common.ConvertToString(dr["Name"]), ID = Common.Common.ConvertToInteger(dr["id"]) });
                 }
                 cmbCategory.DisplayMember = "CNAME";
                 cmbCategory.ValueMember = "ID";
-                cmbCategory.DataSource = lstParent;
+                cmbCategory.DataSource = lstCategories;
                 // Id 0 selects the placeholder, meaning no category is linked.
                 cmbCategory.SelectedValue = 0;
             }
@@ -74,13 +74,13 @@ namespace MeltaNor.Shared
                 {
                     if (Common.Common.ConvertToString(dr["Category"]) == "")
                     {
-                        lstParent1.Add(new Category { CNAME = Common.Common.ConvertToString(dr["Name"]), ID = Common.Common.ConvertToInteger(dr["id"]) });
+                        lstProducts.Add(new Category { CNAME = Common.Common.ConvertToString(dr["Name"]), ID = Common.Common.ConvertToInteger(dr["id"]) });
                     }
-                    else lstParent1.Add(new Category { CNAME = Common.Common.ConvertToString(dr["Name"] + " ~ " + dr["Category"]), ID = Common.Common.ConvertToInteger(dr["id"]) });
+                    else lstProducts.Add(new Category { CNAME = Common.Common.ConvertToString(dr["Name"] + " ~ " + dr["Category"]), ID = Common.Common.ConvertToInteger(dr["id"]) });
                 }
                 cmbProduct.DisplayMember = "CNAME";
                 cmbProduct.ValueMember = "ID";
-                cmbProduct.DataSource = lstParent1;
+                cmbProduct.DataSource = lstProducts;
                 cmbProduct.SelectedValue = 0;
             }
 

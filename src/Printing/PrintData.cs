@@ -433,11 +433,11 @@ namespace MeltaNor.Printing
                 // Reset per line so add-on names from one line do not carry into the next.
                 Adons = "";
 
-                using (DataTable dt2 = DBSetup.GetData("Select id,Name from TblAdons order by Name"))
+                using (DataTable dtAdons = DBSetup.GetData("Select id,Name from TblAdons order by Name"))
                 {
                     string _Adons = PJob.PrintDetails[i].TD_Adons;
 
-                    foreach (DataRow dr in dt2.Rows)
+                    foreach (DataRow dr in dtAdons.Rows)
                     {
                         if ((_Adons + ",").IndexOf("," + Common.Common.ConvertToInteger(dr["id"]).ToString() + ",") > -1)
                         {

@@ -478,11 +478,11 @@ namespace MeltaNor.Printing
         }
 
         /// <summary>
-        /// Cordinates is "key,x,y|key,x,y" and tdid is "key,value|key,value". For each coordinate
-        /// entry, the value of the last tdid entry with the same key is drawn at (x, y); with no
+        /// Cordinates is "key,x,y|key,x,y" and sizes is "key,value|key,value". For each coordinate
+        /// entry, the value of the last sizes entry with the same key is drawn at (x, y); with no
         /// match an empty string is drawn. A malformed x or y makes int.Parse throw.
         /// </summary>
-        public static string UpdateSizes(string Cordinates, string ImagePath, string tdid)
+        public static string UpdateSizes(string Cordinates, string ImagePath, string sizes)
         {
             // No image path means no measurement image, and an empty string goes in the ImageURL
             // column.
@@ -492,7 +492,7 @@ namespace MeltaNor.Printing
 
             Image image = testimage;
 
-            string[] tdids = tdid.Split('|');
+            string[] sizeEntries = sizes.Split('|');
 
             if (ImagePath == "") return "";
 
@@ -512,11 +512,11 @@ namespace MeltaNor.Printing
                 {
                     string TDVal = "";
 
-                    foreach (string tdval in tdids)
+                    foreach (string sizeEntry in sizeEntries)
                     {
-                        if (tdval != "")
+                        if (sizeEntry != "")
                         {
-                            values = tdval.Split(',');
+                            values = sizeEntry.Split(',');
 
                             if (pos.Split(',')[0] == values[0])
                             {

@@ -488,9 +488,9 @@ namespace MeltaNor.Printing
             // column.
             if (ImagePath == "") return "";
 
-            using Bitmap testimage = new Bitmap(ImagePath);
+            using Bitmap sourceImage = new Bitmap(ImagePath);
 
-            Image image = testimage;
+            Image image = sourceImage;
 
             string[] sizeEntries = sizes.Split('|');
 

@@ -218,7 +218,7 @@ namespace MeltaNor.Printing
             // Only the regular detail lines count toward TotalQty; KOT lines are not added.
             decimal totalQty = 0;
 
-            for (int i = 0, srno = 1; i < transaction.transactionDetails.Count; i++, srno++)
+            for (int i = 0; i < transaction.transactionDetails.Count; i++)
             {
                 totalQty += Common.Common.ConvertToDecimal(transaction.transactionDetails[i].Qty);
             }
@@ -469,7 +469,7 @@ namespace MeltaNor.Printing
                         // Exactly one row is added to dt per loop pass, so dt.Rows[i] is the row
                         // just added for PrintDetails[i]. Adding or skipping rows in this loop
                         // would break that match.
-                        dt.Rows[i]["ImageURL"] = UpdateSizes(Common.Common.ConvertToString(dr["Desc"]), Common.Common.ConvertToString(dr["Url"]), PJob.PrintDetails[i].TD_Sizes.ToString());
+                        dt.Rows[i]["ImageURL"] = UpdateSizes(Common.Common.ConvertToString(dr["Desc"]), Common.Common.ConvertToString(dr["Url"]), PJob.PrintDetails[i].TD_Sizes);
                     }
                 }
             }
@@ -547,7 +547,7 @@ namespace MeltaNor.Printing
         /// </summary>
         public static System.Drawing.Image resizeImage(System.Drawing.Image imgToResize, System.Drawing.Size size)
         {
-            return (System.Drawing.Image)(new System.Drawing.Bitmap(imgToResize, size));
+            return new System.Drawing.Bitmap(imgToResize, size);
         }
     }
 }

@@ -210,14 +210,14 @@ namespace MeltaNor.Setup
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('204','WAX',    'مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
             }
 
-            using (DataTable dtlAccountTypes = DBSetup.GetData("select TName,TRights,Role,BankAccountID,CashAccountID from TblUsers where TName = 'ADMIN' "))
+            using (DataTable dtAdmin = DBSetup.GetData("select TName,TRights,Role,BankAccountID,CashAccountID from TblUsers where TName = 'ADMIN' "))
             {
-                foreach (DataRow drlAccountTypes in dtlAccountTypes.Rows)
+                foreach (DataRow drAdmin in dtAdmin.Rows)
                 {
-                    Common.Common.LoggedInUserCashAccount = Common.Common.ConvertToInteger(drlAccountTypes["CashAccountID"]);
-                    Common.Common.LoggedInUserBankAccount = Common.Common.ConvertToInteger(drlAccountTypes["BankAccountID"]);
-                    Common.Common.LoggedInUserCompanyCashAccount = Common.Common.ConvertToInteger(drlAccountTypes["CashAccountID"]);
-                    Common.Common.LoggedInUser = Common.Common.ConvertToString(drlAccountTypes["TName"]);
+                    Common.Common.LoggedInUserCashAccount = Common.Common.ConvertToInteger(drAdmin["CashAccountID"]);
+                    Common.Common.LoggedInUserBankAccount = Common.Common.ConvertToInteger(drAdmin["BankAccountID"]);
+                    Common.Common.LoggedInUserCompanyCashAccount = Common.Common.ConvertToInteger(drAdmin["CashAccountID"]);
+                    Common.Common.LoggedInUser = Common.Common.ConvertToString(drAdmin["TName"]);
                     Common.Common.LoggedInTaxType = (chkVatType.Checked) ? 1 : 0;
                     Common.Common.LoggedInTaxPercentage = Common.Common.ConvertToDecimal(txtTaxPercentage.Text);
                     Common.Common.LoggedInUserShiftID = Common.Common.CreateNewShit();

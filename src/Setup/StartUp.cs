@@ -304,14 +304,14 @@ namespace MeltaNor.Setup
             }
 
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Printer");
-            foreach (ManagementObject printerr in searcher.Get())
+            foreach (ManagementObject printer in searcher.Get())
             {
-                string printerName = printerr["Name"].ToString().ToLower();
-                string printerCaption = PrintProps(printerr, "Caption");
-                string printerportname = PrintProps(printerr, "PortName");
-                string printeravailability = PrintProps(printerr, "Availability");
-                string printerprinterstatus = PrintProps(printerr, "PrinterStatus");
-                string printerstatus = PrintProps(printerr, "Status");
+                string printerName = printer["Name"].ToString().ToLower();
+                string printerCaption = PrintProps(printer, "Caption");
+                string printerportname = PrintProps(printer, "PortName");
+                string printeravailability = PrintProps(printer, "Availability");
+                string printerprinterstatus = PrintProps(printer, "PrinterStatus");
+                string printerstatus = PrintProps(printer, "Status");
 
                 cmbPrinter.Items.Add(printerName);
                 cmdKOT.Items.Add(printerName);

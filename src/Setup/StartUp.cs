@@ -232,28 +232,23 @@ namespace MeltaNor.Setup
             Hide();
             if (BType == "RETAIL")
             {
-                Retail r = new Retail();
-                r.Show();
+                new Retail().Show();
             }
             else if (BType == "FNB")
             {
-                Restaurant r = new Restaurant();
-                r.Show();
+                new Restaurant().Show();
             }
             else if (BType == "TAILOR")
             {
-                TailorMaster r = new TailorMaster();
-                r.Show();
+                new TailorMaster().Show();
             }
             else if (BType == "LAUNDRY")
             {
-                LaundryMaster r = new LaundryMaster();
-                r.Show();
+                new LaundryMaster().Show();
             }
             else if (BType == "SALON")
             {
-                SalonMaster r = new SalonMaster();
-                r.Show();
+                new SalonMaster().Show();
             }
         }
 
@@ -262,8 +257,6 @@ namespace MeltaNor.Setup
             string myqry = "select * from TblSettings";
             DBSetup.GetData(myqry);
 
-
-            List<Category> mList = new List<Category>();
 
             using (DataTable dt = DBSetup.GetData(myqry))
             {

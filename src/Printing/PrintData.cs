@@ -218,7 +218,7 @@ namespace MeltaNor.Printing
             // Only the regular detail lines count toward TotalQty; KOT lines are not added.
             decimal totalQty = 0;
 
-            for (int i = 0, srno = 1; i < transaction.transactionDetails.Count; i++, srno++)
+            for (int i = 0; i < transaction.transactionDetails.Count; i++)
             {
                 totalQty += Common.Common.ConvertToDecimal(transaction.transactionDetails[i].Qty);
             }
@@ -433,11 +433,11 @@ namespace MeltaNor.Printing
                 // Reset per line so add-on names from one line do not carry into the next.
                 Adons = "";
 
-                using (DataTable dt2 = DBSetup.GetData("Select id,Name from TblAdons order by Name"))
+                using (DataTable dtAdons = DBSetup.GetData("Select id,Name from TblAdons order by Name"))
                 {
                     string _Adons = PJob.PrintDetails[i].TD_Adons;
 
-                    foreach (DataRow dr in dt2.Rows)
+                    foreach (DataRow dr in dtAdons.Rows)
                     {
                         if ((_Adons + ",").IndexOf("," + Common.Common.ConvertToInteger(dr["id"]).ToString() + ",") > -1)
                         {
@@ -469,7 +469,7 @@ namespace MeltaNor.Printing
                         // Exactly one row is added to dt per loop pass, so dt.Rows[i] is the row
                         // just added for PrintDetails[i]. Adding or skipping rows in this loop
                         // would break that match.
-                        dt.Rows[i]["ImageURL"] = UpdateSizes(Common.Common.ConvertToString(dr["Desc"]), Common.Common.ConvertToString(dr["Url"]), PJob.PrintDetails[i].TD_Sizes.ToString());
+                        dt.Rows[i]["ImageURL"] = UpdateSizes(Common.Common.ConvertToString(dr["Desc"]), Common.Common.ConvertToString(dr["Url"]), PJob.PrintDetails[i].TD_Sizes);
                     }
                 }
             }
@@ -478,21 +478,21 @@ namespace MeltaNor.Printing
         }
 
         /// <summary>
-        /// Cordinates is "key,x,y|key,x,y" and tdid is "key,value|key,value". For each coordinate
-        /// entry, the value of the last tdid entry with the same key is drawn at (x, y); with no
+        /// Cordinates is "key,x,y|key,x,y" and sizes is "key,value|key,value". For each coordinate
+        /// entry, the value of the last sizes entry with the same key is drawn at (x, y); with no
         /// match an empty string is drawn. A malformed x or y makes int.Parse throw.
         /// </summary>
-        public static string UpdateSizes(string Cordinates, string ImagePath, string tdid)
+        public static string UpdateSizes(string Cordinates, string ImagePath, string sizes)
         {
             // No image path means no measurement image, and an empty string goes in the ImageURL
             // column.
             if (ImagePath == "") return "";
 
-            using Bitmap testimage = new Bitmap(ImagePath);
+            using Bitmap sourceImage = new Bitmap(ImagePath);
 
-            Image image = testimage;
+            Image image = sourceImage;
 
-            string[] tdids = tdid.Split('|');
+            string[] sizeEntries = sizes.Split('|');
 
             if (ImagePath == "") return "";
 
@@ -512,11 +512,11 @@ namespace MeltaNor.Printing
                 {
                     string TDVal = "";
 
-                    foreach (string tdval in tdids)
+                    foreach (string sizeEntry in sizeEntries)
                     {
-                        if (tdval != "")
+                        if (sizeEntry != "")
                         {
-                            values = tdval.Split(',');
+                            values = sizeEntry.Split(',');
 
                             if (pos.Split(',')[0] == values[0])
                             {
@@ -547,7 +547,7 @@ namespace MeltaNor.Printing
         /// </summary>
         public static System.Drawing.Image resizeImage(System.Drawing.Image imgToResize, System.Drawing.Size size)
         {
-            return (System.Drawing.Image)(new System.Drawing.Bitmap(imgToResize, size));
+            return new System.Drawing.Bitmap(imgToResize, size);
         }
     }
 }

@@ -210,14 +210,14 @@ namespace MeltaNor.Setup
                 DBSetup.ExecuteNonQuery("insert into TblMenu (Code,Name,ARName,Unit,Desc,Desc1,Cost,Price,Vat,Stock,Category,IsWt,IsMt) values ('204','WAX',    'مارلبورو وايت','PCS','','White',25,18,5,100,2,0,1)");
             }
 
-            using (DataTable dtlAccountTypes = DBSetup.GetData("select TName,TRights,Role,BankAccountID,CashAccountID from TblUsers where TName = 'ADMIN' "))
+            using (DataTable dtAdmin = DBSetup.GetData("select TName,TRights,Role,BankAccountID,CashAccountID from TblUsers where TName = 'ADMIN' "))
             {
-                foreach (DataRow drlAccountTypes in dtlAccountTypes.Rows)
+                foreach (DataRow drAdmin in dtAdmin.Rows)
                 {
-                    Common.Common.LoggedInUserCashAccount = Common.Common.ConvertToInteger(drlAccountTypes["CashAccountID"]);
-                    Common.Common.LoggedInUserBankAccount = Common.Common.ConvertToInteger(drlAccountTypes["BankAccountID"]);
-                    Common.Common.LoggedInUserCompanyCashAccount = Common.Common.ConvertToInteger(drlAccountTypes["CashAccountID"]);
-                    Common.Common.LoggedInUser = Common.Common.ConvertToString(drlAccountTypes["TName"]);
+                    Common.Common.LoggedInUserCashAccount = Common.Common.ConvertToInteger(drAdmin["CashAccountID"]);
+                    Common.Common.LoggedInUserBankAccount = Common.Common.ConvertToInteger(drAdmin["BankAccountID"]);
+                    Common.Common.LoggedInUserCompanyCashAccount = Common.Common.ConvertToInteger(drAdmin["CashAccountID"]);
+                    Common.Common.LoggedInUser = Common.Common.ConvertToString(drAdmin["TName"]);
                     Common.Common.LoggedInTaxType = (chkVatType.Checked) ? 1 : 0;
                     Common.Common.LoggedInTaxPercentage = Common.Common.ConvertToDecimal(txtTaxPercentage.Text);
                     Common.Common.LoggedInUserShiftID = Common.Common.CreateNewShift();
@@ -232,28 +232,23 @@ namespace MeltaNor.Setup
             Hide();
             if (BType == "RETAIL")
             {
-                Retail r = new Retail();
-                r.Show();
+                new Retail().Show();
             }
             else if (BType == "FNB")
             {
-                Restaurant r = new Restaurant();
-                r.Show();
+                new Restaurant().Show();
             }
             else if (BType == "TAILOR")
             {
-                TailorMaster r = new TailorMaster();
-                r.Show();
+                new TailorMaster().Show();
             }
             else if (BType == "LAUNDRY")
             {
-                LaundryMaster r = new LaundryMaster();
-                r.Show();
+                new LaundryMaster().Show();
             }
             else if (BType == "SALON")
             {
-                SalonMaster r = new SalonMaster();
-                r.Show();
+                new SalonMaster().Show();
             }
         }
 
@@ -262,8 +257,6 @@ namespace MeltaNor.Setup
             string myqry = "select * from TblSettings";
             DBSetup.GetData(myqry);
 
-
-            List<Category> mList = new List<Category>();
 
             using (DataTable dt = DBSetup.GetData(myqry))
             {
@@ -304,14 +297,14 @@ namespace MeltaNor.Setup
             }
 
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Printer");
-            foreach (ManagementObject printerr in searcher.Get())
+            foreach (ManagementObject printer in searcher.Get())
             {
-                string printerName = printerr["Name"].ToString().ToLower();
-                string printerCaption = PrintProps(printerr, "Caption");
-                string printerportname = PrintProps(printerr, "PortName");
-                string printeravailability = PrintProps(printerr, "Availability");
-                string printerprinterstatus = PrintProps(printerr, "PrinterStatus");
-                string printerstatus = PrintProps(printerr, "Status");
+                string printerName = printer["Name"].ToString().ToLower();
+                string printerCaption = PrintProps(printer, "Caption");
+                string printerportname = PrintProps(printer, "PortName");
+                string printeravailability = PrintProps(printer, "Availability");
+                string printerprinterstatus = PrintProps(printer, "PrinterStatus");
+                string printerstatus = PrintProps(printer, "Status");
 
                 cmbPrinter.Items.Add(printerName);
                 cmdKOT.Items.Add(printerName);

@@ -355,7 +355,7 @@ namespace MeltaNor.POSForms
             string query = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             using (var dt = DBSetup.GetData(query))
             {
-                int j = 120;
+                int tileWidth = 120;
                 string img = "";
                 // A relative path is resolved against the process working directory.
                 if (File.Exists("Images/menu/logo.png"))
@@ -368,7 +368,7 @@ namespace MeltaNor.POSForms
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 150
                     };
                     // Category tiles keep an empty price strip so their layout matches the product
@@ -377,7 +377,7 @@ namespace MeltaNor.POSForms
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 20,
                         Text = "",
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -396,7 +396,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -412,7 +412,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             Image = Image.FromFile(Common.Common.ConvertToString(dr["Url"]) == "" ? img : Common.Common.ConvertToString(dr["Url"])),
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
@@ -421,11 +421,11 @@ namespace MeltaNor.POSForms
                             Tag = Common.Common.ConvertToInteger(dr["id"])
                         };
                     }
-                    Label ABC = new System.Windows.Forms.Label()
+                    Label labelName = new System.Windows.Forms.Label()
                     {
                         Left = 1,
                         Top = 82,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 40,
                         Text = Common.Common.ConvertToString(dr["Name"]),
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -437,12 +437,12 @@ namespace MeltaNor.POSForms
                     };
                     // All three parts carry the category id as Tag, so a click anywhere on the
                     // tile reaches GetProducts with the same id.
-                    ABC.Click += new EventHandler(GetProducts);
+                    labelName.Click += new EventHandler(GetProducts);
                     labelPrice.Click += new EventHandler(GetProducts);
                     pictureBox.Click += new EventHandler(GetProducts);
                     panelBack.Controls.Add(labelPrice);
                     panelBack.Controls.Add(pictureBox);
-                    panelBack.Controls.Add(ABC);
+                    panelBack.Controls.Add(labelName);
                     flowProductPanel.Controls.Add(panelBack);
                 }
             }
@@ -474,7 +474,7 @@ namespace MeltaNor.POSForms
                          + " from TblMenu where Category = " + CategoryID.ToString();
             using (var dt = DBSetup.GetData(query))
             {
-                int j = 120;
+                int tileWidth = 120;
                 string img = "";
                 if (File.Exists("Images/menu/logo.png"))
                 {
@@ -486,14 +486,14 @@ namespace MeltaNor.POSForms
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 150
                     };
                     Label labelPrice = new Label()
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 20,
                         Text = Common.Common.ConvertToCurrencyFormat(dr["Price"]),
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -510,7 +510,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -524,7 +524,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             Image = Image.FromFile(Common.Common.ConvertToString(dr["Url"]) == "" ? img : Common.Common.ConvertToString(dr["Url"])),
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
@@ -533,11 +533,11 @@ namespace MeltaNor.POSForms
                             Tag = Common.Common.ConvertToInteger(dr["id"])
                         };
                     }
-                    Label ABC = new Label()
+                    Label labelName = new Label()
                     {
                         Left = 1,
                         Top = 82,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 40,
                         Text = Common.Common.ConvertToString(dr["Name"]),
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -548,12 +548,12 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
                     // A click on any part of a product tile opens the product dialog for that id.
-                    ABC.Click += new EventHandler(AddProductinInvoice);
+                    labelName.Click += new EventHandler(AddProductinInvoice);
                     labelPrice.Click += new EventHandler(AddProductinInvoice);
                     pictureBox.Click += new EventHandler(AddProductinInvoice);
                     panelBack.Controls.Add(labelPrice);
                     panelBack.Controls.Add(pictureBox);
-                    panelBack.Controls.Add(ABC);
+                    panelBack.Controls.Add(labelName);
                     flowProductPanel.Controls.Add(panelBack);
                 }
             }

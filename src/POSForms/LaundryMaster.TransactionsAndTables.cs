@@ -581,7 +581,7 @@ namespace MeltaNor.POSForms
 
         protected void SelectTable(object sender, EventArgs e)
         {
-            Control CommandsContainer = (Control)sender;
+            Control clicked = (Control)sender;
 
             // Every control in flowFloors is cast to Button, so only buttons may be added to that
             // panel.
@@ -591,12 +591,12 @@ namespace MeltaNor.POSForms
                 btn.BackColor = Color.Lavender;
                 btn.ForeColor = Color.Black;
             }
-            Button btnClicked = (Button)CommandsContainer;
+            Button btnClicked = (Button)clicked;
             btnClicked.BackColor = Color.DarkBlue;
             btnClicked.ForeColor = Color.White;
 
             // The floor text is carried in Tag and passed straight to AddTables.
-            string FloorID = CommandsContainer.Tag.ToString();
+            string FloorID = clicked.Tag.ToString();
 
             AddTables(FloorID);
         }
@@ -693,14 +693,14 @@ namespace MeltaNor.POSForms
 
         protected void OpenTable(object sender, EventArgs e)
         {
-            Control CommandsContainer = (Control)sender;
+            Control clicked = (Control)sender;
             int TIDFOUND = 0;
             string TableName = "";
 
 
             // When more than one open transaction holds this table, the last tid returned is the
             // one used.
-            string SQLText = @"SELECT tid  from TblTransactions WHERE HoldStatus = 'TABLE' and HoldValue = " + Common.Common.ConvertToInteger(CommandsContainer.Tag.ToString()).ToString() + " and ModeID = 50 ";
+            string SQLText = @"SELECT tid  from TblTransactions WHERE HoldStatus = 'TABLE' and HoldValue = " + Common.Common.ConvertToInteger(clicked.Tag.ToString()).ToString() + " and ModeID = 50 ";
 
             using (DataTable Dtable = DBSetup.GetData(SQLText))
             {
@@ -712,7 +712,7 @@ namespace MeltaNor.POSForms
             }
 
 
-            SQLText = @"SELECT Name,Floor  from TblTables WHERE id = " + Common.Common.ConvertToInteger(CommandsContainer.Tag.ToString()).ToString() + @" ";
+            SQLText = @"SELECT Name,Floor  from TblTables WHERE id = " + Common.Common.ConvertToInteger(clicked.Tag.ToString()).ToString() + @" ";
 
             using (DataTable Dtable = DBSetup.GetData(SQLText))
             {
@@ -748,7 +748,7 @@ namespace MeltaNor.POSForms
             {
                 // With no open transaction, a new table transaction starts, carrying the table id
                 // and its "Table# name floor" label.
-                OpenTableTransaction(Common.Common.ConvertToInteger(CommandsContainer.Tag.ToString()),TableName);
+                OpenTableTransaction(Common.Common.ConvertToInteger(clicked.Tag.ToString()),TableName);
             }
             // These buttons are shown whichever branch ran, including when the options dialog was
             // closed with no action.

@@ -573,8 +573,8 @@ namespace MeltaNor.POSForms
                 commandButton.BackColor = System.Drawing.Color.Lavender;
                 commandButton.ForeColor = System.Drawing.Color.Black;
             }
-            Control tID = (Control)sender;
-            int CatID = int.Parse(tID.Tag.ToString());
+            Control clicked = (Control)sender;
+            int CatID = int.Parse(clicked.Tag.ToString());
             if (CatID == -1)
             {
                 AddCategories(0);
@@ -596,8 +596,8 @@ namespace MeltaNor.POSForms
 
         protected void AddProductinInvoice(object sender, EventArgs e)
         {
-            Control tID = (Control)sender;
-            int productID = int.Parse(tID.Tag.ToString());
+            Control clicked = (Control)sender;
+            int productID = int.Parse(clicked.Tag.ToString());
             // The dialog is opened for the clicked product with LoadDefaultInfo 1 and KOT 0.
             Shared.RSProductEdit.DataPackage DP = new Shared.RSProductEdit.DataPackage();
             DP.PID = productID;
@@ -754,10 +754,10 @@ namespace MeltaNor.POSForms
         /// </summary>
         protected void CheckOut(object sender, EventArgs e)
         {
-            Control tID = (Control)sender;
+            Control clicked = (Control)sender;
             // Fixed buttons carry string tags and mode buttons carry int tags. ToString followed
             // by int.Parse accepts both.
-            int ModeID = int.Parse(tID.Tag.ToString());
+            int ModeID = int.Parse(clicked.Tag.ToString());
             if (ModeID == 1)
             {
                 using Shared.CheckoutCash frm = new Shared.CheckoutCash();

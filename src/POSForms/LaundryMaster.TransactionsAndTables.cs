@@ -623,13 +623,13 @@ namespace MeltaNor.POSForms
                         Width = ButtonWidth,
                         Height = 100
                     };
-                    Label btnName = new Label();
+                    Label labelName = new Label();
 
                     // A table is drawn red when at least one TABLE hold with ModeID 50 points at
                     // it.
                     if (Common.Common.ConvertToInteger(DR["TotalTran"]) > 0)
                     {
-                        btnName = new Label
+                        labelName = new Label
                         {
                             Left = 1,
                             Top = 1,
@@ -647,7 +647,7 @@ namespace MeltaNor.POSForms
                     }
                     else
                     {
-                        btnName = new Label
+                        labelName = new Label
                         {
                             Left = 1,
                             Top = 1,
@@ -667,7 +667,7 @@ namespace MeltaNor.POSForms
 
                     // The image is loaded from a path relative to the working directory, once per
                     // table. A missing file throws here.
-                    PictureBox IMGUP = new PictureBox
+                    PictureBox tablePicture = new PictureBox
                     {
                         Left = 1,
                         Top = 22,
@@ -682,10 +682,10 @@ namespace MeltaNor.POSForms
 
 
                     // Only the picture opens the table; clicking the name label does nothing.
-                    IMGUP.Click += new EventHandler(OpenTable);
+                    tablePicture.Click += new EventHandler(OpenTable);
 
-                    panelMain.Controls.Add(btnName);
-                    panelMain.Controls.Add(IMGUP);
+                    panelMain.Controls.Add(labelName);
+                    panelMain.Controls.Add(tablePicture);
                     flowTables.Controls.Add(panelMain);
                 }
             }
@@ -724,17 +724,17 @@ namespace MeltaNor.POSForms
 
             if (TIDFOUND > 0)
             {
-                using TableOptions OBJ = new TableOptions(TIDFOUND);
-                OBJ.ShowDialog();
+                using TableOptions options = new TableOptions(TIDFOUND);
+                options.ShowDialog();
 
                 // TableOptions Action 1 reopens the held order. Action 2 loads it first, because
                 // Delete then acts on the loaded transaction, and it only does so after a Yes
                 // confirmation.
-                if (OBJ.Action == 1)
+                if (options.Action == 1)
                 {
                     LoadTransaction(TIDFOUND);
                 }
-                else if (OBJ.Action == 2)
+                else if (options.Action == 2)
                 {
                     DialogResult RESULT = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (RESULT == System.Windows.Forms.DialogResult.Yes)

@@ -471,28 +471,28 @@ namespace MeltaNor.POSForms
 
                     RSProductEdit.DataPackage data = new RSProductEdit.DataPackage();
 
-                    decimal adons = trd.Unit;
+                    decimal totalUnitPrice = trd.Unit;
                     // Splitting the stored ":id|price|qty" text yields an empty first piece from
                     // the leading colon, which is skipped.
-                    string[] Adonsss = trd.Adons.Split(':');
-                    if (Adonsss.Length != 0)
+                    string[] AdonEntries = trd.Adons.Split(':');
+                    if (AdonEntries.Length != 0)
                     {
-                        for (int iAdons = 0; iAdons < Adonsss.Length; iAdons++)
+                        for (int iAdons = 0; iAdons < AdonEntries.Length; iAdons++)
                         {
-                            if (!Adonsss[iAdons].Equals(""))
+                            if (!AdonEntries[iAdons].Equals(""))
                             {
-                                string[] GetAdons = Adonsss[iAdons].Split('|');
+                                string[] AdonFields = AdonEntries[iAdons].Split('|');
                                 // Each add-on's name is read with its own query against TblAdons.
-                                data.SelectedAdonsList.Add(new RSProductEdit.SelectedAdons { id = Common.Common.ConvertToInteger(GetAdons[0]), price = Common.Common.ConvertToDecimal(GetAdons[1]), qty = Common.Common.ConvertToDecimal(GetAdons[2]), name = Common.Common.GetValuefromTable("SELECT  Name as ID FROM TblAdons WHERE id = " + Common.Common.ConvertToInteger(GetAdons[0]).ToString(), "ID") });
+                                data.SelectedAdonsList.Add(new RSProductEdit.SelectedAdons { id = Common.Common.ConvertToInteger(AdonFields[0]), price = Common.Common.ConvertToDecimal(AdonFields[1]), qty = Common.Common.ConvertToDecimal(AdonFields[2]), name = Common.Common.GetValuefromTable("SELECT  Name as ID FROM TblAdons WHERE id = " + Common.Common.ConvertToInteger(AdonFields[0]).ToString(), "ID") });
                                 // The unit price plus each add-on's price times qty gives
                                 // TotalUnitPrice. For example, unit 10 with ":4|1.5|2" gives 10 +
                                 // 3 = 13, so PName starts "(qty x 13)".
-                                adons = adons + ( Common.Common.ConvertToDecimal(GetAdons[1]) * Common.Common.ConvertToDecimal(GetAdons[2]));
+                                totalUnitPrice = totalUnitPrice + ( Common.Common.ConvertToDecimal(AdonFields[1]) * Common.Common.ConvertToDecimal(AdonFields[2]));
                             }
                         }
                     }
 
-                    data.TotalUnitPrice = adons;
+                    data.TotalUnitPrice = totalUnitPrice;
                     data.PID = trd.PID;
                     data.Qty = trd.Qty;
                     data.PName = "(" + data.Qty.ToString() + "x" +  data.TotalUnitPrice.ToString() + ")" + trd.PName;

@@ -60,8 +60,8 @@ namespace MeltaNor.POSForms
 
             if (e.ColumnIndex == this.col_delivery_delete.Index)
             {
-                DialogResult aa = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (aa == DialogResult.Yes)
+                DialogResult confirmResult = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (confirmResult == DialogResult.Yes)
                 {
                     // The list is reloaded with SelectedFilter so the current filter stays in
                     // place after the delete.
@@ -96,12 +96,12 @@ namespace MeltaNor.POSForms
         private void button5_Click(object sender, EventArgs e)
         {
             ResetDelivery();
-            using MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("CUSTOMER", 1);
-            o.ShowDialog();
-            System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(o.SelectedID);
+            using MeltaNor.Shared.AccountSelection _Form = new MeltaNor.Shared.AccountSelection("CUSTOMER", 1);
+            _Form.ShowDialog();
+            System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(_Form.SelectedID);
             // When no account comes back, the list stays as ResetDelivery left it and the balance
             // button is not touched.
-            if (o.SelectedID > 0 && tLst.Count > 0)
+            if (_Form.SelectedID > 0 && tLst.Count > 0)
             {
                 button7.Visible = true;
                 button7.Text = "Balance: " + MeltaNor.Common.Common.ConvertToCurrencyFormat(MeltaNor.Common.Accountant.GetAccountBalance(MeltaNor.Common.Common.ConvertToInteger(tLst[0].AccountID)));
@@ -137,10 +137,10 @@ namespace MeltaNor.POSForms
         private void button6_Click(object sender, EventArgs e)
         {
             ResetDelivery();
-            using MeltaNor.Shared.AccountSelection o = new MeltaNor.Shared.AccountSelection("DRIVER", 1);
-            o.ShowDialog();
-            System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(o.SelectedID);
-            if (o.SelectedID > 0 && tLst.Count > 0)
+            using MeltaNor.Shared.AccountSelection _Form = new MeltaNor.Shared.AccountSelection("DRIVER", 1);
+            _Form.ShowDialog();
+            System.Collections.Generic.List<MeltaNor.Common.AccountsQuick> tLst = MeltaNor.Common.AccountsQuick.GetAccount(_Form.SelectedID);
+            if (_Form.SelectedID > 0 && tLst.Count > 0)
             {
                 GetDeliveryList(" and (TT.DeliveryAccountID = " + MeltaNor.Common.Common.ConvertToInteger(tLst[0].AccountID) + ")");
 
@@ -220,9 +220,9 @@ namespace MeltaNor.POSForms
 
         private void button7_Click(object sender, EventArgs e)
         {
-            using MeltaNor.Shared._RVPV o = new MeltaNor.Shared._RVPV("CUSTOMER");
-            o.SelectedID = MeltaNor.Common.Common.ConvertToInteger(button7.Tag);
-            o.ShowDialog();
+            using MeltaNor.Shared._RVPV _Form = new MeltaNor.Shared._RVPV("CUSTOMER");
+            _Form.SelectedID = MeltaNor.Common.Common.ConvertToInteger(button7.Tag);
+            _Form.ShowDialog();
             // The balance is read again after the dialog closes, so the label shows the value as
             // it is now.
             button7.Text = "Balance: " + MeltaNor.Common.Common.ConvertToCurrencyFormat(MeltaNor.Common.Accountant.GetAccountBalance(MeltaNor.Common.Common.ConvertToInteger(button7.Tag)));
@@ -233,8 +233,8 @@ namespace MeltaNor.POSForms
 
         private void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using SupportPage o = new SupportPage();
-            o.ShowDialog();
+            using SupportPage _Form = new SupportPage();
+            _Form.ShowDialog();
         }
 
 

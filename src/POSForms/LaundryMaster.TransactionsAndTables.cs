@@ -135,7 +135,6 @@ namespace MeltaNor.POSForms
 
                 // A fresh detail object is made for every row, so the rows added to
                 // transactionDetails never share one instance.
-                TRD = new Transaction.TransactionDetail();
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
                     TRD = new Transaction.TransactionDetail();
@@ -240,9 +239,8 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void PostTransaction(int Task, int Tid, int ModeID)
         {
-            Transaction MainTran = new Transaction();
             List<Transaction> trans = Transaction.GetTransactions(Tid, "", "", "SALE","");
-            MainTran = trans[0];
+            Transaction MainTran = trans[0];
             MainTran.Tid = Tid;
             MainTran.TASK = Task;
 
@@ -285,7 +283,6 @@ namespace MeltaNor.POSForms
 
                 MainTran.ModeAccountID = ModeAccount;
 
-                MainTran.DeliveryAccountID = MainTran.DeliveryAccountID;
                 MainTran.ShiftID = Common.Common.LoggedInUserShiftID;
                 MainTran.ModeID = ModeID;
 
@@ -297,7 +294,7 @@ namespace MeltaNor.POSForms
                     MainTran.AccountID = SelectedCUSTOMERID;
                     MainTran.transactionDetails = new List<Transaction.TransactionDetail>();
                 }
-                Transaction.TransactionDetail TRD = new Transaction.TransactionDetail();
+                Transaction.TransactionDetail TRD;
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
                     TRD = new Transaction.TransactionDetail();
@@ -623,7 +620,7 @@ namespace MeltaNor.POSForms
                         Width = ButtonWidth,
                         Height = 100
                     };
-                    Label labelName = new Label();
+                    Label labelName;
 
                     // A table is drawn red when at least one TABLE hold with ModeID 50 points at
                     // it.

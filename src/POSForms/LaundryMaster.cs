@@ -569,9 +569,8 @@ namespace MeltaNor.POSForms
             // control type there throws InvalidCastException.
             foreach (Button b in flowCategoryPanel.Controls)
             {
-                Button commandButton = ((Button)(b));
-                commandButton.BackColor = System.Drawing.Color.Lavender;
-                commandButton.ForeColor = System.Drawing.Color.Black;
+                b.BackColor = System.Drawing.Color.Lavender;
+                b.ForeColor = System.Drawing.Color.Black;
             }
             Control clicked = (Control)sender;
             int CatID = int.Parse(clicked.Tag.ToString());

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.Data;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 
 namespace MeltaNor.POSForms
@@ -291,7 +292,7 @@ namespace MeltaNor.POSForms
                                      MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (confirmResult == DialogResult.Yes)
                 {
-                    SaveTransaction(0, 0, 2, SelectedTID);
+                    SaveTransaction(0, 0, ProgramMode.Delete, SelectedTID);
                     ResetControls();
                 }
             }
@@ -450,7 +451,7 @@ namespace MeltaNor.POSForms
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             if (_List.ShowDialog() == DialogResult.OK)
             {
-                SaveTransaction(1, 0, 0, SelectedTID);
+                SaveTransaction(1, 0, ProgramMode.Post, SelectedTID);
             }
         }
 
@@ -460,7 +461,7 @@ namespace MeltaNor.POSForms
             _List.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             if (_List.ShowDialog() == DialogResult.OK)
             {
-                SaveTransaction(2, 0, 0, SelectedTID);
+                SaveTransaction(2, 0, ProgramMode.Post, SelectedTID);
             }
         }
 

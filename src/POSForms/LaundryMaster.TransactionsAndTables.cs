@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.Shared;
@@ -79,7 +80,7 @@ namespace MeltaNor.POSForms
 
             // Task 2 passes a transaction with only Tid and Task set (plus the delivery fields
             // when ModeID was 50). It skips validation, ledger entries, printing and the reset.
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 Transaction.InsertUpdateDeleteTransaction(MainTran);
             }
@@ -248,7 +249,7 @@ namespace MeltaNor.POSForms
 
             // Task 2 passes the stored transaction back unchanged apart from Task, then refreshes
             // the delivery list with the current filter.
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 Transaction.InsertUpdateDeleteTransaction(MainTran);
                 GetDeliveryList(SelectedFilter);

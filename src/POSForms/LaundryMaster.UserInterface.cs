@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Linq;
 using MetroFramework;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.Shared;
@@ -65,7 +66,7 @@ namespace MeltaNor.POSForms
                 {
                     // The list is reloaded with SelectedFilter so the current filter stays in
                     // place after the delete.
-                    SaveTransaction(0, 0, 2, MeltaNor.Common.Common.ConvertToInteger(dtDelivery["col_delivery_tid", e.RowIndex].Value));
+                    SaveTransaction(0, 0, ProgramMode.Delete, MeltaNor.Common.Common.ConvertToInteger(dtDelivery["col_delivery_tid", e.RowIndex].Value));
                     GetDeliveryList(SelectedFilter);
                 }
 
@@ -129,7 +130,7 @@ namespace MeltaNor.POSForms
 
             for (int i = 0; i < Ids.Count; i++)
             {
-                PostTransaction(2, Ids[i], 0);
+                PostTransaction(ProgramMode.Delete, Ids[i], 0);
             }
 
         }
@@ -189,7 +190,7 @@ namespace MeltaNor.POSForms
 
             for (int i = 0; i < Ids.Count; i++)
             {
-                PostTransaction(0, Ids[i], 2);
+                PostTransaction(ProgramMode.Post, Ids[i], 2);
             }
 
 

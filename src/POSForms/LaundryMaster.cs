@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Shared;
 using System.Windows.Forms;
@@ -767,7 +768,7 @@ namespace MeltaNor.POSForms
                 // Only the dialog's OK pays; a dialog closed otherwise saves nothing.
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID,0,0,SelectedTID);
+                    SaveTransaction(ModeID,0,ProgramMode.Post,SelectedTID);
                 }
             }
             else if (ModeID == 2)
@@ -776,7 +777,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                    SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ModeID == 3)
@@ -788,18 +789,18 @@ namespace MeltaNor.POSForms
                 // second argument. Cash and bank save only when their dialog closes with OK.
                 if (frm.SelectAccountID > 0)
                 {
-                    SaveTransaction(ModeID, frm.SelectAccountID, 0, SelectedTID);
+                    SaveTransaction(ModeID, frm.SelectAccountID, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ModeID < 15)
             {
                 // This branch is reached for any id below 15 other than 1, 2 and 3, which are
                 // handled above.
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             }
             else if (ModeID == 50)
             {
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             }
             else if (ModeID == 51) //Show Full List
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Shared;
 using System.Windows.Forms;
@@ -355,7 +356,7 @@ namespace MeltaNor.POSForms
             string query = "Select id,Name,Url from TblCategory where Parent = " + parent.ToString() + " order by Name";
             using (var dt = DBSetup.GetData(query))
             {
-                int j = 120;
+                int tileWidth = 120;
                 string img = "";
                 // A relative path is resolved against the process working directory.
                 if (File.Exists("Images/menu/logo.png"))
@@ -368,7 +369,7 @@ namespace MeltaNor.POSForms
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 150
                     };
                     // Category tiles keep an empty price strip so their layout matches the product
@@ -377,7 +378,7 @@ namespace MeltaNor.POSForms
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 20,
                         Text = "",
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -396,7 +397,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -412,7 +413,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             Image = Image.FromFile(Common.Common.ConvertToString(dr["Url"]) == "" ? img : Common.Common.ConvertToString(dr["Url"])),
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
@@ -421,11 +422,11 @@ namespace MeltaNor.POSForms
                             Tag = Common.Common.ConvertToInteger(dr["id"])
                         };
                     }
-                    Label ABC = new System.Windows.Forms.Label()
+                    Label labelName = new System.Windows.Forms.Label()
                     {
                         Left = 1,
                         Top = 82,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 40,
                         Text = Common.Common.ConvertToString(dr["Name"]),
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -437,12 +438,12 @@ namespace MeltaNor.POSForms
                     };
                     // All three parts carry the category id as Tag, so a click anywhere on the
                     // tile reaches GetProducts with the same id.
-                    ABC.Click += new EventHandler(GetProducts);
+                    labelName.Click += new EventHandler(GetProducts);
                     labelPrice.Click += new EventHandler(GetProducts);
                     pictureBox.Click += new EventHandler(GetProducts);
                     panelBack.Controls.Add(labelPrice);
                     panelBack.Controls.Add(pictureBox);
-                    panelBack.Controls.Add(ABC);
+                    panelBack.Controls.Add(labelName);
                     flowProductPanel.Controls.Add(panelBack);
                 }
             }
@@ -474,7 +475,7 @@ namespace MeltaNor.POSForms
                          + " from TblMenu where Category = " + CategoryID.ToString();
             using (var dt = DBSetup.GetData(query))
             {
-                int j = 120;
+                int tileWidth = 120;
                 string img = "";
                 if (File.Exists("Images/menu/logo.png"))
                 {
@@ -486,14 +487,14 @@ namespace MeltaNor.POSForms
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 150
                     };
                     Label labelPrice = new Label()
                     {
                         Left = 1,
                         Top = 1,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 20,
                         Text = Common.Common.ConvertToCurrencyFormat(dr["Price"]),
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -510,7 +511,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
                             Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -524,7 +525,7 @@ namespace MeltaNor.POSForms
                         {
                             Left = 1,
                             Top = 22,
-                            Width = j,
+                            Width = tileWidth,
                             Image = Image.FromFile(Common.Common.ConvertToString(dr["Url"]) == "" ? img : Common.Common.ConvertToString(dr["Url"])),
                             SizeMode = PictureBoxSizeMode.StretchImage,
                             Height = 60,
@@ -533,11 +534,11 @@ namespace MeltaNor.POSForms
                             Tag = Common.Common.ConvertToInteger(dr["id"])
                         };
                     }
-                    Label ABC = new Label()
+                    Label labelName = new Label()
                     {
                         Left = 1,
                         Top = 82,
-                        Width = j,
+                        Width = tileWidth,
                         Height = 40,
                         Text = Common.Common.ConvertToString(dr["Name"]),
                         Font = new System.Drawing.Font("Calibri", 10F, FontStyle.Bold),
@@ -548,12 +549,12 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
                     // A click on any part of a product tile opens the product dialog for that id.
-                    ABC.Click += new EventHandler(AddProductinInvoice);
+                    labelName.Click += new EventHandler(AddProductinInvoice);
                     labelPrice.Click += new EventHandler(AddProductinInvoice);
                     pictureBox.Click += new EventHandler(AddProductinInvoice);
                     panelBack.Controls.Add(labelPrice);
                     panelBack.Controls.Add(pictureBox);
-                    panelBack.Controls.Add(ABC);
+                    panelBack.Controls.Add(labelName);
                     flowProductPanel.Controls.Add(panelBack);
                 }
             }
@@ -569,12 +570,11 @@ namespace MeltaNor.POSForms
             // control type there throws InvalidCastException.
             foreach (Button b in flowCategoryPanel.Controls)
             {
-                Button commandButton = ((Button)(b));
-                commandButton.BackColor = System.Drawing.Color.Lavender;
-                commandButton.ForeColor = System.Drawing.Color.Black;
+                b.BackColor = System.Drawing.Color.Lavender;
+                b.ForeColor = System.Drawing.Color.Black;
             }
-            Control tID = (Control)sender;
-            int CatID = int.Parse(tID.Tag.ToString());
+            Control clicked = (Control)sender;
+            int CatID = int.Parse(clicked.Tag.ToString());
             if (CatID == -1)
             {
                 AddCategories(0);
@@ -596,8 +596,8 @@ namespace MeltaNor.POSForms
 
         protected void AddProductinInvoice(object sender, EventArgs e)
         {
-            Control tID = (Control)sender;
-            int productID = int.Parse(tID.Tag.ToString());
+            Control clicked = (Control)sender;
+            int productID = int.Parse(clicked.Tag.ToString());
             // The dialog is opened for the clicked product with LoadDefaultInfo 1 and KOT 0.
             Shared.RSProductEdit.DataPackage DP = new Shared.RSProductEdit.DataPackage();
             DP.PID = productID;
@@ -754,10 +754,10 @@ namespace MeltaNor.POSForms
         /// </summary>
         protected void CheckOut(object sender, EventArgs e)
         {
-            Control tID = (Control)sender;
+            Control clicked = (Control)sender;
             // Fixed buttons carry string tags and mode buttons carry int tags. ToString followed
             // by int.Parse accepts both.
-            int ModeID = int.Parse(tID.Tag.ToString());
+            int ModeID = int.Parse(clicked.Tag.ToString());
             if (ModeID == 1)
             {
                 using Shared.CheckoutCash frm = new Shared.CheckoutCash();
@@ -768,7 +768,7 @@ namespace MeltaNor.POSForms
                 // Only the dialog's OK pays; a dialog closed otherwise saves nothing.
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID,0,0,SelectedTID);
+                    SaveTransaction(ModeID,0,ProgramMode.Post,SelectedTID);
                 }
             }
             else if (ModeID == 2)
@@ -777,7 +777,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                    SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ModeID == 3)
@@ -789,18 +789,18 @@ namespace MeltaNor.POSForms
                 // second argument. Cash and bank save only when their dialog closes with OK.
                 if (frm.SelectAccountID > 0)
                 {
-                    SaveTransaction(ModeID, frm.SelectAccountID, 0, SelectedTID);
+                    SaveTransaction(ModeID, frm.SelectAccountID, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ModeID < 15)
             {
                 // This branch is reached for any id below 15 other than 1, 2 and 3, which are
                 // handled above.
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             }
             else if (ModeID == 50)
             {
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             }
             else if (ModeID == 51) //Show Full List
             {

@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.Shared;
@@ -79,7 +80,7 @@ namespace MeltaNor.POSForms
 
             // Task 2 passes a transaction with only Tid and Task set (plus the delivery fields
             // when ModeID was 50). It skips validation, ledger entries, printing and the reset.
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 Transaction.InsertUpdateDeleteTransaction(MainTran);
             }
@@ -135,7 +136,6 @@ namespace MeltaNor.POSForms
 
                 // A fresh detail object is made for every row, so the rows added to
                 // transactionDetails never share one instance.
-                TRD = new Transaction.TransactionDetail();
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
                     TRD = new Transaction.TransactionDetail();
@@ -240,9 +240,8 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void PostTransaction(int Task, int Tid, int ModeID)
         {
-            Transaction MainTran = new Transaction();
             List<Transaction> trans = Transaction.GetTransactions(Tid, "", "", "SALE","");
-            MainTran = trans[0];
+            Transaction MainTran = trans[0];
             MainTran.Tid = Tid;
             MainTran.TASK = Task;
 
@@ -250,7 +249,7 @@ namespace MeltaNor.POSForms
 
             // Task 2 passes the stored transaction back unchanged apart from Task, then refreshes
             // the delivery list with the current filter.
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 Transaction.InsertUpdateDeleteTransaction(MainTran);
                 GetDeliveryList(SelectedFilter);
@@ -285,7 +284,6 @@ namespace MeltaNor.POSForms
 
                 MainTran.ModeAccountID = ModeAccount;
 
-                MainTran.DeliveryAccountID = MainTran.DeliveryAccountID;
                 MainTran.ShiftID = Common.Common.LoggedInUserShiftID;
                 MainTran.ModeID = ModeID;
 
@@ -297,7 +295,7 @@ namespace MeltaNor.POSForms
                     MainTran.AccountID = SelectedCUSTOMERID;
                     MainTran.transactionDetails = new List<Transaction.TransactionDetail>();
                 }
-                Transaction.TransactionDetail TRD = new Transaction.TransactionDetail();
+                Transaction.TransactionDetail TRD;
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
                     TRD = new Transaction.TransactionDetail();
@@ -471,28 +469,28 @@ namespace MeltaNor.POSForms
 
                     RSProductEdit.DataPackage data = new RSProductEdit.DataPackage();
 
-                    decimal adons = trd.Unit;
+                    decimal totalUnitPrice = trd.Unit;
                     // Splitting the stored ":id|price|qty" text yields an empty first piece from
                     // the leading colon, which is skipped.
-                    string[] Adonsss = trd.Adons.Split(':');
-                    if (Adonsss.Length != 0)
+                    string[] AdonEntries = trd.Adons.Split(':');
+                    if (AdonEntries.Length != 0)
                     {
-                        for (int iAdons = 0; iAdons < Adonsss.Length; iAdons++)
+                        for (int iAdons = 0; iAdons < AdonEntries.Length; iAdons++)
                         {
-                            if (!Adonsss[iAdons].Equals(""))
+                            if (!AdonEntries[iAdons].Equals(""))
                             {
-                                string[] GetAdons = Adonsss[iAdons].Split('|');
+                                string[] AdonFields = AdonEntries[iAdons].Split('|');
                                 // Each add-on's name is read with its own query against TblAdons.
-                                data.SelectedAdonsList.Add(new RSProductEdit.SelectedAdons { id = Common.Common.ConvertToInteger(GetAdons[0]), price = Common.Common.ConvertToDecimal(GetAdons[1]), qty = Common.Common.ConvertToDecimal(GetAdons[2]), name = Common.Common.GetValuefromTable("SELECT  Name as ID FROM TblAdons WHERE id = " + Common.Common.ConvertToInteger(GetAdons[0]).ToString(), "ID") });
+                                data.SelectedAdonsList.Add(new RSProductEdit.SelectedAdons { id = Common.Common.ConvertToInteger(AdonFields[0]), price = Common.Common.ConvertToDecimal(AdonFields[1]), qty = Common.Common.ConvertToDecimal(AdonFields[2]), name = Common.Common.GetValuefromTable("SELECT  Name as ID FROM TblAdons WHERE id = " + Common.Common.ConvertToInteger(AdonFields[0]).ToString(), "ID") });
                                 // The unit price plus each add-on's price times qty gives
                                 // TotalUnitPrice. For example, unit 10 with ":4|1.5|2" gives 10 +
                                 // 3 = 13, so PName starts "(qty x 13)".
-                                adons = adons + ( Common.Common.ConvertToDecimal(GetAdons[1]) * Common.Common.ConvertToDecimal(GetAdons[2]));
+                                totalUnitPrice = totalUnitPrice + ( Common.Common.ConvertToDecimal(AdonFields[1]) * Common.Common.ConvertToDecimal(AdonFields[2]));
                             }
                         }
                     }
 
-                    data.TotalUnitPrice = adons;
+                    data.TotalUnitPrice = totalUnitPrice;
                     data.PID = trd.PID;
                     data.Qty = trd.Qty;
                     data.PName = "(" + data.Qty.ToString() + "x" +  data.TotalUnitPrice.ToString() + ")" + trd.PName;
@@ -581,7 +579,7 @@ namespace MeltaNor.POSForms
 
         protected void SelectTable(object sender, EventArgs e)
         {
-            Control CommandsContainer = (Control)sender;
+            Control clicked = (Control)sender;
 
             // Every control in flowFloors is cast to Button, so only buttons may be added to that
             // panel.
@@ -591,12 +589,12 @@ namespace MeltaNor.POSForms
                 btn.BackColor = Color.Lavender;
                 btn.ForeColor = Color.Black;
             }
-            Button btnClicked = (Button)CommandsContainer;
+            Button btnClicked = (Button)clicked;
             btnClicked.BackColor = Color.DarkBlue;
             btnClicked.ForeColor = Color.White;
 
             // The floor text is carried in Tag and passed straight to AddTables.
-            string FloorID = CommandsContainer.Tag.ToString();
+            string FloorID = clicked.Tag.ToString();
 
             AddTables(FloorID);
         }
@@ -623,13 +621,13 @@ namespace MeltaNor.POSForms
                         Width = ButtonWidth,
                         Height = 100
                     };
-                    Label btnName = new Label();
+                    Label labelName;
 
                     // A table is drawn red when at least one TABLE hold with ModeID 50 points at
                     // it.
                     if (Common.Common.ConvertToInteger(DR["TotalTran"]) > 0)
                     {
-                        btnName = new Label
+                        labelName = new Label
                         {
                             Left = 1,
                             Top = 1,
@@ -647,7 +645,7 @@ namespace MeltaNor.POSForms
                     }
                     else
                     {
-                        btnName = new Label
+                        labelName = new Label
                         {
                             Left = 1,
                             Top = 1,
@@ -667,7 +665,7 @@ namespace MeltaNor.POSForms
 
                     // The image is loaded from a path relative to the working directory, once per
                     // table. A missing file throws here.
-                    PictureBox IMGUP = new PictureBox
+                    PictureBox tablePicture = new PictureBox
                     {
                         Left = 1,
                         Top = 22,
@@ -682,10 +680,10 @@ namespace MeltaNor.POSForms
 
 
                     // Only the picture opens the table; clicking the name label does nothing.
-                    IMGUP.Click += new EventHandler(OpenTable);
+                    tablePicture.Click += new EventHandler(OpenTable);
 
-                    panelMain.Controls.Add(btnName);
-                    panelMain.Controls.Add(IMGUP);
+                    panelMain.Controls.Add(labelName);
+                    panelMain.Controls.Add(tablePicture);
                     flowTables.Controls.Add(panelMain);
                 }
             }
@@ -693,14 +691,14 @@ namespace MeltaNor.POSForms
 
         protected void OpenTable(object sender, EventArgs e)
         {
-            Control CommandsContainer = (Control)sender;
+            Control clicked = (Control)sender;
             int TIDFOUND = 0;
             string TableName = "";
 
 
             // When more than one open transaction holds this table, the last tid returned is the
             // one used.
-            string SQLText = @"SELECT tid  from TblTransactions WHERE HoldStatus = 'TABLE' and HoldValue = " + Common.Common.ConvertToInteger(CommandsContainer.Tag.ToString()).ToString() + " and ModeID = 50 ";
+            string SQLText = @"SELECT tid  from TblTransactions WHERE HoldStatus = 'TABLE' and HoldValue = " + Common.Common.ConvertToInteger(clicked.Tag.ToString()).ToString() + " and ModeID = 50 ";
 
             using (DataTable Dtable = DBSetup.GetData(SQLText))
             {
@@ -712,7 +710,7 @@ namespace MeltaNor.POSForms
             }
 
 
-            SQLText = @"SELECT Name,Floor  from TblTables WHERE id = " + Common.Common.ConvertToInteger(CommandsContainer.Tag.ToString()).ToString() + @" ";
+            SQLText = @"SELECT Name,Floor  from TblTables WHERE id = " + Common.Common.ConvertToInteger(clicked.Tag.ToString()).ToString() + @" ";
 
             using (DataTable Dtable = DBSetup.GetData(SQLText))
             {
@@ -724,17 +722,17 @@ namespace MeltaNor.POSForms
 
             if (TIDFOUND > 0)
             {
-                using TableOptions OBJ = new TableOptions(TIDFOUND);
-                OBJ.ShowDialog();
+                using TableOptions options = new TableOptions(TIDFOUND);
+                options.ShowDialog();
 
                 // TableOptions Action 1 reopens the held order. Action 2 loads it first, because
                 // Delete then acts on the loaded transaction, and it only does so after a Yes
                 // confirmation.
-                if (OBJ.Action == 1)
+                if (options.Action == 1)
                 {
                     LoadTransaction(TIDFOUND);
                 }
-                else if (OBJ.Action == 2)
+                else if (options.Action == 2)
                 {
                     DialogResult RESULT = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (RESULT == System.Windows.Forms.DialogResult.Yes)
@@ -748,7 +746,7 @@ namespace MeltaNor.POSForms
             {
                 // With no open transaction, a new table transaction starts, carrying the table id
                 // and its "Table# name floor" label.
-                OpenTableTransaction(Common.Common.ConvertToInteger(CommandsContainer.Tag.ToString()),TableName);
+                OpenTableTransaction(Common.Common.ConvertToInteger(clicked.Tag.ToString()),TableName);
             }
             // These buttons are shown whichever branch ran, including when the options dialog was
             // closed with no action.

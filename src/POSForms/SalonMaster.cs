@@ -149,7 +149,7 @@ namespace MeltaNor.POSForms
 
             }
 
-            txtTotalDiscount.Text = Common.Common.ConvertToCurrencyFormat((object)discount);
+            txtTotalDiscount.Text = Common.Common.ConvertToCurrencyFormat(discount);
             // Gross is the invoice total minus tax, so the invoice total is the sum of line totals
             // as entered. Totals of 90 and tax of 10 show a gross of 80.
             txtTotalGross.Text = Common.Common.ConvertToCurrencyFormat(total - tax);
@@ -272,7 +272,7 @@ namespace MeltaNor.POSForms
                 {
                     defLogo = "Images/menu/logo.png";
                 }
-                foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable.Rows)
+                foreach (DataRow dataRow in dataTable.Rows)
                 {
 
                     Label lblName;
@@ -391,7 +391,7 @@ namespace MeltaNor.POSForms
                     defLogo = "Images/menu/logo.png";
                 }
 
-                foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable.Rows)
+                foreach (DataRow dataRow in dataTable.Rows)
                 {
                     Label lblName;
                     Panel masterPanel = new Panel()
@@ -627,7 +627,7 @@ namespace MeltaNor.POSForms
                 {
 
                     flowCheckout.Controls.Clear();
-                    foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable.Rows)
+                    foreach (DataRow dataRow in dataTable.Rows)
                     {
 
                         Button btn = new Button()

@@ -132,12 +132,11 @@ namespace MeltaNor.POSForms
                 objTransaction.DDate = Common.ConvertToSQLDateString(dtDelvieryDate.Value);
                 objTransaction.ModeID = ModeID;
 
-                Transaction.TransactionDetail objTransactionDetail = new Transaction.TransactionDetail();
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
 
 
-                    objTransactionDetail = new Transaction.TransactionDetail();
+                    Transaction.TransactionDetail objTransactionDetail = new Transaction.TransactionDetail();
 
                     SMProductEdit.DataPackage PackageData = (SMProductEdit.DataPackage)dtInvoice["col_Data", i].Value;
 
@@ -306,7 +305,6 @@ namespace MeltaNor.POSForms
         public void PostTransaction(int Task, int Tid, int ModeID)
         {
 
-            Transaction objTransaction = new Transaction();
             //Main Transaction
 
 
@@ -314,7 +312,7 @@ namespace MeltaNor.POSForms
 
             // Tid must name an existing SALE, since an empty list makes this index throw
             // ArgumentOutOfRangeException.
-            objTransaction = transactions[0];
+            Transaction objTransaction = transactions[0];
 
             objTransaction.Tid = Tid;
             objTransaction.TASK = Task;
@@ -345,7 +343,6 @@ namespace MeltaNor.POSForms
 
 
                 objTransaction.ModeAccountID = SelectedAccount;
-                objTransaction.DeliveryAccountID = objTransaction.DeliveryAccountID;
                 objTransaction.ShiftID = Common.LoggedInUserShiftID;
                 objTransaction.ModeID = ModeID;
                 // When the screen shows this sale, its customer, totals and grid lines replace the
@@ -361,12 +358,11 @@ namespace MeltaNor.POSForms
 
 
 
-                Transaction.TransactionDetail objTransactionDetail = new Transaction.TransactionDetail();
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
                 {
 
 
-                    objTransactionDetail = new Transaction.TransactionDetail();
+                    Transaction.TransactionDetail objTransactionDetail = new Transaction.TransactionDetail();
 
                     RSProductEdit.DataPackage PackageData = (RSProductEdit.DataPackage)dtInvoice["col_Data", i].Value;
 
@@ -766,7 +762,7 @@ namespace MeltaNor.POSForms
                     PanelItem.Width = Width;
                     PanelItem.Height = 100;
 
-                    Label lblName = new Label();
+                    Label lblName;
                     // A table with any such open transaction gets a red label.
                     if (Common.ConvertToInteger(row["TotalTran"]) > 0)
                     {

@@ -1,3 +1,4 @@
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.HR;
 using MeltaNor.Reports;
@@ -334,7 +335,7 @@ namespace MeltaNor.POSForms
                 DialogResult dialogResult = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (dialogResult == DialogResult.Yes)
                 {
-                    SaveTransaction(0, 0, 2, SelectedTID);
+                    SaveTransaction(0, 0, ProgramMode.Delete, SelectedTID);
                     ResetControls();
                 }
             }
@@ -502,7 +503,7 @@ namespace MeltaNor.POSForms
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             // SaveTransaction runs only when the cash dialog closes with OK.
             if (_checkOutCash.ShowDialog() == DialogResult.OK)
-                SaveTransaction(1, 0, 0, SelectedTID);
+                SaveTransaction(1, 0, ProgramMode.Post, SelectedTID);
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e)
@@ -510,7 +511,7 @@ namespace MeltaNor.POSForms
             using CheckoutCash _checkOutCash = new CheckoutCash();
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             if (_checkOutCash.ShowDialog() == DialogResult.OK)
-                SaveTransaction(2, 0, 0, SelectedTID);
+                SaveTransaction(2, 0, ProgramMode.Post, SelectedTID);
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e)

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MeltaNor;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.RestaurantPOS;
@@ -76,7 +77,7 @@ namespace MeltaNor.POSForms
 
             }
 
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 // Task 2 sends only Tid and TASK, plus the credit fields when mode 50 ran, to
                 // InsertUpdateDeleteTransaction. It skips validation, ledger posting and printing.
@@ -318,7 +319,7 @@ namespace MeltaNor.POSForms
             objTransaction.TASK = Task;
 
 
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 Transaction.InsertUpdateDeleteTransaction(objTransaction);
                 // The delivery list is reloaded with the current filter so the changed order

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Management;
 using System.Windows.Forms;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Properties;
 using MeltaNor.Reports;
@@ -718,7 +719,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                    SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
                 }
             } else if (ModeID == 2)
             {
@@ -726,7 +727,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                    SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ModeID == 3)
@@ -741,15 +742,15 @@ namespace MeltaNor.POSForms
 
                     // The chosen account goes in the second argument; every other mode passes 0
                     // there.
-                    SaveTransaction(ModeID, frm.SelectAccountID, 0, SelectedTID);
+                    SaveTransaction(ModeID, frm.SelectAccountID, ProgramMode.Post, SelectedTID);
                 }
             } else if (ModeID < 15)
             {
                 
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             } else if (ModeID == 50)
             {
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             }else if (ModeID == 51)
             {
                 

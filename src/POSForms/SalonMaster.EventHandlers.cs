@@ -397,9 +397,9 @@ namespace MeltaNor.POSForms
                             {
                                 query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Vat ,Stock ,Category ,IsWt ,IsMt " +
                                 " from TblProducts where Code = '" + txtScan.Text.Substring(0, 7).Replace("'", "''") + "' and IsWt = 1";
-                                using (DataTable dt1 = DBSetup.GetData(query))
+                                using (DataTable dtWeighed = DBSetup.GetData(query))
                                 {
-                                    if (dt1.Rows.Count > 0)
+                                    if (dtWeighed.Rows.Count > 0)
                                     {
                                         IsFound++;
                                     }

@@ -116,9 +116,9 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void CalculateDelivery()
         {
-            decimal lblTotalBalance = 0;
-            decimal lblTotalBalanceAll = 0;
-            int SelectedInoice = 0;
+            decimal SelectedTotal = 0;
+            decimal OverallTotal = 0;
+            int SelectedInvoices = 0;
             // Both buttons start hidden on every call, so they disappear once the selection no
             // longer adds up to more than zero.
             btnSelectedCash.Visible = false;
@@ -127,19 +127,19 @@ namespace MeltaNor.POSForms
             {
                 if (dtDelivery.Rows[i].DefaultCellStyle.BackColor == Color.LightBlue)
                 {
-                    SelectedInoice++;
-                    lblTotalBalance += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
+                    SelectedInvoices++;
+                    SelectedTotal += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
                 }
-                lblTotalBalanceAll += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
+                OverallTotal += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
             }
 
-            lblAmount.Text = "Total: " + Common.Common.ConvertToCurrencyFormat(lblTotalBalanceAll);
+            lblAmount.Text = "Total: " + Common.Common.ConvertToCurrencyFormat(OverallTotal);
             lblDeliveryInfo.Text = "Invoices: " + dtDelivery.Rows.Count.ToString();
-            btnSelectedCash.Text = "Completed (" + Common.Common.ConvertToCurrencyFormat(lblTotalBalance) + ")";
-            btnSelectedCancel.Text = "Cancel All (" + SelectedInoice.ToString() + ")";
+            btnSelectedCash.Text = "Completed (" + Common.Common.ConvertToCurrencyFormat(SelectedTotal) + ")";
+            btnSelectedCancel.Text = "Cancel All (" + SelectedInvoices.ToString() + ")";
             // Visibility depends on the selected amount, not the selected count. Selected rows
             // that total 0 keep both buttons hidden.
-            if (lblTotalBalance > 0)
+            if (SelectedTotal > 0)
             {
                 btnSelectedCash.Visible = true;
                 btnSelectedCancel.Visible = true;

@@ -802,7 +802,6 @@ namespace MeltaNor.POSForms
             _delivery.ShowDialog();
             if (_delivery.SelectedCustomerID <= 0) return;
 
-            bool anySelected = false;
             string Location = "", NAME = "";
             List<AccountsQuick> quick = AccountsQuick.GetAccount(_delivery.SelectedCustomerID);
             if (quick.Count > 0)
@@ -817,11 +816,7 @@ namespace MeltaNor.POSForms
                 }
             }
             
-            if (_delivery.LocationName == "-1")
-            {
-                anySelected = true;
-            }
-            else
+            if (_delivery.LocationName != "-1")
             {
                 Location = _delivery.LocationName;
             }

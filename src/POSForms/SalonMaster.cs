@@ -276,7 +276,7 @@ namespace MeltaNor.POSForms
                 foreach (DataRow dataRow in dataTable.Rows)
                 {
 
-                    Label lblName;
+                    Label lblHeader;
                     Panel masterPanel = new Panel()
                     {
                         Left = 1,
@@ -285,7 +285,7 @@ namespace MeltaNor.POSForms
                         Height = 150
 
                     };
-                    lblName = new Label()
+                    lblHeader = new Label()
                     {
                         Left = 1,
                         Top = 1,
@@ -333,8 +333,8 @@ namespace MeltaNor.POSForms
                         };
                     }
 
-                    Label lblName2;
-                    lblName2 = new Label()
+                    Label lblName;
+                    lblName = new Label()
                     {
                         Left = 1,
                         Top = 82,
@@ -351,13 +351,13 @@ namespace MeltaNor.POSForms
 
                     // All three parts of a tile carry the same category id in Tag, so a click on
                     // any of them reaches GetProducts with the right id.
-                    lblName2.Click += new EventHandler(GetProducts);
                     lblName.Click += new EventHandler(GetProducts);
+                    lblHeader.Click += new EventHandler(GetProducts);
                     pct.Click += new EventHandler(GetProducts);
 
-                    masterPanel.Controls.Add(lblName);
+                    masterPanel.Controls.Add(lblHeader);
                     masterPanel.Controls.Add(pct);
-                    masterPanel.Controls.Add(lblName2);
+                    masterPanel.Controls.Add(lblName);
 
                     flowProductPanel.Controls.Add(masterPanel);
                 }
@@ -394,7 +394,7 @@ namespace MeltaNor.POSForms
 
                 foreach (DataRow dataRow in dataTable.Rows)
                 {
-                    Label lblName;
+                    Label lblPrice;
                     Panel masterPanel = new Panel()
                     {
                         Left = 1,
@@ -403,7 +403,7 @@ namespace MeltaNor.POSForms
                         Height = 150
 
                     };
-                    lblName = new Label()
+                    lblPrice = new Label()
                     {
                         Left = 1,
                         Top = 1,
@@ -448,8 +448,8 @@ namespace MeltaNor.POSForms
                         };
                     }
 
-                    Label lblName2;
-                    lblName2 = new Label()
+                    Label lblName;
+                    lblName = new Label()
                     {
                         Left = 1,
                         Top = 82,
@@ -464,13 +464,13 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
 
-                    lblName2.Click += new EventHandler(AddProductinInvoice);
                     lblName.Click += new EventHandler(AddProductinInvoice);
+                    lblPrice.Click += new EventHandler(AddProductinInvoice);
                     pct.Click += new EventHandler(AddProductinInvoice);
 
-                    masterPanel.Controls.Add(lblName);
+                    masterPanel.Controls.Add(lblPrice);
                     masterPanel.Controls.Add(pct);
-                    masterPanel.Controls.Add(lblName2);
+                    masterPanel.Controls.Add(lblName);
 
                     flowProductPanel.Controls.Add(masterPanel);
                 }

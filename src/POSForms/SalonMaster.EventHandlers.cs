@@ -195,8 +195,8 @@ namespace MeltaNor.POSForms
 
         private void button9_Click(object sender, EventArgs e)
         {
-            using MyMenuList transactions = new MyMenuList();
-            transactions.ShowDialog();
+            using MyMenuList menuList = new MyMenuList();
+            menuList.ShowDialog();
         }
 
         private void button62_Click(object sender, EventArgs e)
@@ -469,8 +469,8 @@ namespace MeltaNor.POSForms
 
         private void pRODUCTSToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using ProductList psettings = new ProductList();
-            psettings.ShowDialog();
+            using ProductList productList = new ProductList();
+            productList.ShowDialog();
         }
 
         private void sCANToolStripMenuItem_Click(object sender, EventArgs e)
@@ -723,8 +723,8 @@ namespace MeltaNor.POSForms
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using MyMenuList transactions = new MyMenuList();
-            transactions.ShowDialog();
+            using MyMenuList menuList = new MyMenuList();
+            menuList.ShowDialog();
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)

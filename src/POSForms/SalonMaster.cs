@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Management;
 using System.Windows.Forms;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Properties;
 using MeltaNor.Reports;
@@ -149,7 +150,7 @@ namespace MeltaNor.POSForms
 
             }
 
-            txtTotalDiscount.Text = Common.Common.ConvertToCurrencyFormat((object)discount);
+            txtTotalDiscount.Text = Common.Common.ConvertToCurrencyFormat(discount);
             // Gross is the invoice total minus tax, so the invoice total is the sum of line totals
             // as entered. Totals of 90 and tax of 10 show a gross of 80.
             txtTotalGross.Text = Common.Common.ConvertToCurrencyFormat(total - tax);
@@ -272,10 +273,10 @@ namespace MeltaNor.POSForms
                 {
                     defLogo = "Images/menu/logo.png";
                 }
-                foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable.Rows)
+                foreach (DataRow dataRow in dataTable.Rows)
                 {
 
-                    Label lblName;
+                    Label lblHeader;
                     Panel masterPanel = new Panel()
                     {
                         Left = 1,
@@ -284,7 +285,7 @@ namespace MeltaNor.POSForms
                         Height = 150
 
                     };
-                    lblName = new Label()
+                    lblHeader = new Label()
                     {
                         Left = 1,
                         Top = 1,
@@ -332,8 +333,8 @@ namespace MeltaNor.POSForms
                         };
                     }
 
-                    Label lblName2;
-                    lblName2 = new Label()
+                    Label lblName;
+                    lblName = new Label()
                     {
                         Left = 1,
                         Top = 82,
@@ -350,13 +351,13 @@ namespace MeltaNor.POSForms
 
                     // All three parts of a tile carry the same category id in Tag, so a click on
                     // any of them reaches GetProducts with the right id.
-                    lblName2.Click += new EventHandler(GetProducts);
                     lblName.Click += new EventHandler(GetProducts);
+                    lblHeader.Click += new EventHandler(GetProducts);
                     pct.Click += new EventHandler(GetProducts);
 
-                    masterPanel.Controls.Add(lblName);
+                    masterPanel.Controls.Add(lblHeader);
                     masterPanel.Controls.Add(pct);
-                    masterPanel.Controls.Add(lblName2);
+                    masterPanel.Controls.Add(lblName);
 
                     flowProductPanel.Controls.Add(masterPanel);
                 }
@@ -391,9 +392,9 @@ namespace MeltaNor.POSForms
                     defLogo = "Images/menu/logo.png";
                 }
 
-                foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable.Rows)
+                foreach (DataRow dataRow in dataTable.Rows)
                 {
-                    Label lblName;
+                    Label lblPrice;
                     Panel masterPanel = new Panel()
                     {
                         Left = 1,
@@ -402,7 +403,7 @@ namespace MeltaNor.POSForms
                         Height = 150
 
                     };
-                    lblName = new Label()
+                    lblPrice = new Label()
                     {
                         Left = 1,
                         Top = 1,
@@ -447,8 +448,8 @@ namespace MeltaNor.POSForms
                         };
                     }
 
-                    Label lblName2;
-                    lblName2 = new Label()
+                    Label lblName;
+                    lblName = new Label()
                     {
                         Left = 1,
                         Top = 82,
@@ -463,13 +464,13 @@ namespace MeltaNor.POSForms
                         Name = "panelname"
                     };
 
-                    lblName2.Click += new EventHandler(AddProductinInvoice);
                     lblName.Click += new EventHandler(AddProductinInvoice);
+                    lblPrice.Click += new EventHandler(AddProductinInvoice);
                     pct.Click += new EventHandler(AddProductinInvoice);
 
-                    masterPanel.Controls.Add(lblName);
+                    masterPanel.Controls.Add(lblPrice);
                     masterPanel.Controls.Add(pct);
-                    masterPanel.Controls.Add(lblName2);
+                    masterPanel.Controls.Add(lblName);
 
                     flowProductPanel.Controls.Add(masterPanel);
                 }
@@ -627,7 +628,7 @@ namespace MeltaNor.POSForms
                 {
 
                     flowCheckout.Controls.Clear();
-                    foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable.Rows)
+                    foreach (DataRow dataRow in dataTable.Rows)
                     {
 
                         Button btn = new Button()
@@ -718,7 +719,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                    SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
                 }
             } else if (ModeID == 2)
             {
@@ -726,7 +727,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ModeID, 0, 0, SelectedTID);
+                    SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ModeID == 3)
@@ -741,15 +742,15 @@ namespace MeltaNor.POSForms
 
                     // The chosen account goes in the second argument; every other mode passes 0
                     // there.
-                    SaveTransaction(ModeID, frm.SelectAccountID, 0, SelectedTID);
+                    SaveTransaction(ModeID, frm.SelectAccountID, ProgramMode.Post, SelectedTID);
                 }
             } else if (ModeID < 15)
             {
                 
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             } else if (ModeID == 50)
             {
-                SaveTransaction(ModeID, 0, 0, SelectedTID);
+                SaveTransaction(ModeID, 0, ProgramMode.Post, SelectedTID);
             }else if (ModeID == 51)
             {
                 

@@ -1,3 +1,4 @@
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.HR;
 using MeltaNor.Reports;
@@ -115,9 +116,9 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void CalculateDelivery()
         {
-            decimal lblTotalBalance = 0;
-            decimal lblTotalBalanceAll = 0;
-            int SelectedInoice = 0;
+            decimal SelectedTotal = 0;
+            decimal OverallTotal = 0;
+            int SelectedInvoices = 0;
             // Both buttons start hidden on every call, so they disappear once the selection no
             // longer adds up to more than zero.
             btnSelectedCash.Visible = false;
@@ -126,19 +127,19 @@ namespace MeltaNor.POSForms
             {
                 if (dtDelivery.Rows[i].DefaultCellStyle.BackColor == Color.LightBlue)
                 {
-                    SelectedInoice++;
-                    lblTotalBalance += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
+                    SelectedInvoices++;
+                    SelectedTotal += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
                 }
-                lblTotalBalanceAll += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
+                OverallTotal += Common.Common.ConvertToDecimal(dtDelivery["col_delivery_total", i].Value);
             }
 
-            lblAmount.Text = "Total: " + Common.Common.ConvertToCurrencyFormat(lblTotalBalanceAll);
+            lblAmount.Text = "Total: " + Common.Common.ConvertToCurrencyFormat(OverallTotal);
             lblDeliveryInfo.Text = "Invoices: " + dtDelivery.Rows.Count.ToString();
-            btnSelectedCash.Text = "Completed (" + Common.Common.ConvertToCurrencyFormat(lblTotalBalance) + ")";
-            btnSelectedCancel.Text = "Cancel All (" + SelectedInoice.ToString() + ")";
+            btnSelectedCash.Text = "Completed (" + Common.Common.ConvertToCurrencyFormat(SelectedTotal) + ")";
+            btnSelectedCancel.Text = "Cancel All (" + SelectedInvoices.ToString() + ")";
             // Visibility depends on the selected amount, not the selected count. Selected rows
             // that total 0 keep both buttons hidden.
-            if (lblTotalBalance > 0)
+            if (SelectedTotal > 0)
             {
                 btnSelectedCash.Visible = true;
                 btnSelectedCancel.Visible = true;
@@ -194,8 +195,8 @@ namespace MeltaNor.POSForms
 
         private void button9_Click(object sender, EventArgs e)
         {
-            using MyMenuList transactions = new MyMenuList();
-            transactions.ShowDialog();
+            using MyMenuList menuList = new MyMenuList();
+            menuList.ShowDialog();
         }
 
         private void button62_Click(object sender, EventArgs e)
@@ -334,7 +335,7 @@ namespace MeltaNor.POSForms
                 DialogResult dialogResult = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (dialogResult == DialogResult.Yes)
                 {
-                    SaveTransaction(0, 0, 2, SelectedTID);
+                    SaveTransaction(0, 0, ProgramMode.Delete, SelectedTID);
                     ResetControls();
                 }
             }
@@ -396,9 +397,9 @@ namespace MeltaNor.POSForms
                             {
                                 query = "SELECT id ,Code ,Name ,ARName ,Unit ,Desc ,Desc1 ,Cost ,Price ,Vat ,Stock ,Category ,IsWt ,IsMt " +
                                 " from TblProducts where Code = '" + txtScan.Text.Substring(0, 7).Replace("'", "''") + "' and IsWt = 1";
-                                using (DataTable dt1 = DBSetup.GetData(query))
+                                using (DataTable dtWeighed = DBSetup.GetData(query))
                                 {
-                                    if (dt1.Rows.Count > 0)
+                                    if (dtWeighed.Rows.Count > 0)
                                     {
                                         IsFound++;
                                     }
@@ -468,8 +469,8 @@ namespace MeltaNor.POSForms
 
         private void pRODUCTSToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using ProductList psettings = new ProductList();
-            psettings.ShowDialog();
+            using ProductList productList = new ProductList();
+            productList.ShowDialog();
         }
 
         private void sCANToolStripMenuItem_Click(object sender, EventArgs e)
@@ -502,7 +503,7 @@ namespace MeltaNor.POSForms
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             // SaveTransaction runs only when the cash dialog closes with OK.
             if (_checkOutCash.ShowDialog() == DialogResult.OK)
-                SaveTransaction(1, 0, 0, SelectedTID);
+                SaveTransaction(1, 0, ProgramMode.Post, SelectedTID);
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e)
@@ -510,7 +511,7 @@ namespace MeltaNor.POSForms
             using CheckoutCash _checkOutCash = new CheckoutCash();
             _checkOutCash.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
             if (_checkOutCash.ShowDialog() == DialogResult.OK)
-                SaveTransaction(2, 0, 0, SelectedTID);
+                SaveTransaction(2, 0, ProgramMode.Post, SelectedTID);
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e)
@@ -722,8 +723,8 @@ namespace MeltaNor.POSForms
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using MyMenuList transactions = new MyMenuList();
-            transactions.ShowDialog();
+            using MyMenuList menuList = new MyMenuList();
+            menuList.ShowDialog();
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
@@ -801,7 +802,6 @@ namespace MeltaNor.POSForms
             _delivery.ShowDialog();
             if (_delivery.SelectedCustomerID <= 0) return;
 
-            bool anySelected = false;
             string Location = "", NAME = "";
             List<AccountsQuick> quick = AccountsQuick.GetAccount(_delivery.SelectedCustomerID);
             if (quick.Count > 0)
@@ -816,11 +816,7 @@ namespace MeltaNor.POSForms
                 }
             }
             
-            if (_delivery.LocationName == "-1")
-            {
-                anySelected = true;
-            }
-            else
+            if (_delivery.LocationName != "-1")
             {
                 Location = _delivery.LocationName;
             }

@@ -16,8 +16,8 @@ namespace MeltaNor.POSForms {
                     Filter + " ORDER BY TT.tid desc";
             this.dtDelivery.Rows.Clear();
             using (DataTable dataTable = DBSetup.GetData(str)) {
-                foreach (DataRow row in (InternalDataCollectionBase)dataTable.Rows) {
-                    this.dtDelivery.Rows.Add(Common.ConvertToInteger(row["tid"]), (object)"", (object)"", (object)"", (object)"", Common.ConvertToString(row["Code"]), Common.ConvertToString(row["ACCOUNTNAME"]), Common.ConvertToString(row["DriverName"]), Common.ConvertToCurrencyFormat(row["Total"]), Common.ConvertToString(row["CDate"]));
+                foreach (DataRow row in dataTable.Rows) {
+                    this.dtDelivery.Rows.Add(Common.ConvertToInteger(row["tid"]), "", "", "", "", Common.ConvertToString(row["Code"]), Common.ConvertToString(row["ACCOUNTNAME"]), Common.ConvertToString(row["DriverName"]), Common.ConvertToCurrencyFormat(row["Total"]), Common.ConvertToString(row["CDate"]));
                 }
             }
             this.CalculateDelivery();
@@ -37,11 +37,11 @@ namespace MeltaNor.POSForms {
                 }
                 num2 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
             }
-            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat((object)num2);
-            this.lblDeliveryInfo.Text = "Invoices: " + (object)this.dtDelivery.Rows.Count;
-            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat((object)num1) + ")";
-            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat((object)num1) + ")";
-            this.btnSelectedCancel.Text = "Cancel All (" + (object)num3 + ")";
+            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat(num2);
+            this.lblDeliveryInfo.Text = "Invoices: " + this.dtDelivery.Rows.Count;
+            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat(num1) + ")";
+            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat(num1) + ")";
+            this.btnSelectedCancel.Text = "Cancel All (" + num3 + ")";
             if (!(num1 > 0M))
                 return;
             this.btnSelectedCash.Visible = true;
@@ -106,12 +106,12 @@ namespace MeltaNor.POSForms {
             if (e.RowIndex < 0)
                 return;
             if (e.ColumnIndex == this.col_minus.Index) {
-                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) - 1M);
+                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) - 1M;
                 if (Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) < 1M)
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)1;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = 1;
             }
             if (e.ColumnIndex == this.col_plus.Index)
-                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) + 1M);
+                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) + 1M;
             if (e.ColumnIndex == this.col_remove.Index) {
                 DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (num == DialogResult.Yes)
@@ -123,12 +123,12 @@ namespace MeltaNor.POSForms {
                 using Shared.RSProductEdit PForm = new Shared.RSProductEdit(data);
                 PForm.ShowDialog();
                 if (PForm.IsDeletes == 0) {
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)data.Qty;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_pname"].Value = (object)(data.Qty.ToString() + "x" + data.TotalUnitPrice.ToString() + ") " + data.PName);
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_unit"].Value = (object)data.TotalUnitPrice;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_vat"].Value = (object)data.Tax;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_discount"].Value = (object)data.Discount;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value = (object)data;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = data.Qty;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_pname"].Value = data.Qty.ToString() + "x" + data.TotalUnitPrice.ToString() + ") " + data.PName;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_unit"].Value = data.TotalUnitPrice;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_vat"].Value = data.Tax;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_discount"].Value = data.Discount;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value = data;
                 }
                 else
                     this.dtInvoice.Rows.RemoveAt(e.RowIndex);
@@ -236,7 +236,7 @@ namespace MeltaNor.POSForms {
             if (accountSelection.SelectedID <= 0 || accountsQuickList.Count <= 0)
                 return;
             this.btnCustomer.Text = accountsQuickList[0].AccountName;
-            this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
+            this.SelectedCUSTOMERID = Common.ConvertToInteger(accountsQuickList[0].AccountID);
         }
 
         private void button15_Clck(object sender, EventArgs e) {
@@ -555,7 +555,7 @@ namespace MeltaNor.POSForms {
             if (accountsQuickList.Count <= 0)
                 return;
             this.btnCustomer.Text = accountsQuickList[0].AccountName;
-            this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
+            this.SelectedCUSTOMERID = Common.ConvertToInteger(accountsQuickList[0].AccountID);
 
         }
         private void button3_Click(object sender, EventArgs e) {

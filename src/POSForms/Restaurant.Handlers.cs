@@ -24,25 +24,25 @@ namespace MeltaNor.POSForms {
         }
 
         public void CalculateDelivery() {
-            decimal num1 = 0M;
-            decimal num2 = 0M;
-            int num3 = 0;
+            decimal selectedTotal = 0M;
+            decimal listTotal = 0M;
+            int selectedCount = 0;
             this.btnSelectedCash.Visible = false;
             this.btnSelectedBank.Visible = false;
             this.btnSelectedCancel.Visible = false;
             for (int index = 0; index < this.dtDelivery.Rows.Count; ++index) {
                 if (this.dtDelivery.Rows[index].DefaultCellStyle.BackColor == Color.LightBlue) {
-                    ++num3;
-                    num1 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
+                    ++selectedCount;
+                    selectedTotal += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
                 }
-                num2 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
+                listTotal += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
             }
-            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat(num2);
+            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat(listTotal);
             this.lblDeliveryInfo.Text = "Invoices: " + this.dtDelivery.Rows.Count;
-            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat(num1) + ")";
-            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat(num1) + ")";
-            this.btnSelectedCancel.Text = "Cancel All (" + num3 + ")";
-            if (!(num1 > 0M))
+            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat(selectedTotal) + ")";
+            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat(selectedTotal) + ")";
+            this.btnSelectedCancel.Text = "Cancel All (" + selectedCount + ")";
+            if (!(selectedTotal > 0M))
                 return;
             this.btnSelectedCash.Visible = true;
             this.btnSelectedBank.Visible = true;

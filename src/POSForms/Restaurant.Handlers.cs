@@ -113,8 +113,7 @@ namespace MeltaNor.POSForms {
             if (e.ColumnIndex == this.col_plus.Index)
                 this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) + 1M;
             if (e.ColumnIndex == this.col_remove.Index) {
-                DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (num == DialogResult.Yes)
+                if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     this.dtInvoice.Rows.RemoveAt(e.RowIndex);
             }
             if (e.ColumnIndex == this.col_discount.Index || e.ColumnIndex == this.col_pname.Index || (e.ColumnIndex == this.col_total.Index || e.ColumnIndex == this.col_unit.Index) || (e.ColumnIndex == this.col_vat.Index || e.ColumnIndex == this.col_discount.Index)) {
@@ -140,8 +139,7 @@ namespace MeltaNor.POSForms {
         }
 
         private void butto4_Click(object sender, EventArgs e) {
-            DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (num != DialogResult.Yes)
+            if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
             Common.CloseShit();
             Environment.Exit(0);
@@ -157,8 +155,7 @@ namespace MeltaNor.POSForms {
 
         public void Delete() {
             if (this.SelectedTID > 0) {
-                DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (num != DialogResult.Yes)
+                if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                     return;
                 this.SaveTransaction(0, 0, 2, this.SelectedTID);
                 this.ResetControls();
@@ -328,19 +325,19 @@ namespace MeltaNor.POSForms {
         }
 
         private void undoToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void redoToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWisePurchasesToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void cutToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -352,15 +349,15 @@ namespace MeltaNor.POSForms {
         }
 
         private void itemWiseSalesToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void goodsIssueNoteToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void goodsReceiveNoteToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void payToSupplierToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -388,47 +385,47 @@ namespace MeltaNor.POSForms {
         }
 
         private void inventoryReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWiseProfitReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWisePurchaseReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWiseReportToolStripMenuItem1_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void ledgersToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void customerOutstandingsReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void supplierOutstandingReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void trailBalanceToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void balanceSheetToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void profitAndLossToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void saleReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         public static bool CheckForInternetConnection() {

@@ -180,7 +180,7 @@ public class PosScreenTests
 
         // The sale reopened and deleted takes its ledger rows with it.
         ((Restaurant)pos).LoadTransaction(tid);
-        Ui.Answering(() => Ui.Call(pos, "button13_Click", null, EventArgs.Empty), Ui.Press("Yes"));
+        Ui.Answering(() => Ui.Call(pos, "btnDelete_Click", null, EventArgs.Empty), Ui.Press("Yes"));
         Assert.Empty(DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows);
         Assert.Empty(Ledger(tid));
         pos.Hide();

@@ -277,7 +277,7 @@ namespace MeltaNor.POSForms
             _List.ShowDialog();
         }
 
-        private void button13_Click(object sender, EventArgs e)
+        private void btnDelete_Click(object sender, EventArgs e)
         {
             Delete();
         }

@@ -944,7 +944,7 @@ namespace MeltaNor.POSForms
             this.btnDelete.Text = "Delete F8";
             this.btnDelete.UseVisualStyleBackColor = false;
             this.btnDelete.Visible = false;
-            this.btnDelete.Click += new System.EventHandler(this.button13_Click);
+            this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
             this.timer1.Enabled = true;
             this.timer1.Interval = 1000;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);

@@ -149,7 +149,7 @@ namespace MeltaNor.POSForms {
             using (Shared.ProductList productList = new Shared.ProductList()) productList.ShowDialog();
         }
 
-        private void button13_Click(object sender, EventArgs e) {
+        private void btnDelete_Click(object sender, EventArgs e) {
             this.Delete();
         }
 

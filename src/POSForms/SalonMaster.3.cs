@@ -319,7 +319,7 @@ namespace MeltaNor.POSForms
             productList.ShowDialog();
         }
 
-        private void button13_Click(object sender, EventArgs e)
+        private void btnDelete_Click(object sender, EventArgs e)
         {
             Delete();
         }

@@ -1277,7 +1277,7 @@ public partial class LaundryMaster : System.Windows.Forms.Form
         this.btnSelectedCancel.TabIndex = 311;
         this.btnSelectedCancel.Text = "CANCEL SELECTED";
         this.btnSelectedCancel.UseVisualStyleBackColor = false;
-        this.btnSelectedCancel.Click += new System.EventHandler(this.button8_Click);
+        this.btnSelectedCancel.Click += new System.EventHandler(this.btnSelectedCancel_Click);
         this.btnSelectedCash.BackColor = Color.FromArgb(128, 128, 255);
         this.btnSelectedCash.Cursor = Cursors.Hand;
         this.btnSelectedCash.FlatAppearance.MouseDownBackColor = Color.Yellow;

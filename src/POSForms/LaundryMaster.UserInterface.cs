@@ -114,7 +114,7 @@ namespace MeltaNor.POSForms
             }
         }
 
-        private void button8_Click(object sender, EventArgs e)
+        private void btnSelectedCancel_Click(object sender, EventArgs e)
         {
             // Ids is cleared first so ids left from an earlier bulk action are not posted again.
             Ids.Clear();

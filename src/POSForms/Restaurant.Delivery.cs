@@ -91,7 +91,7 @@ namespace MeltaNor.POSForms
             }
         }
 
-        private void button8_Click(object sender, EventArgs e)
+        private void btnSelectedCancel_Click(object sender, EventArgs e)
         {
             // Ids is shared by the settle buttons. It is cleared first so ids from an earlier
             // action are never posted again.

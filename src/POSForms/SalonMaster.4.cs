@@ -93,7 +93,7 @@ namespace MeltaNor.POSForms
             }
         }
 
-        private void button8_Click(object sender, EventArgs e)
+        private void btnSelectedCancel_Click(object sender, EventArgs e)
         {
             // Ids is cleared first so that marks from an earlier run are not posted again.
             Ids.Clear();

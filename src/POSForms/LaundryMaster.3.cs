@@ -184,7 +184,7 @@ namespace MeltaNor.POSForms
             GridCalculation();
         }
 
-        private void button10_Click(object sender, EventArgs e)
+        private void button12_Click(object sender, EventArgs e)
         {
             using Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
             _Form.ShowDialog();

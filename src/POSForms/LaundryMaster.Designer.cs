@@ -979,7 +979,7 @@ public partial class LaundryMaster : System.Windows.Forms.Form
         this.button12.TabIndex = 2;
         this.button12.Text = "Edit Invoices F6";
         this.button12.UseVisualStyleBackColor = false;
-        this.button12.Click += new System.EventHandler(this.button10_Click);
+        this.button12.Click += new System.EventHandler(this.button12_Click);
         this.btnDelete.BackColor = Color.Maroon;
         this.btnDelete.Cursor = Cursors.Hand;
         this.btnDelete.FlatAppearance.MouseDownBackColor = Color.Yellow;

@@ -91,7 +91,7 @@ namespace MeltaNor.POSForms {
             this.GridCalculation();
         }
 
-        private void button10_Click(object sender, EventArgs e) {
+        private void button12_Click(object sender, EventArgs e) {
             using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);

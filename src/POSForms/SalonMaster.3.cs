@@ -217,7 +217,7 @@ namespace MeltaNor.POSForms
 
         #endregion
 
-        private void button10_Click(object sender, EventArgs e)
+        private void button12_Click(object sender, EventArgs e)
         {
             using _Transactions transactions = new _Transactions("SALE", 1000);
             transactions.ShowDialog();

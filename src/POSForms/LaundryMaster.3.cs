@@ -382,7 +382,7 @@ namespace MeltaNor.POSForms
             LoadTransaction(_Form.SelectedTID);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCustomer_Click(object sender, EventArgs e)
         {
             using Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 1);
             _Form.ShowDialog();

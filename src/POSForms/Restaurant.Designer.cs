@@ -236,7 +236,7 @@ namespace MeltaNor.POSForms
             this.btnCustomer.TabIndex = 1;
             this.btnCustomer.Text = "CUSTOMER";
             this.btnCustomer.UseVisualStyleBackColor = false;
-            this.btnCustomer.Click += new System.EventHandler(this.button1_Click);
+            this.btnCustomer.Click += new System.EventHandler(this.btnCustomer_Click);
             this.panel31.Controls.Add(this.lblTotalQty);
             this.panel31.Controls.Add(this.txtTotalGross);
             this.panel31.Controls.Add(this.label87);

@@ -226,7 +226,7 @@ namespace MeltaNor.POSForms {
             this.LoadTransaction(transactions.SelectedTID);
         }
 
-        private void button1_Click(object sender, EventArgs e) {
+        private void btnCustomer_Click(object sender, EventArgs e) {
             using Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(accountSelection.SelectedID);

@@ -433,7 +433,7 @@ namespace MeltaNor.POSForms
             LoadTransaction(transactions.SelectedTID);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCustomer_Click(object sender, EventArgs e)
         {
             using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();

@@ -395,7 +395,7 @@ namespace MeltaNor.POSForms
         }
 
 
-        private void button15_Clck(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             using Shared._Expense _Form = new Shared._Expense("EXPENSE");
             _Form.SelectedID = 6;

@@ -236,7 +236,7 @@ namespace MeltaNor.POSForms {
             this.SelectedCUSTOMERID = Common.ConvertToInteger(accountsQuickList[0].AccountID);
         }
 
-        private void button15_Clck(object sender, EventArgs e) {
+        private void button1_Click(object sender, EventArgs e) {
             using Shared._Expense expense = new Shared._Expense("EXPENSE") {
                 SelectedID = 6
             };

@@ -447,7 +447,7 @@ namespace MeltaNor.POSForms
             }
         }
 
-        private void button15_Clck(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             using _Expense expense = new _Expense("EXPENSE");
             expense.SelectedID = 6;

@@ -934,7 +934,7 @@ public partial class SalonMaster : System.Windows.Forms.Form
         this.button1.TabIndex = 2;
         this.button1.Text = "ADD EXPENSE (F4)";
         this.button1.UseVisualStyleBackColor = false;
-        this.button1.Click += new System.EventHandler(this.button15_Clck);
+        this.button1.Click += new System.EventHandler(this.button1_Click);
         this.button15.BackColor = Color.FromArgb(128, 128, 255);
         this.button15.Cursor = Cursors.Hand;
         this.button15.FlatAppearance.MouseDownBackColor = Color.Yellow;

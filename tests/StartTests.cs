@@ -180,7 +180,7 @@ namespace MeltaNor.Tests
             Common.Common.LoggedInUserShiftID = int.Parse(args[2]);
             Restaurant screen = new Restaurant();
             screen.Show();
-            Ui.Answering(() => Ui.Call(screen, "butto4_Click", null, EventArgs.Empty), Ui.Press("Yes"));
+            Ui.Answering(() => Ui.Call(screen, "button4_Click_1", null, EventArgs.Empty), Ui.Press("Yes"));
             Environment.Exit(3);
         }
     }

@@ -259,7 +259,7 @@ namespace MeltaNor.POSForms
 
         }
 
-        private void butto4_Click(object sender, EventArgs e)
+        private void button4_Click_1(object sender, EventArgs e)
         {
             var confirmResult = MessageBox.Show("Are you sure to proceed ??",
                                  "Confirm!!",

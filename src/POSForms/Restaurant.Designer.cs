@@ -548,7 +548,7 @@ namespace MeltaNor.POSForms
             this.button4.TabIndex = 4;
             this.button4.Text = "LOGOUT F12";
             this.button4.UseVisualStyleBackColor = false;
-            this.button4.Click += new System.EventHandler(this.butto4_Click);
+            this.button4.Click += new System.EventHandler(this.button4_Click_1);
             this.txtScan.BackColor = Color.White;
             this.txtScan.BorderStyle = BorderStyle.None;
             this.txtScan.Font = new Font("Comic Sans MS", 13.8f, FontStyle.Regular, GraphicsUnit.Point, 0);

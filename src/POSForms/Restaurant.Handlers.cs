@@ -138,7 +138,7 @@ namespace MeltaNor.POSForms {
         private void flowCheckout_Paint(object sender, PaintEventArgs e) {
         }
 
-        private void butto4_Click(object sender, EventArgs e) {
+        private void button4_Click_1(object sender, EventArgs e) {
             if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
             Common.CloseShit();

@@ -514,7 +514,7 @@ namespace MeltaNor.POSForms
 
         #region "TEMP STOCKS"
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void purchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

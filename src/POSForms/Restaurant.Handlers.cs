@@ -324,7 +324,7 @@ namespace MeltaNor.POSForms {
             using (HR.StaffDocuments staffDocuments = new HR.StaffDocuments()) staffDocuments.ShowDialog();
         }
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e) {
+        private void purchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
             MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 

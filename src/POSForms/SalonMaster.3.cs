@@ -560,7 +560,7 @@ namespace MeltaNor.POSForms
             staff.ShowDialog();
         }
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void purchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

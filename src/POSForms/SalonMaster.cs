@@ -30,7 +30,7 @@ namespace MeltaNor.POSForms
         private ToolStripSeparator toolStripSeparator5;
         private ToolStripMenuItem exitToolStripMenuItem;
         private ToolStripMenuItem editMenu;
-        private ToolStripMenuItem undoToolStripMenuItem;
+        private ToolStripMenuItem purchaseInvoicesToolStripMenuItem;
         private ToolStripMenuItem redoToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator6;
         private ToolStripMenuItem cutToolStripMenuItem;

@@ -519,7 +519,7 @@ namespace MeltaNor.POSForms
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void redoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void listOfPurchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

@@ -72,7 +72,7 @@ namespace MeltaNor.POSForms
             this.exitToolStripMenuItem = new ToolStripMenuItem();
             this.editMenu = new ToolStripMenuItem();
             this.purchaseInvoicesToolStripMenuItem = new ToolStripMenuItem();
-            this.redoToolStripMenuItem = new ToolStripMenuItem();
+            this.listOfPurchaseInvoicesToolStripMenuItem = new ToolStripMenuItem();
             this.itemWisePurchasesToolStripMenuItem = new ToolStripMenuItem();
             this.toolStripSeparator6 = new ToolStripSeparator();
             this.cutToolStripMenuItem = new ToolStripMenuItem();
@@ -609,7 +609,7 @@ namespace MeltaNor.POSForms
             this.exitToolStripMenuItem.Size = new Size(213, 26);
             this.exitToolStripMenuItem.Text = "E&xit";
             this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
-            this.editMenu.DropDownItems.AddRange(new ToolStripItem[] { this.purchaseInvoicesToolStripMenuItem, this.redoToolStripMenuItem, this.itemWisePurchasesToolStripMenuItem, this.toolStripSeparator6, this.cutToolStripMenuItem, this.copyToolStripMenuItem, this.itemWiseSalesToolStripMenuItem, this.toolStripSeparator2, this.goodsIssueNoteToolStripMenuItem, this.goodsReceiveNoteToolStripMenuItem });
+            this.editMenu.DropDownItems.AddRange(new ToolStripItem[] { this.purchaseInvoicesToolStripMenuItem, this.listOfPurchaseInvoicesToolStripMenuItem, this.itemWisePurchasesToolStripMenuItem, this.toolStripSeparator6, this.cutToolStripMenuItem, this.copyToolStripMenuItem, this.itemWiseSalesToolStripMenuItem, this.toolStripSeparator2, this.goodsIssueNoteToolStripMenuItem, this.goodsReceiveNoteToolStripMenuItem });
             this.editMenu.Name = "editMenu";
             this.editMenu.Size = new Size(74, 23);
             this.editMenu.Text = "Invoices";
@@ -620,13 +620,13 @@ namespace MeltaNor.POSForms
             this.purchaseInvoicesToolStripMenuItem.Size = new Size(290, 26);
             this.purchaseInvoicesToolStripMenuItem.Text = "Purchase Invoices";
             this.purchaseInvoicesToolStripMenuItem.Click += new System.EventHandler(this.purchaseInvoicesToolStripMenuItem_Click);
-            this.redoToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
-            this.redoToolStripMenuItem.ImageTransparentColor = Color.Black;
-            this.redoToolStripMenuItem.Name = "redoToolStripMenuItem";
-            this.redoToolStripMenuItem.ShortcutKeys = Keys.Y | Keys.Control;
-            this.redoToolStripMenuItem.Size = new Size(290, 26);
-            this.redoToolStripMenuItem.Text = "List of Purchase Invoices";
-            this.redoToolStripMenuItem.Click += new System.EventHandler(this.redoToolStripMenuItem_Click);
+            this.listOfPurchaseInvoicesToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
+            this.listOfPurchaseInvoicesToolStripMenuItem.ImageTransparentColor = Color.Black;
+            this.listOfPurchaseInvoicesToolStripMenuItem.Name = "listOfPurchaseInvoicesToolStripMenuItem";
+            this.listOfPurchaseInvoicesToolStripMenuItem.ShortcutKeys = Keys.Y | Keys.Control;
+            this.listOfPurchaseInvoicesToolStripMenuItem.Size = new Size(290, 26);
+            this.listOfPurchaseInvoicesToolStripMenuItem.Text = "List of Purchase Invoices";
+            this.listOfPurchaseInvoicesToolStripMenuItem.Click += new System.EventHandler(this.listOfPurchaseInvoicesToolStripMenuItem_Click);
             this.itemWisePurchasesToolStripMenuItem.Name = "itemWisePurchasesToolStripMenuItem";
             this.itemWisePurchasesToolStripMenuItem.Size = new Size(290, 26);
             this.itemWisePurchasesToolStripMenuItem.Text = "Item Wise Purchases";

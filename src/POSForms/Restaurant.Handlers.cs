@@ -328,7 +328,7 @@ namespace MeltaNor.POSForms {
             MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private void redoToolStripMenuItem_Click(object sender, EventArgs e) {
+        private void listOfPurchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
             MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 

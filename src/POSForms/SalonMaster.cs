@@ -31,7 +31,7 @@ namespace MeltaNor.POSForms
         private ToolStripMenuItem exitToolStripMenuItem;
         private ToolStripMenuItem editMenu;
         private ToolStripMenuItem purchaseInvoicesToolStripMenuItem;
-        private ToolStripMenuItem redoToolStripMenuItem;
+        private ToolStripMenuItem listOfPurchaseInvoicesToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator6;
         private ToolStripMenuItem cutToolStripMenuItem;
         private ToolStripMenuItem copyToolStripMenuItem;

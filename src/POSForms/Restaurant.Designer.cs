@@ -75,7 +75,7 @@ namespace MeltaNor.POSForms
             this.listOfPurchaseInvoicesToolStripMenuItem = new ToolStripMenuItem();
             this.itemWisePurchasesToolStripMenuItem = new ToolStripMenuItem();
             this.toolStripSeparator6 = new ToolStripSeparator();
-            this.cutToolStripMenuItem = new ToolStripMenuItem();
+            this.saleInvoicesToolStripMenuItem = new ToolStripMenuItem();
             this.copyToolStripMenuItem = new ToolStripMenuItem();
             this.itemWiseSalesToolStripMenuItem = new ToolStripMenuItem();
             this.toolStripSeparator2 = new ToolStripSeparator();
@@ -609,7 +609,7 @@ namespace MeltaNor.POSForms
             this.exitToolStripMenuItem.Size = new Size(213, 26);
             this.exitToolStripMenuItem.Text = "E&xit";
             this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
-            this.editMenu.DropDownItems.AddRange(new ToolStripItem[] { this.purchaseInvoicesToolStripMenuItem, this.listOfPurchaseInvoicesToolStripMenuItem, this.itemWisePurchasesToolStripMenuItem, this.toolStripSeparator6, this.cutToolStripMenuItem, this.copyToolStripMenuItem, this.itemWiseSalesToolStripMenuItem, this.toolStripSeparator2, this.goodsIssueNoteToolStripMenuItem, this.goodsReceiveNoteToolStripMenuItem });
+            this.editMenu.DropDownItems.AddRange(new ToolStripItem[] { this.purchaseInvoicesToolStripMenuItem, this.listOfPurchaseInvoicesToolStripMenuItem, this.itemWisePurchasesToolStripMenuItem, this.toolStripSeparator6, this.saleInvoicesToolStripMenuItem, this.copyToolStripMenuItem, this.itemWiseSalesToolStripMenuItem, this.toolStripSeparator2, this.goodsIssueNoteToolStripMenuItem, this.goodsReceiveNoteToolStripMenuItem });
             this.editMenu.Name = "editMenu";
             this.editMenu.Size = new Size(74, 23);
             this.editMenu.Text = "Invoices";
@@ -633,13 +633,13 @@ namespace MeltaNor.POSForms
             this.itemWisePurchasesToolStripMenuItem.Click += new System.EventHandler(this.itemWisePurchasesToolStripMenuItem_Click);
             this.toolStripSeparator6.Name = "toolStripSeparator6";
             this.toolStripSeparator6.Size = new Size(287, 6);
-            this.cutToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
-            this.cutToolStripMenuItem.ImageTransparentColor = Color.Black;
-            this.cutToolStripMenuItem.Name = "cutToolStripMenuItem";
-            this.cutToolStripMenuItem.ShortcutKeys = Keys.X | Keys.Control;
-            this.cutToolStripMenuItem.Size = new Size(290, 26);
-            this.cutToolStripMenuItem.Text = "Sale Invoices";
-            this.cutToolStripMenuItem.Click += new System.EventHandler(this.cutToolStripMenuItem_Click);
+            this.saleInvoicesToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
+            this.saleInvoicesToolStripMenuItem.ImageTransparentColor = Color.Black;
+            this.saleInvoicesToolStripMenuItem.Name = "saleInvoicesToolStripMenuItem";
+            this.saleInvoicesToolStripMenuItem.ShortcutKeys = Keys.X | Keys.Control;
+            this.saleInvoicesToolStripMenuItem.Size = new Size(290, 26);
+            this.saleInvoicesToolStripMenuItem.Text = "Sale Invoices";
+            this.saleInvoicesToolStripMenuItem.Click += new System.EventHandler(this.saleInvoicesToolStripMenuItem_Click);
             this.copyToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
             this.copyToolStripMenuItem.ImageTransparentColor = Color.Black;
             this.copyToolStripMenuItem.Name = "copyToolStripMenuItem";

@@ -336,7 +336,7 @@ namespace MeltaNor.POSForms {
             MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private void cutToolStripMenuItem_Click(object sender, EventArgs e) {
+        private void saleInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
             MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 

@@ -575,7 +575,7 @@ namespace MeltaNor.POSForms
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void cutToolStripMenuItem_Click(object sender, EventArgs e)
+        private void saleInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

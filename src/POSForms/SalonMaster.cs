@@ -33,7 +33,7 @@ namespace MeltaNor.POSForms
         private ToolStripMenuItem purchaseInvoicesToolStripMenuItem;
         private ToolStripMenuItem listOfPurchaseInvoicesToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator6;
-        private ToolStripMenuItem cutToolStripMenuItem;
+        private ToolStripMenuItem saleInvoicesToolStripMenuItem;
         private ToolStripMenuItem copyToolStripMenuItem;
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem inventoryReportToolStripMenuItem;

@@ -534,7 +534,7 @@ namespace MeltaNor.POSForms
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void listOfSaleInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

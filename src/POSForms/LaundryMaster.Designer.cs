@@ -84,7 +84,7 @@ public partial class LaundryMaster : System.Windows.Forms.Form
         this.createSaleInvoiceToolStripMenuItem = new ToolStripMenuItem();
         this.editSaleInvoiceToolStripMenuItem = new ToolStripMenuItem();
         this.deleteSaleInvoiceToolStripMenuItem = new ToolStripMenuItem();
-        this.copyToolStripMenuItem = new ToolStripMenuItem();
+        this.listOfSaleInvoicesToolStripMenuItem = new ToolStripMenuItem();
         this.itemWiseSalesToolStripMenuItem = new ToolStripMenuItem();
         this.toolStripSeparator2 = new ToolStripSeparator();
         this.goodsIssueNoteToolStripMenuItem = new ToolStripMenuItem();
@@ -638,7 +638,7 @@ public partial class LaundryMaster : System.Windows.Forms.Form
         this.exitToolStripMenuItem.Size = new Size(213, 26);
         this.exitToolStripMenuItem.Text = "E&xit";
         this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
-        this.editMenu.DropDownItems.AddRange(new ToolStripItem[] { this.purchaseInvoicesToolStripMenuItem, this.listOfPurchaseInvoicesToolStripMenuItem, this.itemWisePurchasesToolStripMenuItem, this.toolStripSeparator6, this.saleInvoicesToolStripMenuItem, this.copyToolStripMenuItem, this.itemWiseSalesToolStripMenuItem, this.toolStripSeparator2, this.goodsIssueNoteToolStripMenuItem, this.goodsReceiveNoteToolStripMenuItem });
+        this.editMenu.DropDownItems.AddRange(new ToolStripItem[] { this.purchaseInvoicesToolStripMenuItem, this.listOfPurchaseInvoicesToolStripMenuItem, this.itemWisePurchasesToolStripMenuItem, this.toolStripSeparator6, this.saleInvoicesToolStripMenuItem, this.listOfSaleInvoicesToolStripMenuItem, this.itemWiseSalesToolStripMenuItem, this.toolStripSeparator2, this.goodsIssueNoteToolStripMenuItem, this.goodsReceiveNoteToolStripMenuItem });
         this.editMenu.Name = "editMenu";
         this.editMenu.Size = new Size(74, 23);
         this.editMenu.Text = "Invoices";
@@ -689,13 +689,13 @@ public partial class LaundryMaster : System.Windows.Forms.Form
         this.deleteSaleInvoiceToolStripMenuItem.Name = "deleteSaleInvoiceToolStripMenuItem";
         this.deleteSaleInvoiceToolStripMenuItem.Size = new Size(202, 24);
         this.deleteSaleInvoiceToolStripMenuItem.Text = "Delete Sale Invoice";
-        this.copyToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
-        this.copyToolStripMenuItem.ImageTransparentColor = Color.Black;
-        this.copyToolStripMenuItem.Name = "copyToolStripMenuItem";
-        this.copyToolStripMenuItem.ShortcutKeys = Keys.C | Keys.Control;
-        this.copyToolStripMenuItem.Size = new Size(290, 26);
-        this.copyToolStripMenuItem.Text = "List of Sale Invoices";
-        this.copyToolStripMenuItem.Click += new System.EventHandler(this.copyToolStripMenuItem_Click);
+        this.listOfSaleInvoicesToolStripMenuItem.Image = (Image)MeltaNor.Properties.Resources.ACC;
+        this.listOfSaleInvoicesToolStripMenuItem.ImageTransparentColor = Color.Black;
+        this.listOfSaleInvoicesToolStripMenuItem.Name = "listOfSaleInvoicesToolStripMenuItem";
+        this.listOfSaleInvoicesToolStripMenuItem.ShortcutKeys = Keys.C | Keys.Control;
+        this.listOfSaleInvoicesToolStripMenuItem.Size = new Size(290, 26);
+        this.listOfSaleInvoicesToolStripMenuItem.Text = "List of Sale Invoices";
+        this.listOfSaleInvoicesToolStripMenuItem.Click += new System.EventHandler(this.listOfSaleInvoicesToolStripMenuItem_Click);
         this.itemWiseSalesToolStripMenuItem.Name = "itemWiseSalesToolStripMenuItem";
         this.itemWiseSalesToolStripMenuItem.Size = new Size(290, 26);
         this.itemWiseSalesToolStripMenuItem.Text = "Item Wise Sales";

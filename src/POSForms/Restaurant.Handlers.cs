@@ -340,7 +340,7 @@ namespace MeltaNor.POSForms {
             MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e) {
+        private void listOfSaleInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
             using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             if (transactions.SelectedTID <= 0)

@@ -30,7 +30,7 @@ namespace MeltaNor.POSForms
         private System.Windows.Forms.ToolStripMenuItem listOfPurchaseInvoicesToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
         private System.Windows.Forms.ToolStripMenuItem saleInvoicesToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem copyToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem listOfSaleInvoicesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsMenu;
         private System.Windows.Forms.ToolStripMenuItem inventoryReportToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem itemWiseReportToolStripMenuItem1;

@@ -34,7 +34,7 @@ namespace MeltaNor.POSForms
         private ToolStripMenuItem listOfPurchaseInvoicesToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator6;
         private ToolStripMenuItem saleInvoicesToolStripMenuItem;
-        private ToolStripMenuItem copyToolStripMenuItem;
+        private ToolStripMenuItem listOfSaleInvoicesToolStripMenuItem;
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem inventoryReportToolStripMenuItem;
         private ToolStripMenuItem itemWiseReportToolStripMenuItem1;

@@ -124,7 +124,7 @@ namespace MeltaNor.POSForms
                 }
 
                 //Transaction Details
-                Transaction.TransactionDetail transactionDetail = new Transaction.TransactionDetail();
+                Transaction.TransactionDetail transactionDetail;
                 // Every grid row becomes one detail line. The col_Data cell must hold the row's
                 // DataPackage.
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
@@ -274,9 +274,8 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void PostTransaction(int Task, int Tid, int ModeID)
         {
-            Transaction transactions = new Transaction();
             List<Transaction> objList = Transaction.GetTransactions(Tid, "", "", "SALE", "");
-            transactions = objList[0];
+            Transaction transactions = objList[0];
             transactions.Tid = Tid;
             transactions.TASK = Task;
 
@@ -317,7 +316,7 @@ namespace MeltaNor.POSForms
 
 
                 //Transaction Details
-                Transaction.TransactionDetail transactionDetail = new Transaction.TransactionDetail();
+                Transaction.TransactionDetail transactionDetail;
                 // When the grid shows this transaction, its rows replace the stored details, using
                 // the same add-on packing and product-id filter as SaveTransaction. Otherwise the
                 // stored details are saved as they are.
@@ -698,7 +697,7 @@ namespace MeltaNor.POSForms
                         Width = width,
                         Height = 100,
                     };
-                    Label ll = new Label();
+                    Label ll;
                     if (Common.Common.ConvertToInteger(dr["TotalTran"]) > 0)
                     {
                         ll = new Label()

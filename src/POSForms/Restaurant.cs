@@ -648,7 +648,7 @@ namespace MeltaNor.POSForms
                     ForeColor = Color.White,
                     FlatStyle = System.Windows.Forms.FlatStyle.Standard,
                     BackColor = Color.RoyalBlue,
-                    BackgroundImage = (System.Drawing.Image)(MeltaNor.Properties.Resources.btn),
+                    BackgroundImage = MeltaNor.Properties.Resources.btn,
                     BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch,
                     Tag = "51",
                     Name = "panelname",

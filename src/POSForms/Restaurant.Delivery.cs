@@ -11,6 +11,7 @@ using MaterialSkin.Controls;
 using MeltaNor.Printing;
 using System.Media;
 using MetroFramework.Controls;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 
 namespace MeltaNor.POSForms
@@ -56,7 +57,7 @@ namespace MeltaNor.POSForms
                 Result = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (Result == DialogResult.Yes)
                 {
-                    SaveTransaction(0, 0, 2, Common.Common.ConvertToInteger(dtDelivery["col_delivery_tid", e.RowIndex].Value));
+                    SaveTransaction(0, 0, ProgramMode.Delete, Common.Common.ConvertToInteger(dtDelivery["col_delivery_tid", e.RowIndex].Value));
                     GetDeliveryList(SelectedFilter);
                 }
 
@@ -108,7 +109,7 @@ namespace MeltaNor.POSForms
             // rather than the grid.
             for (int i = 0; i < Ids.Count; i++)
             {
-                PostTransaction(2, Ids[i], 0);
+                PostTransaction(ProgramMode.Delete, Ids[i], 0);
             }
         }
 

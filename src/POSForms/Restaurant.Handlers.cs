@@ -1,4 +1,5 @@
 namespace MeltaNor.POSForms {
+    using MeltaNor.Advance_Classes;
     using MeltaNor.Common;
     using System;
     using System.Collections.Generic;
@@ -157,7 +158,7 @@ namespace MeltaNor.POSForms {
             if (this.SelectedTID > 0) {
                 if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                     return;
-                this.SaveTransaction(0, 0, 2, this.SelectedTID);
+                this.SaveTransaction(0, 0, ProgramMode.Delete, this.SelectedTID);
                 this.ResetControls();
             }
             else

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MetroFramework.Forms;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.RestaurantPOS;
@@ -25,7 +26,7 @@ namespace MeltaNor.POSForms
             Transaction transactions = new Transaction();
             transactions.Tid = Tid;
             transactions.TASK = Task;
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 //Delete
                 Transaction.InsertUpdateDeleteTransaction(transactions);
@@ -279,7 +280,7 @@ namespace MeltaNor.POSForms
             transactions.Tid = Tid;
             transactions.TASK = Task;
 
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 //Delete
                 Transaction.InsertUpdateDeleteTransaction(transactions);

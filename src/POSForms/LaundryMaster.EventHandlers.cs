@@ -185,7 +185,7 @@ namespace MeltaNor.POSForms
             GridCalculation();
         }
 
-        private void button10_Click(object sender, EventArgs e)
+        private void button12_Click(object sender, EventArgs e)
         {
             using Shared._Transactions _Form = new Shared._Transactions("SALE", 1000);
             _Form.ShowDialog();
@@ -260,7 +260,7 @@ namespace MeltaNor.POSForms
 
         }
 
-        private void butto4_Click(object sender, EventArgs e)
+        private void button4_Click_1(object sender, EventArgs e)
         {
             var confirmResult = MessageBox.Show("Are you sure to proceed ??",
                                  "Confirm!!",
@@ -278,7 +278,7 @@ namespace MeltaNor.POSForms
             _List.ShowDialog();
         }
 
-        private void button13_Click(object sender, EventArgs e)
+        private void btnDelete_Click(object sender, EventArgs e)
         {
             Delete();
         }
@@ -383,7 +383,7 @@ namespace MeltaNor.POSForms
             LoadTransaction(_Form.SelectedTID);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCustomer_Click(object sender, EventArgs e)
         {
             using Shared.AccountSelection _Form = new Shared.AccountSelection("CUSTOMER", 1);
             _Form.ShowDialog();
@@ -396,7 +396,7 @@ namespace MeltaNor.POSForms
         }
 
 
-        private void button15_Clck(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             using Shared._Expense _Form = new Shared._Expense("EXPENSE");
             _Form.SelectedID = 6;
@@ -515,12 +515,12 @@ namespace MeltaNor.POSForms
 
         #region "TEMP STOCKS"
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void purchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void redoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void listOfPurchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
@@ -530,12 +530,12 @@ namespace MeltaNor.POSForms
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void cutToolStripMenuItem_Click(object sender, EventArgs e)
+        private void saleInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void listOfSaleInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

@@ -26,11 +26,11 @@ namespace MeltaNor.POSForms
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem editMenu;
-        private System.Windows.Forms.ToolStripMenuItem undoToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem redoToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem purchaseInvoicesToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem listOfPurchaseInvoicesToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
-        private System.Windows.Forms.ToolStripMenuItem cutToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem copyToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saleInvoicesToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem listOfSaleInvoicesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsMenu;
         private System.Windows.Forms.ToolStripMenuItem inventoryReportToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem itemWiseReportToolStripMenuItem1;
@@ -648,7 +648,7 @@ namespace MeltaNor.POSForms
                     ForeColor = Color.White,
                     FlatStyle = System.Windows.Forms.FlatStyle.Standard,
                     BackColor = Color.RoyalBlue,
-                    BackgroundImage = (System.Drawing.Image)(MeltaNor.Properties.Resources.btn),
+                    BackgroundImage = MeltaNor.Properties.Resources.btn,
                     BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch,
                     Tag = "51",
                     Name = "panelname",

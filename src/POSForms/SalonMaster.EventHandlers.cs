@@ -218,7 +218,7 @@ namespace MeltaNor.POSForms
 
         #endregion
 
-        private void button10_Click(object sender, EventArgs e)
+        private void button12_Click(object sender, EventArgs e)
         {
             using _Transactions transactions = new _Transactions("SALE", 1000);
             transactions.ShowDialog();
@@ -302,7 +302,7 @@ namespace MeltaNor.POSForms
 
         }
 
-        private void butto4_Click(object sender, EventArgs e)
+        private void button4_Click_1(object sender, EventArgs e)
         {
             DialogResult dialogResult = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (dialogResult == DialogResult.Yes)
@@ -320,7 +320,7 @@ namespace MeltaNor.POSForms
             productList.ShowDialog();
         }
 
-        private void button13_Click(object sender, EventArgs e)
+        private void btnDelete_Click(object sender, EventArgs e)
         {
             Delete();
         }
@@ -434,7 +434,7 @@ namespace MeltaNor.POSForms
             LoadTransaction(transactions.SelectedTID);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCustomer_Click(object sender, EventArgs e)
         {
             using AccountSelection accountSelection = new AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
@@ -448,7 +448,7 @@ namespace MeltaNor.POSForms
             }
         }
 
-        private void button15_Clck(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             using _Expense expense = new _Expense("EXPENSE");
             expense.SelectedID = 6;
@@ -561,12 +561,12 @@ namespace MeltaNor.POSForms
             staff.ShowDialog();
         }
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void purchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void redoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void listOfPurchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
@@ -576,12 +576,12 @@ namespace MeltaNor.POSForms
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void cutToolStripMenuItem_Click(object sender, EventArgs e)
+        private void saleInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void listOfSaleInvoicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MessageBox.Show(Common.Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

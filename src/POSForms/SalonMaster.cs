@@ -31,11 +31,11 @@ namespace MeltaNor.POSForms
         private ToolStripSeparator toolStripSeparator5;
         private ToolStripMenuItem exitToolStripMenuItem;
         private ToolStripMenuItem editMenu;
-        private ToolStripMenuItem undoToolStripMenuItem;
-        private ToolStripMenuItem redoToolStripMenuItem;
+        private ToolStripMenuItem purchaseInvoicesToolStripMenuItem;
+        private ToolStripMenuItem listOfPurchaseInvoicesToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator6;
-        private ToolStripMenuItem cutToolStripMenuItem;
-        private ToolStripMenuItem copyToolStripMenuItem;
+        private ToolStripMenuItem saleInvoicesToolStripMenuItem;
+        private ToolStripMenuItem listOfSaleInvoicesToolStripMenuItem;
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem inventoryReportToolStripMenuItem;
         private ToolStripMenuItem itemWiseReportToolStripMenuItem1;

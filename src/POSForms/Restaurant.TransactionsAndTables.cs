@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MetroFramework.Forms;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Printing;
 using MeltaNor.RestaurantPOS;
@@ -25,7 +26,7 @@ namespace MeltaNor.POSForms
             Transaction transactions = new Transaction();
             transactions.Tid = Tid;
             transactions.TASK = Task;
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 //Delete
                 Transaction.InsertUpdateDeleteTransaction(transactions);
@@ -124,7 +125,7 @@ namespace MeltaNor.POSForms
                 }
 
                 //Transaction Details
-                Transaction.TransactionDetail transactionDetail = new Transaction.TransactionDetail();
+                Transaction.TransactionDetail transactionDetail;
                 // Every grid row becomes one detail line. The col_Data cell must hold the row's
                 // DataPackage.
                 for (int i = 0; i < dtInvoice.Rows.Count; i++)
@@ -274,13 +275,12 @@ namespace MeltaNor.POSForms
         /// </summary>
         public void PostTransaction(int Task, int Tid, int ModeID)
         {
-            Transaction transactions = new Transaction();
             List<Transaction> objList = Transaction.GetTransactions(Tid, "", "", "SALE", "");
-            transactions = objList[0];
+            Transaction transactions = objList[0];
             transactions.Tid = Tid;
             transactions.TASK = Task;
 
-            if (Task == 2)
+            if (Task == ProgramMode.Delete)
             {
                 //Delete
                 Transaction.InsertUpdateDeleteTransaction(transactions);
@@ -317,7 +317,7 @@ namespace MeltaNor.POSForms
 
 
                 //Transaction Details
-                Transaction.TransactionDetail transactionDetail = new Transaction.TransactionDetail();
+                Transaction.TransactionDetail transactionDetail;
                 // When the grid shows this transaction, its rows replace the stored details, using
                 // the same add-on packing and product-id filter as SaveTransaction. Otherwise the
                 // stored details are saved as they are.
@@ -698,7 +698,7 @@ namespace MeltaNor.POSForms
                         Width = width,
                         Height = 100,
                     };
-                    Label ll = new Label();
+                    Label ll;
                     if (Common.Common.ConvertToInteger(dr["TotalTran"]) > 0)
                     {
                         ll = new Label()

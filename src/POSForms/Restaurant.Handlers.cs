@@ -1,4 +1,5 @@
 namespace MeltaNor.POSForms {
+    using MeltaNor.Advance_Classes;
     using MeltaNor.Common;
     using System;
     using System.Collections.Generic;
@@ -16,33 +17,33 @@ namespace MeltaNor.POSForms {
                     Filter + " ORDER BY TT.tid desc";
             this.dtDelivery.Rows.Clear();
             using (DataTable dataTable = DBSetup.GetData(str)) {
-                foreach (DataRow row in (InternalDataCollectionBase)dataTable.Rows) {
-                    this.dtDelivery.Rows.Add(Common.ConvertToInteger(row["tid"]), (object)"", (object)"", (object)"", (object)"", Common.ConvertToString(row["Code"]), Common.ConvertToString(row["ACCOUNTNAME"]), Common.ConvertToString(row["DriverName"]), Common.ConvertToCurrencyFormat(row["Total"]), Common.ConvertToString(row["CDate"]));
+                foreach (DataRow row in dataTable.Rows) {
+                    this.dtDelivery.Rows.Add(Common.ConvertToInteger(row["tid"]), "", "", "", "", Common.ConvertToString(row["Code"]), Common.ConvertToString(row["ACCOUNTNAME"]), Common.ConvertToString(row["DriverName"]), Common.ConvertToCurrencyFormat(row["Total"]), Common.ConvertToString(row["CDate"]));
                 }
             }
             this.CalculateDelivery();
         }
 
         public void CalculateDelivery() {
-            decimal num1 = 0M;
-            decimal num2 = 0M;
-            int num3 = 0;
+            decimal selectedTotal = 0M;
+            decimal listTotal = 0M;
+            int selectedCount = 0;
             this.btnSelectedCash.Visible = false;
             this.btnSelectedBank.Visible = false;
             this.btnSelectedCancel.Visible = false;
             for (int index = 0; index < this.dtDelivery.Rows.Count; ++index) {
                 if (this.dtDelivery.Rows[index].DefaultCellStyle.BackColor == Color.LightBlue) {
-                    ++num3;
-                    num1 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
+                    ++selectedCount;
+                    selectedTotal += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
                 }
-                num2 += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
+                listTotal += Common.ConvertToDecimal(this.dtDelivery.Rows[index].Cells["col_delivery_total"].Value);
             }
-            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat((object)num2);
-            this.lblDeliveryInfo.Text = "Invoices: " + (object)this.dtDelivery.Rows.Count;
-            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat((object)num1) + ")";
-            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat((object)num1) + ")";
-            this.btnSelectedCancel.Text = "Cancel All (" + (object)num3 + ")";
-            if (!(num1 > 0M))
+            this.lblAmount.Text = "Total: " + Common.ConvertToCurrencyFormat(listTotal);
+            this.lblDeliveryInfo.Text = "Invoices: " + this.dtDelivery.Rows.Count;
+            this.btnSelectedCash.Text = "Cash Checkout (" + Common.ConvertToCurrencyFormat(selectedTotal) + ")";
+            this.btnSelectedBank.Text = "Bank Checkout (" + Common.ConvertToCurrencyFormat(selectedTotal) + ")";
+            this.btnSelectedCancel.Text = "Cancel All (" + selectedCount + ")";
+            if (!(selectedTotal > 0M))
                 return;
             this.btnSelectedCash.Visible = true;
             this.btnSelectedBank.Visible = true;
@@ -91,7 +92,7 @@ namespace MeltaNor.POSForms {
             this.GridCalculation();
         }
 
-        private void button10_Click(object sender, EventArgs e) {
+        private void button12_Click(object sender, EventArgs e) {
             using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             this.LoadTransaction(transactions.SelectedTID);
@@ -106,15 +107,14 @@ namespace MeltaNor.POSForms {
             if (e.RowIndex < 0)
                 return;
             if (e.ColumnIndex == this.col_minus.Index) {
-                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) - 1M);
+                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) - 1M;
                 if (Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) < 1M)
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)1;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = 1;
             }
             if (e.ColumnIndex == this.col_plus.Index)
-                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)(Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) + 1M);
+                this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = Common.ConvertToDecimal(this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value) + 1M;
             if (e.ColumnIndex == this.col_remove.Index) {
-                DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (num == DialogResult.Yes)
+                if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     this.dtInvoice.Rows.RemoveAt(e.RowIndex);
             }
             if (e.ColumnIndex == this.col_discount.Index || e.ColumnIndex == this.col_pname.Index || (e.ColumnIndex == this.col_total.Index || e.ColumnIndex == this.col_unit.Index) || (e.ColumnIndex == this.col_vat.Index || e.ColumnIndex == this.col_discount.Index)) {
@@ -123,12 +123,12 @@ namespace MeltaNor.POSForms {
                 using Shared.RSProductEdit PForm = new Shared.RSProductEdit(data);
                 PForm.ShowDialog();
                 if (PForm.IsDeletes == 0) {
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = (object)data.Qty;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_pname"].Value = (object)(data.Qty.ToString() + "x" + data.TotalUnitPrice.ToString() + ") " + data.PName);
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_unit"].Value = (object)data.TotalUnitPrice;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_vat"].Value = (object)data.Tax;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_discount"].Value = (object)data.Discount;
-                    this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value = (object)data;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_qty"].Value = data.Qty;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_pname"].Value = data.Qty.ToString() + "x" + data.TotalUnitPrice.ToString() + ") " + data.PName;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_unit"].Value = data.TotalUnitPrice;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_vat"].Value = data.Tax;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_discount"].Value = data.Discount;
+                    this.dtInvoice.Rows[e.RowIndex].Cells["col_Data"].Value = data;
                 }
                 else
                     this.dtInvoice.Rows.RemoveAt(e.RowIndex);
@@ -139,9 +139,8 @@ namespace MeltaNor.POSForms {
         private void flowCheckout_Paint(object sender, PaintEventArgs e) {
         }
 
-        private void butto4_Click(object sender, EventArgs e) {
-            DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (num != DialogResult.Yes)
+        private void button4_Click_1(object sender, EventArgs e) {
+            if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
             Common.CloseShift();
             Environment.Exit(0);
@@ -151,16 +150,15 @@ namespace MeltaNor.POSForms {
             using (Shared.ProductList productList = new Shared.ProductList()) productList.ShowDialog();
         }
 
-        private void button13_Click(object sender, EventArgs e) {
+        private void btnDelete_Click(object sender, EventArgs e) {
             this.Delete();
         }
 
         public void Delete() {
             if (this.SelectedTID > 0) {
-                DialogResult num = MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (num != DialogResult.Yes)
+                if (MessageBox.Show("Are you sure to proceed ??", "Confirm!!", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                     return;
-                this.SaveTransaction(0, 0, 2, this.SelectedTID);
+                this.SaveTransaction(0, 0, ProgramMode.Delete, this.SelectedTID);
                 this.ResetControls();
             }
             else
@@ -229,17 +227,17 @@ namespace MeltaNor.POSForms {
             this.LoadTransaction(transactions.SelectedTID);
         }
 
-        private void button1_Click(object sender, EventArgs e) {
+        private void btnCustomer_Click(object sender, EventArgs e) {
             using Shared.AccountSelection accountSelection = new Shared.AccountSelection("CUSTOMER", 1);
             accountSelection.ShowDialog();
             List<AccountsQuick> accountsQuickList = AccountsQuick.GetAccount(accountSelection.SelectedID);
             if (accountSelection.SelectedID <= 0 || accountsQuickList.Count <= 0)
                 return;
             this.btnCustomer.Text = accountsQuickList[0].AccountName;
-            this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
+            this.SelectedCUSTOMERID = Common.ConvertToInteger(accountsQuickList[0].AccountID);
         }
 
-        private void button15_Clck(object sender, EventArgs e) {
+        private void button1_Click(object sender, EventArgs e) {
             using Shared._Expense expense = new Shared._Expense("EXPENSE") {
                 SelectedID = 6
             };
@@ -327,23 +325,23 @@ namespace MeltaNor.POSForms {
             using (HR.StaffDocuments staffDocuments = new HR.StaffDocuments()) staffDocuments.ShowDialog();
         }
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        private void purchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private void redoToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        private void listOfPurchaseInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWisePurchasesToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private void cutToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        private void saleInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e) {
+        private void listOfSaleInvoicesToolStripMenuItem_Click(object sender, EventArgs e) {
             using Shared._Transactions transactions = new Shared._Transactions("SALE", 1000);
             transactions.ShowDialog();
             if (transactions.SelectedTID <= 0)
@@ -352,15 +350,15 @@ namespace MeltaNor.POSForms {
         }
 
         private void itemWiseSalesToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void goodsIssueNoteToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void goodsReceiveNoteToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void payToSupplierToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -388,47 +386,47 @@ namespace MeltaNor.POSForms {
         }
 
         private void inventoryReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWiseProfitReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWisePurchaseReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void itemWiseReportToolStripMenuItem1_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void ledgersToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void customerOutstandingsReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void supplierOutstandingReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void trailBalanceToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void balanceSheetToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void profitAndLossToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void saleReportToolStripMenuItem_Click(object sender, EventArgs e) {
-            int num = (int)MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBox.Show(Common.SoftwareMsg, "Message", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         public static bool CheckForInternetConnection() {
@@ -555,7 +553,7 @@ namespace MeltaNor.POSForms {
             if (accountsQuickList.Count <= 0)
                 return;
             this.btnCustomer.Text = accountsQuickList[0].AccountName;
-            this.SelectedCUSTOMERID = Common.ConvertToInteger((object)accountsQuickList[0].AccountID);
+            this.SelectedCUSTOMERID = Common.ConvertToInteger(accountsQuickList[0].AccountID);
 
         }
         private void button3_Click(object sender, EventArgs e) {

@@ -138,7 +138,7 @@ namespace MeltaNor.POSForms
             for (int i = 0; i < Ids.Count; i++)
             {
                 // Cash and bank settling differ only in this last argument, 1 here and 2 for bank.
-                PostTransaction(0, Ids[i], 1);
+                PostTransaction(ProgramMode.Post, Ids[i], 1);
             }
             // Reloads with the filter already in use, so the view keeps its customer or driver
             // filter.
@@ -158,7 +158,7 @@ namespace MeltaNor.POSForms
 
             for (int i = 0; i < Ids.Count; i++)
             {
-                PostTransaction(0, Ids[i], 2);
+                PostTransaction(ProgramMode.Post, Ids[i], 2);
             }
             GetDeliveryList(SelectedFilter);
         }

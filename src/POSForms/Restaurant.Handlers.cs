@@ -279,14 +279,14 @@ namespace MeltaNor.POSForms {
             using Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
             checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
             if (checkoutCash.ShowDialog() == DialogResult.OK)
-                this.SaveTransaction(1, 0, 0, this.SelectedTID);
+                this.SaveTransaction(1, 0, ProgramMode.Post, this.SelectedTID);
         }
 
         private void bANKOUTToolStripMenuItem_Click(object sender, EventArgs e) {
             using Shared.CheckoutCash checkoutCash = new Shared.CheckoutCash();
             checkoutCash.Total = Common.ConvertToDecimal(this.txtTotalInvoice.Text);
             if (checkoutCash.ShowDialog() == DialogResult.OK)
-                this.SaveTransaction(2, 0, 0, this.SelectedTID);
+                this.SaveTransaction(2, 0, ProgramMode.Post, this.SelectedTID);
         }
 
         private void eDITINVOICEToolStripMenuItem_Click(object sender, EventArgs e) {

@@ -1,4 +1,5 @@
 using MaterialSkin;
+using MeltaNor.Advance_Classes;
 using MeltaNor.Common;
 using MeltaNor.Properties;
 using MeltaNor.Shared;
@@ -749,7 +750,7 @@ namespace MeltaNor.POSForms
                 // one does.
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ID, 0, 0, SelectedTID);
+                    SaveTransaction(ID, 0, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ID == 2)
@@ -758,7 +759,7 @@ namespace MeltaNor.POSForms
                 frm.Total = Common.Common.ConvertToDecimal(txtTotalInvoice.Text);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    SaveTransaction(ID, 0, 0, SelectedTID);
+                    SaveTransaction(ID, 0, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ID == 3)
@@ -771,16 +772,16 @@ namespace MeltaNor.POSForms
                 // nothing is saved.
                 if (frm.SelectAccountID > 0)
                 {
-                    SaveTransaction(ID, frm.SelectAccountID, 0, SelectedTID);
+                    SaveTransaction(ID, frm.SelectAccountID, ProgramMode.Post, SelectedTID);
                 }
             }
             else if (ID < 15)
             {
-                SaveTransaction(ID, 0, 0, SelectedTID);
+                SaveTransaction(ID, 0, ProgramMode.Post, SelectedTID);
             }
             else if (ID == 50)
             {
-                SaveTransaction(ID, 0, 0, SelectedTID);
+                SaveTransaction(ID, 0, ProgramMode.Post, SelectedTID);
             }
 
             else if (ID == 51)

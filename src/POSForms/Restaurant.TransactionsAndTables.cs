@@ -303,7 +303,6 @@ namespace MeltaNor.POSForms
                 }
 
                 transactions.ModeAccountID = ModeAccountID;
-                transactions.DeliveryAccountID = transactions.DeliveryAccountID;
 
                 // When the screen shows this transaction, the billed account becomes the customer
                 // selected there, which may be 0. Otherwise the stored account stays.

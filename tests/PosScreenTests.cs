@@ -156,9 +156,9 @@ public class PosScreenTests
         // A click on the plus column's header (row -1) changes nothing; one on its cell adds one:
         // 38 x 3 = 114, VAT inside it 5.43.
         int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
-        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtInvoice_CellClick", dtInvoice, new DataGridViewCellEventArgs(plus, -1));
         Assert.Equal(2m, Dec(dtInvoice["col_qty", 0].Value));
-        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtInvoice_CellClick", dtInvoice, new DataGridViewCellEventArgs(plus, 0));
         Assert.Equal("3.00 108.57 5.43 0.00 114.00", Totals(pos));
 
         Assert.Equal("114.00", Checkout(pos, "CONTINUE"));
@@ -183,6 +183,15 @@ public class PosScreenTests
         Ui.Answering(() => Ui.Call(pos, "btnDelete_Click", null, EventArgs.Empty), Ui.Press("Yes"));
         Assert.Empty(DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows);
         Assert.Empty(Ledger(tid));
+
+        // Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
+        // and then the other, last too, with the line editor's Delete.
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        Ui.Answering(() => Tile(pos, "VEGETABLE FRIED RICE"), Line("1", "0", new string[0]));
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
+        Assert.Equal("(1x18)VEGETABLE FRIED RICE", dtInvoice["col_pname", 0].Value);
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
+        Assert.Equal(0, dtInvoice.Rows.Count);
         pos.Hide();
     }
 
@@ -307,11 +316,12 @@ public class PosScreenTests
         int customer = Common.GetMaxIDfromTable("TblAccounts", "id");
         ((Restaurant)pos).OpenDeliveryTransaction(customer, 0);
         AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
-        Ui.Answering(() => Press(pos, "SAVE / HOLD"), f =>
+        Action<Form> hold = f =>
         {
             Ui.Field<ComboBox>(f, "cmbCustomer").SelectedValue = customer;
             Ui.Call(f, "button1_Click", null, EventArgs.Empty);
-        });
+        };
+        Ui.Answering(() => Press(pos, "SAVE / HOLD"), hold);
         int tid = Common.ConvertToInteger(Sale()["tid"]);
         Assert.Equal(customer, Common.ConvertToInteger(Sale()["AccountID"]));
 
@@ -319,7 +329,7 @@ public class PosScreenTests
         DataGridView dtDelivery = Ui.Field<DataGridView>(pos, "dtDelivery");
         Assert.Equal(tid, Common.ConvertToInteger(dtDelivery["col_delivery_tid", 0].Value));
         int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
-        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtDelivery_CellClick", dtDelivery, new DataGridViewCellEventArgs(select, 0));
         Click(Ui.Field<Button>(pos, "btnSelectedCash"));
 
         DataRow sale = Sale();
@@ -328,6 +338,16 @@ public class PosScreenTests
         Assert.Equal(1m, Dec(SaleLine(tid)["TQty"]));
         Assert.Equal(new[] { "SALE DR " + Common.LoggedInUserCashAccount + " 18.00", "TAX EXPENSE CR 5 0.86", "INVENTORY CR 7 17.14" }, Ledger(tid));
         Assert.Equal(0, dtDelivery.Rows.Count);
+
+        // Another held order, DELETEd with a click on the list's last row as a person clicks it.
+        ((Restaurant)pos).OpenDeliveryTransaction(customer, 0);
+        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
+        Ui.Answering(() => Press(pos, "SAVE / HOLD"), hold);
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        Assert.Equal(1, dtDelivery.Rows.Count);
+        Ui.Answering(() => Ui.ClickCell(dtDelivery, Ui.Field<DataGridViewColumn>(pos, "col_delivery_delete").Index, 0), Ui.Press("Yes"));
+        Assert.Equal(0, dtDelivery.Rows.Count);
+        Assert.Equal(tid, Common.ConvertToInteger(Sale()["tid"]));
         pos.Hide();
     }
 
@@ -421,7 +441,7 @@ public class PosScreenTests
         Assert.Equal(1, dtDelivery.Rows.Count);
         Assert.Equal(tid, Common.ConvertToInteger(dtDelivery["col_delivery_tid", 0].Value));
         int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
-        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtDelivery_CellClick", dtDelivery, new DataGridViewCellEventArgs(select, 0));
         Button btnSelectedCash = Ui.Field<Button>(pos, "btnSelectedCash");
         Assert.Equal("Completed (22.00)", btnSelectedCash.Text);
         Click(btnSelectedCash);
@@ -429,6 +449,15 @@ public class PosScreenTests
         Assert.Equal("Completed", Sale()["Status"]);
         // The list shows the orders still in the factory.
         Assert.Equal(0, dtDelivery.Rows.Count);
+
+        // Another order sent, DELETEd with a click on the list's last row as a person clicks it.
+        AddLine(pos, "MENS", "KANDORA", Line("1", "0", new string[0]));
+        Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "0"));
+        Click(Ui.Field<Button>(pos, "btnDelivery"));
+        Assert.Equal(1, dtDelivery.Rows.Count);
+        Ui.Answering(() => Ui.ClickCell(dtDelivery, Ui.Field<DataGridViewColumn>(pos, "col_delivery_delete").Index, 0), Ui.Press("Yes"));
+        Assert.Equal(0, dtDelivery.Rows.Count);
+        Assert.Equal(tid, Common.ConvertToInteger(Sale()["tid"]));
         pos.Hide();
     }
 
@@ -491,14 +520,23 @@ public class PosScreenTests
 
         DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
         int plus = Ui.Field<DataGridViewColumn>(pos, "col_plus").Index;
-        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtInvoice_CellClick", dtInvoice, new DataGridViewCellEventArgs(plus, -1));
         Assert.Equal("2.00 19.05 0.95 2.00 20.00", Totals(pos));
 
         // A click on the plus cell adds a piece, and the sale stores three.
-        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, new DataGridViewCellMouseEventArgs(plus, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtInvoice_CellClick", dtInvoice, new DataGridViewCellEventArgs(plus, 0));
         Press(pos, "Continue");
         Assert.Equal("30.00", Pay(pos, "CASH", true));
         Assert.Equal(3m, Dec(SaleLine(Common.ConvertToInteger(Sale()["tid"]))["TQty"]));
+
+        // Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
+        // and then the other, last too, with the line editor's Delete.
+        AddLine(pos, "MENS", "KANDORA", Line("1", "0", new string[0]));
+        Ui.Answering(() => Tile(pos, "JEANS"), Line("1", "0", new string[0]));
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
+        Assert.Equal("(1x1)JEANS", dtInvoice["col_pname", 0].Value);
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
+        Assert.Equal(0, dtInvoice.Rows.Count);
         pos.Hide();
     }
 
@@ -535,7 +573,7 @@ public class PosScreenTests
         // Opened again from the delivery view, then posted on credit.
         Click(Ui.Field<Button>(pos, "btnDelivery"));
         int edit = Ui.Field<DataGridViewColumn>(pos, "col_delivery_edit").Index;
-        Ui.Call(pos, "dtDelivery_CellMouseClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellMouseEventArgs(edit, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtDelivery_CellClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellEventArgs(edit, 0));
         Assert.Equal(0, Ui.Answering(() => pos.PostTransaction(0, tid, 3)));
 
         Assert.Equal(2m, Dec(SaleLine(tid)["TQty"]));
@@ -569,7 +607,7 @@ public class PosScreenTests
         int tid = Common.ConvertToInteger(Sale()["tid"]);
         Click(Ui.Field<Button>(pos, "btnDelivery"));
         int edit = Ui.Field<DataGridViewColumn>(pos, "col_delivery_edit").Index;
-        Ui.Call(pos, "dtDelivery_CellMouseClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellMouseEventArgs(edit, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtDelivery_CellClick", Ui.Field<DataGridView>(pos, "dtDelivery"), new DataGridViewCellEventArgs(edit, 0));
         Ui.Answering(() => Press(pos, "SENT TO FACTORY"), SendToFactory(customer, "5"));
 
         // The advance is a receipt of its own; the order keeps its line and its ledger.
@@ -627,10 +665,10 @@ public class PosScreenTests
             Line("2", "0", new string[0])(f);
         });
         DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
-        var plus = new DataGridViewCellMouseEventArgs(Ui.Field<DataGridViewColumn>(pos, "col_plus").Index, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        var plus = new DataGridViewCellEventArgs(Ui.Field<DataGridViewColumn>(pos, "col_plus").Index, 0);
 
         // FACIAL 18 x 3 = 54, VAT inside it 2.57.
-        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, plus);
+        Ui.Call(pos, "dtInvoice_CellClick", dtInvoice, plus);
         Assert.Equal("3.00 51.43 2.57 0.00 54.00", Totals(pos));
         Checkout(pos, "Continue");
         int tid = Common.ConvertToInteger(Sale()["tid"]);
@@ -638,7 +676,7 @@ public class PosScreenTests
 
         // Opened again, one more (18 x 4 = 72, VAT inside it 3.43), posted to the bank.
         pos.LoadTransaction(tid);
-        Ui.Call(pos, "dtInvoice_CellMouseClick", dtInvoice, plus);
+        Ui.Call(pos, "dtInvoice_CellClick", dtInvoice, plus);
         Assert.Equal("4.00 68.57 3.43 0.00 72.00", Totals(pos));
         pos.PostTransaction(MeltaNor.Advance_Classes.ProgramMode.Post, tid, 2);
 
@@ -655,6 +693,15 @@ public class PosScreenTests
         Assert.Equal(0, Ui.Answering(() => pos.PostTransaction(MeltaNor.Advance_Classes.ProgramMode.Post, tid, 1)));
         Assert.Equal(72m, Dec(Sale()["Total"]));
         Assert.Equal(4m, Dec(SaleLine(tid)["TQty"]));
+
+        // Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
+        // and then the other, last too, with the line editor's Delete.
+        AddLine(pos, "GROOM PACKAGE", "FACIAL", Line("1", "0", new string[0]));
+        Ui.Answering(() => Tile(pos, "WAX"), Line("1", "0", new string[0]));
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
+        Assert.Equal("(1x18)WAX", dtInvoice["col_pname", 0].Value);
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
+        Assert.Equal(0, dtInvoice.Rows.Count);
         pos.Hide();
     }
 
@@ -693,8 +740,13 @@ public class PosScreenTests
         DataGridView dtDelivery = Ui.Field<DataGridView>(pos, "dtDelivery");
         Assert.Equal(1, dtDelivery.Rows.Count);
         int select = Ui.Field<DataGridViewColumn>(pos, "col_delivery_select").Index;
-        Ui.Call(pos, "dtDelivery_CellMouseClick", dtDelivery, new DataGridViewCellMouseEventArgs(select, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        Ui.Call(pos, "dtDelivery_CellClick", dtDelivery, new DataGridViewCellEventArgs(select, -1));
         Assert.False(Ui.Field<Button>(pos, "btnSelectedCash").Visible);
+
+        // DELETE, clicked on the list's last row as a person clicks it, takes the sale away.
+        Ui.Answering(() => Ui.ClickCell(dtDelivery, Ui.Field<DataGridViewColumn>(pos, "col_delivery_delete").Index, 0), Ui.Press("Yes"));
+        Assert.Equal(0, dtDelivery.Rows.Count);
+        Assert.Empty(DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows);
         pos.Hide();
     }
 

@@ -197,7 +197,7 @@ namespace MeltaNor.POSForms
             ResetControls();
         }
 
-        private void dtInvoice_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dtInvoice_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // Header clicks report RowIndex -1, which no row lookup below can take.
             if (e.RowIndex < 0)
@@ -250,6 +250,10 @@ namespace MeltaNor.POSForms
                     dtInvoice["col_vat", e.RowIndex].Value = _Data.Tax;
                     dtInvoice["col_discount", e.RowIndex].Value = _Data.Discount;
                     dtInvoice["col_Data", e.RowIndex].Value = _Data;
+                }
+                else
+                {
+                    dtInvoice.Rows.RemoveAt(e.RowIndex);
                 }
             }
             GridCalculation();

@@ -26,7 +26,7 @@ namespace MeltaNor.POSForms
         /// buttons below rebuild Ids by reading that colour back, so any other colour change would
         /// alter what they act on.
         /// </summary>
-        private void dtDelivery_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dtDelivery_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // Header clicks report RowIndex -1. Returning here keeps the row lookups below in
             // range.

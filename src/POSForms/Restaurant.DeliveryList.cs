@@ -21,7 +21,7 @@ namespace MeltaNor.POSForms
         #region "DELIVERY"
         
 
-        private void dtDelivery_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dtDelivery_CellClick(object sender, DataGridViewCellEventArgs e)
         {
            
 

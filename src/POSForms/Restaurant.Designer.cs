@@ -399,7 +399,7 @@ namespace MeltaNor.POSForms
             this.dtInvoice.TabIndex = 243;
             this.dtInvoice.CellContentClick += new DataGridViewCellEventHandler(this.dtInvoice_CellContentClick);
             this.dtInvoice.CellEndEdit += new DataGridViewCellEventHandler(this.dtInvoice_CellEndEdit);
-            this.dtInvoice.CellMouseClick += new DataGridViewCellMouseEventHandler(this.dtInvoice_CellMouseClick);
+            this.dtInvoice.CellClick += new DataGridViewCellEventHandler(this.dtInvoice_CellClick);
             this.col_sno.HeaderText = "SNO";
             this.col_sno.MinimumWidth = 6;
             this.col_sno.Name = "col_sno";
@@ -1312,7 +1312,7 @@ namespace MeltaNor.POSForms
             this.dtDelivery.TabIndex = 292;
             this.dtDelivery.CellContentClick += new DataGridViewCellEventHandler(this.dtDelivery_CellContentClick);
             this.dtDelivery.CellLeave += new DataGridViewCellEventHandler(this.dtDelivery_CellLeave);
-            this.dtDelivery.CellMouseClick += new DataGridViewCellMouseEventHandler(this.dtDelivery_CellMouseClick);
+            this.dtDelivery.CellClick += new DataGridViewCellEventHandler(this.dtDelivery_CellClick);
             this.col_delivery_tid.HeaderText = "TID";
             this.col_delivery_tid.MinimumWidth = 6;
             this.col_delivery_tid.Name = "col_delivery_tid";

@@ -102,7 +102,7 @@ namespace MeltaNor.POSForms {
             this.ResetControls();
         }
 
-        private void dtInvoice_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e) {
+        private void dtInvoice_CellClick(object sender, DataGridViewCellEventArgs e) {
             // Header clicks report RowIndex -1, and indexing Rows with it would throw.
             if (e.RowIndex < 0)
                 return;

@@ -16,7 +16,7 @@ namespace MeltaNor.POSForms
         /// Marking a row only changes its back colour, and the cash, bank and delete handlers treat
         /// a LightBlue row as marked, so this colour must stay in step with those checks.
         /// </summary>
-        private void dtDelivery_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dtDelivery_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // Header clicks arrive with RowIndex -1 and would fail when indexing the rows.
             if (e.RowIndex < 0)

@@ -231,7 +231,7 @@ namespace MeltaNor.POSForms
             ResetControls();
         }
 
-        private void dtInvoice_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dtInvoice_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // Header clicks arrive with RowIndex -1 and would fail when indexing the cells.
             if (e.RowIndex < 0)
@@ -289,6 +289,10 @@ namespace MeltaNor.POSForms
                     dtInvoice["col_staff", e.RowIndex].Value = info.StaffID;
                     dtInvoice["col_kot", e.RowIndex].Value = info.IsCompleted;
                     dtInvoice["col_Data", e.RowIndex].Value = info;
+                }
+                else
+                {
+                    dtInvoice.Rows.RemoveAt(e.RowIndex);
                 }
             }
 

@@ -92,6 +92,21 @@ public class PosScreenTests
     }
 
     /// <summary>
+    /// Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
+    /// and then the other, last too, with the line editor's Delete.
+    /// </summary>
+    static void RemoveLastLines(Form pos, string category, string older, string newer, string newerCaption)
+    {
+        DataGridView dtInvoice = Ui.Field<DataGridView>(pos, "dtInvoice");
+        AddLine(pos, category, older, Line("1", "0", new string[0]));
+        Ui.Answering(() => Tile(pos, newer), Line("1", "0", new string[0]));
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
+        Assert.Equal(newerCaption, dtInvoice["col_pname", 0].Value);
+        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
+        Assert.Equal(0, dtInvoice.Rows.Count);
+    }
+
+    /// <summary>
     /// The totals the screen shows: quantity, gross, VAT, discount, invoice total.
     /// </summary>
     static string Totals(Form pos)
@@ -184,14 +199,7 @@ public class PosScreenTests
         Assert.Empty(DBSetup.GetData("select * from TblTransactions where TType = 'SALE'").Rows);
         Assert.Empty(Ledger(tid));
 
-        // Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
-        // and then the other, last too, with the line editor's Delete.
-        AddLine(pos, "RICE", "EGG FRIED RICE", Line("1", "0", new string[0]));
-        Ui.Answering(() => Tile(pos, "VEGETABLE FRIED RICE"), Line("1", "0", new string[0]));
-        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
-        Assert.Equal("(1x18)VEGETABLE FRIED RICE", dtInvoice["col_pname", 0].Value);
-        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
-        Assert.Equal(0, dtInvoice.Rows.Count);
+        RemoveLastLines(pos, "RICE", "EGG FRIED RICE", "VEGETABLE FRIED RICE", "(1x18)VEGETABLE FRIED RICE");
         pos.Hide();
     }
 
@@ -529,14 +537,7 @@ public class PosScreenTests
         Assert.Equal("30.00", Pay(pos, "CASH", true));
         Assert.Equal(3m, Dec(SaleLine(Common.ConvertToInteger(Sale()["tid"]))["TQty"]));
 
-        // Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
-        // and then the other, last too, with the line editor's Delete.
-        AddLine(pos, "MENS", "KANDORA", Line("1", "0", new string[0]));
-        Ui.Answering(() => Tile(pos, "JEANS"), Line("1", "0", new string[0]));
-        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
-        Assert.Equal("(1x1)JEANS", dtInvoice["col_pname", 0].Value);
-        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
-        Assert.Equal(0, dtInvoice.Rows.Count);
+        RemoveLastLines(pos, "MENS", "KANDORA", "JEANS", "(1x1)JEANS");
         pos.Hide();
     }
 
@@ -694,14 +695,7 @@ public class PosScreenTests
         Assert.Equal(72m, Dec(Sale()["Total"]));
         Assert.Equal(4m, Dec(SaleLine(tid)["TQty"]));
 
-        // Two lines, the older last on screen: it goes with its X, clicked as a person clicks it,
-        // and then the other, last too, with the line editor's Delete.
-        AddLine(pos, "GROOM PACKAGE", "FACIAL", Line("1", "0", new string[0]));
-        Ui.Answering(() => Tile(pos, "WAX"), Line("1", "0", new string[0]));
-        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_remove").Index, 1), Ui.Press("Yes"));
-        Assert.Equal("(1x18)WAX", dtInvoice["col_pname", 0].Value);
-        Ui.Answering(() => Ui.ClickCell(dtInvoice, Ui.Field<DataGridViewColumn>(pos, "col_pname").Index, 0), f => Ui.Call(f, "button2_Click", null, EventArgs.Empty));
-        Assert.Equal(0, dtInvoice.Rows.Count);
+        RemoveLastLines(pos, "GROOM PACKAGE", "FACIAL", "WAX", "(1x18)WAX");
         pos.Hide();
     }
 
